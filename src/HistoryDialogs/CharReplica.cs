@@ -1,0 +1,8 @@
+namespace HistoryDialogs
+{
+    public class CharReplica
+    {
+        public Chars CharName;
+        public string ReplicaKey;
+    }
+}

@@ -1,0 +1,10 @@
+namespace TimeManagerEngine{
+
+	public class HexGridData
+	{
+		public HexGridData()
+		{
+
+		}
+	}
+}

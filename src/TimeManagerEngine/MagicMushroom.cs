@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	public class MagicMushroom : BaseMapObject {
+	}
+}

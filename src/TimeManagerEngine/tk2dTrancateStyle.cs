@@ -1,0 +1,13 @@
+using System;
+
+namespace TimeManagerEngine
+{
+[Serializable]
+public enum tk2dTrancateStyle
+{
+    kNone,
+    kTrancateLeft,
+    kTrancateCenter,
+    kTrancateRight
+}
+}
