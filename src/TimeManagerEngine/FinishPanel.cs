@@ -69,7 +69,7 @@ namespace TimeManagerEngine
 
 			trophiesGroup.transform.localPosition = pos;
 
-			if (Player.I.SelectedLevelsMode == LevelsMode.Casual)
+			if (Player.I.SelectedLevelsMode == LevelsModeEnum.classicLevels)
 			{
 				LevelNumber.text = string.Format(LocalizationManager.GetLocalizedString("goal_txt_header"), Player.Instance.CurrentLevel);
 			}

@@ -59,7 +59,7 @@ namespace TimeManagerEngine
 		{
 			changeTutorialEnabledLabel.text = Player.I.TutorialEnabled ? LocalizationManager.GetLocalizedString("game_btn_disable_tutorial") : LocalizationManager.GetLocalizedString("game_btn_enable_tutorial");
 
-			if (Player.I.SelectedLevelsMode == LevelsMode.Casual)
+			if (Player.I.SelectedLevelsMode == LevelsModeEnum.classicLevels)
 			{
 				changeTutorialEnabledButton.SetActive(TutorialsManager.I.HasImplementationForLevel(Player.I.CurrentLevel));
 			}
@@ -110,17 +110,17 @@ namespace TimeManagerEngine
 		{
 			TaskManager.Instance.event_tasksCompleted -= FinishLevel;
 
-			if (Player.Instance.SelectedLevelsMode == LevelsMode.Casual)
+			if (Player.Instance.SelectedLevelsMode == LevelsModeEnum.classicLevels)
 			{
 				Player.Instance.levelStars[Player.Instance.CurrentLevel - 1] = Mathf.Max(Player.Instance.levelStars[Player.Instance.CurrentLevel - 1],
 				                                                                         Player.Instance.currStarsAmount);
-				Player.Instance.MaxAvailableLevel = Player.Instance.CurrentLevel + 1;
+				Player.Instance.MaxAvailableLevel = Mathf.Max(Player.Instance.MaxAvailableLevel, Player.Instance.CurrentLevel + 1);
 			}
 			else
 			{
 				Player.Instance.levelStarsBonus[Player.Instance.CurrentLevelBonus - 1] = Mathf.Max(Player.Instance.levelStarsBonus[Player.Instance.CurrentLevelBonus - 1],
 				                                                                               Player.Instance.currStarsAmount);
-				Player.Instance.MaxAvailableLevelBonus = Player.Instance.CurrentLevelBonus + 1;
+				Player.Instance.MaxAvailableLevelBonus = Mathf.Max(Player.Instance.MaxAvailableLevelBonus, Player.Instance.CurrentLevelBonus + 1);
 			}
 			Player.Instance.Save();
 
@@ -142,7 +142,7 @@ namespace TimeManagerEngine
 			bottomPanelAnim.Play("bottom_panel_show");
 			resourcesPanelAnim.Play("resource_panel_show");
 			levelPanelAnim.Play("resource_panel_show");
-			if (Player.Instance.SelectedGameMode == GameMode.Time)
+			if (Player.Instance.SelectedGameMode == GameMode.classicMode)
 			{
 				timerPanelAnim.Play("timer_panel_show");
 			}
@@ -232,7 +232,7 @@ namespace TimeManagerEngine
 				}
 				else
 				{
-					if (!isRestart && currLevel == 50 && Player.Instance.SelectedLevelsMode == LevelsMode.Casual)
+					if (!isRestart && currLevel == 50 && Player.Instance.SelectedLevelsMode == LevelsModeEnum.classicLevels)
 					{
 						Player.I.NextScene = "FinalComics";
 						Player.I.comicsShowed[5] = 1;

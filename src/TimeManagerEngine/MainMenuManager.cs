@@ -36,7 +36,7 @@ namespace TimeManagerEngine
 
 			this.StartCoroutine(FadeIn());
 
-			if (AudioManager.PrevScene == GameScenes.Unknown)
+			if (AudioManager.PrevScene == AudioManager.SceneForMusicEnum.GameComics)
 			{
 				AudioManager.I.PlayMusic(AudioClipId.music_main_menu);
 			}

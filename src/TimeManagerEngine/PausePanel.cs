@@ -54,7 +54,7 @@ namespace TimeManagerEngine
 
 		public void OnButtonStrategyGuide_Clicked()
 		{
-			if (Player.I.SelectedLevelsMode == GameConsts.GameMode.Normal)
+			if (Player.I.SelectedLevelsMode == LevelsModeEnum.classicLevels)
 			{
 				StrategyGuideWindow.Init (Player.I.CurrentLevel);
 			} else {

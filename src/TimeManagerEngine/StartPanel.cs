@@ -23,7 +23,7 @@ namespace TimeManagerEngine
 
 		private void OnEnable()
 		{
-			if (Player.I.SelectedLevelsMode == GameConsts.GameMode.Normal)
+			if (Player.I.SelectedLevelsMode == LevelsModeEnum.classicLevels)
 			{
 				textTitle.text = string.Format(LocalizationManager.GetLocalizedString("goal_txt_header"), Player.Instance.CurrentLevel);
 				startLevelText.text = LocalizationManager.GetLocalizedString("start_txt_level" + Player.Instance.CurrentLevel.ToString("00"));
@@ -52,7 +52,7 @@ namespace TimeManagerEngine
 			int j = 0;
 			for (; j < wqLocalSingletonBehaviour<TaskManager>.Instance.taskType.Length; j++)
 			{
-				if (wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[j] != TaskType.None)
+				if (wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[j] != (int)TaskType.NONE)
 				{
 					tasks[counter].text = "^cFFFF" + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(wqLocalSingletonBehaviour<TaskManager>.Instance.taskType[j])) + "^cdf9f (" + wqLocalSingletonBehaviour<TaskManager>.Instance.taskAmount[j] + ")";
 					tasks[counter].Commit();

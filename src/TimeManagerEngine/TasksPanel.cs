@@ -56,7 +56,7 @@ public class TasksPanel : MonoBehaviour {
     {
         for (i = 0; i < TaskManager.Instance.taskType.Length; i++)
         {
-            if (!isTaskFinished[i] && TaskManager.Instance.taskType[i] != TaskManager.TaskType.None)
+            if (!isTaskFinished[i] && TaskManager.Instance.taskType[i] != (int)TaskType.NONE)
             {
                 taskTotalAmount = Mathf.Max(0, TaskManager.Instance.taskAmount[i] - TaskManager.Instance.taskHaveAmount[i]);
                 if (taskTotalAmount > 0)

@@ -34,7 +34,7 @@ public class TimerPanel : wqLocalSingletonBehaviour<TimerPanel> {
 	void Start()
 	{
 		Player.Instance.currStarsAmount = 3;
-        if ( Player.I.SelectedLevelsMode == Player.LevelsModeType.kOriginLevels ) // если да, то обычные уровни
+        if ( Player.I.SelectedLevelsMode == LevelsModeEnum.classicLevels ) // если да, то обычные уровни
         { 
 		levelNumber.text = Player.Instance.CurrentLevel.ToString();
         }
@@ -53,7 +53,7 @@ public class TimerPanel : wqLocalSingletonBehaviour<TimerPanel> {
 			yield return new WaitForSeconds( 0.2f );
 
             float curDTime = 0.2f * AppTimer.Instance.gameTimeScale;
-            if (Player.Instance.SelectedGameMode == Player.GameModeType.kTimeManager)
+            if (Player.Instance.SelectedGameMode == GameMode.classicMode)
             {
                 curDTime = 0.2f * AppTimer.Instance.gameTimeScale;
             }

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>Broken until restored; then it shows whole.</summary>
+	public class Altar : BaseBuilding {
+		[HideInInspector]
+		public bool isRestored;
+
+		public override void Init(ObjectType objType) {
+			base.Init(objType);
+			spriteObject.SetSprite(objectsAtlas, "altar_broken");
+		}
+
+		public void Restore() {
+			spriteObject.SetSprite(objectsAtlas, "altar");
+			isRestored = true;
+		}
+	}
+}

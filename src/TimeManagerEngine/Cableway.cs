@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>Broken until restored; then it shows whole.</summary>
+	public class Cableway : BaseBuilding {
+		[HideInInspector]
+		public bool isRestore;
+
+		public override void Init(ObjectType objType) {
+			base.Init(objType);
+			spriteObject.SetSprite(objectsAtlas, "cableway_broken");
+		}
+
+		public void Restore() {
+			spriteObject.SetSprite(objectsAtlas, "cableway");
+			isRestore = true;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>Broken until restored; then it shows whole.</summary>
+	public class DeadTree : BaseBuilding {
+		[HideInInspector]
+		public bool isRestored;
+
+		public override void Init(ObjectType objType) {
+			base.Init(objType);
+			spriteObject.SetSprite(objectsAtlas, "dead_tree_broken");
+		}
+
+		public void Restore() {
+			spriteObject.SetSprite(objectsAtlas, "dead_tree");
+			isRestored = true;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace TimeManagerEngine
+{
+	/// <summary>Environment decorations; a drawn one is named "Env_" and its sprite's name.</summary>
+	public enum EnvironmentType
+	{
+		kNone = 0,
+		Env_obst_dragon = 83
+	}
+}

@@ -1,0 +1,30 @@
+namespace TimeManagerEngine
+{
+	/// <summary>A garden tree: planted on its bed, then grown into a tree with water a fireman brings.</summary>
+	public class GardenTree : BaseBuilding
+	{
+		public enum State
+		{
+			bed,
+			seedbed,
+			tree
+		}
+
+		public State state;
+
+		public override void Init (ObjectType objType)
+		{
+			base.Init(objType);
+			spriteObject.SetSprite(objectsAtlas, "garden_tree_" + state);
+		}
+
+		public void Grow ()
+		{
+			if (state != State.tree)
+			{
+				state++;
+			}
+			spriteObject.SetSprite(objectsAtlas, "garden_tree_" + state);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using System;
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>The map of levels: its buttons' number colours, and the event that refreshes every button.</summary>
+	public class MetaMapManager : wqLocalSingletonBehaviour<MetaMapManager>
+	{
+		public Color DisableNumberColor = new Color(0.5f, 0.5f, 0.5f);
+		public Color EnableNumberColor = Color.white;
+
+		public event Action OnMapButtonUpdate;
+
+		public void UpdateButtons ()
+		{
+			if (OnMapButtonUpdate != null)
+			{
+				OnMapButtonUpdate();
+			}
+		}
+
+		/// <summary>Plays the level selected on the map.</summary>
+		public void OnButtonPlay_Click ()
+		{
+			Player.I.NextScene = "Game_temp";
+			Application.LoadLevel("Loader");
+		}
+	}
+}

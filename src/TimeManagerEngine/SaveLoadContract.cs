@@ -1,0 +1,8 @@
+namespace TimeManagerEngine
+{
+	/// <summary>Names the save-game types of the map objects.</summary>
+	public static class SaveLoadContract
+	{
+		public static class Types { }
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>One sketch of the art gallery.</summary>
+	public class Sketche : MonoBehaviour
+	{
+		public GameObject picture;
+
+		public void OpenSketch ()
+		{
+			gameObject.SetActive(true);
+			if (picture != null)
+			{
+				picture.SetActive(true);
+			}
+		}
+
+		public void CloseSketch ()
+		{
+			if (picture != null)
+			{
+				picture.SetActive(false);
+			}
+		}
+
+		public void DeactivateGO ()
+		{
+			CloseSketch();
+			gameObject.SetActive(false);
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System.Linq;
+using UnityEngine;
+
+namespace TimeManagerEngine
+{
+	/// <summary>Launches the tutorial of the main level in play, when tutorials are on, once the game time runs.</summary>
+	public class TutorialsManager : wqLocalSingletonBehaviour<TutorialsManager>
+	{
+		TutorialImplementation current;
+
+		public bool HasImplementationForLevel (int level)
+		{
+			return Implementations.Any(a => a.level == level);
+		}
+
+		TutorialImplementation[] Implementations { get { return GetComponentsInChildren<TutorialImplementation>(true); } }
+
+		void Start ()
+		{
+			AppTimer.I.event_GameTimeScaleChanged += HandleTimeScaleChanged;
+		}
+
+		public override void DoDestroy ()
+		{
+			if (AppTimer.I != null)
+			{
+				AppTimer.I.event_GameTimeScaleChanged -= HandleTimeScaleChanged;
+			}
+			base.DoDestroy();
+		}
+
+		void HandleTimeScaleChanged (float scale)
+		{
+			if (scale <= 0 || current != null || !Player.I.TutorialEnabled || Player.I.SelectedLevelsMode != LevelsModeEnum.classicLevels)
+			{
+				return;
+			}
+			current = Implementations.FirstOrDefault(a => a.level == Player.I.CurrentLevel);
+			if (current != null)
+			{
+				current.gameObject.SetActive(true);
+				current.Launch();
+			}
+		}
+	}
+}

@@ -1,0 +1,126 @@
+// Stand-in for the Unity engine (not the real engine): time, application, camera, input, logging, attributes and yield instructions.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime { get; internal set; } = Engine.FrameTime;
+        public static float time { get; internal set; }
+    }
+
+    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+
+    public static class Application
+    {
+        static string dataPath;
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        /// <summary>The save folder: GAME_DATA_PATH when set, else a folder in the user's local data; the tests move it.</summary>
+        public static string persistentDataPath
+        {
+            get
+            {
+                var path = dataPath ?? Environment.GetEnvironmentVariable("GAME_DATA_PATH")
+                    ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "time-manager-game");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+            set { dataPath = value; }
+        }
+        public static int loadedLevel { get { return Engine.SceneIndex; } }
+        public static string loadedLevelName { get { return Engine.SceneName; } }
+        public static void LoadLevel(string name) { Engine.RequestLoad(name); }
+        public static void LoadLevel(int index) { Engine.RequestLoad(Engine.SceneAt(index)); }
+        public static void Quit() { Engine.QuitRequested = true; }
+    }
+
+    public sealed class Camera : Behaviour
+    {
+        public float aspect { get; set; } = 16f / 9f;
+        public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
+    }
+
+    public static class Debug
+    {
+        /// <summary>Where the log goes; the start program and tests may redirect it.</summary>
+        public static TextWriter Output = Console.Out;
+        public static void Log(object message) { Output.WriteLine(message); }
+        public static void LogWarning(object message) { Output.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
+    }
+
+    public enum KeyCode { None = 0, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+
+    public static class Input
+    {
+        internal static readonly HashSet<KeyCode> heldKeys = new HashSet<KeyCode>();
+        /// <summary>Presses or releases a key, as the player's keyboard would.</summary>
+        public static void SetKey(KeyCode key, bool held) { if (held) heldKeys.Add(key); else heldKeys.Remove(key); }
+        public static bool GetKey(KeyCode key) { return heldKeys.Contains(key); }
+    }
+
+    public enum CursorMode { Auto, ForceSoftware }
+    public static class Cursor
+    {
+        public static Texture2D current { get; private set; }
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { current = texture; }
+    }
+
+    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52 }
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
+    public class YieldInstruction { }
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal System.Collections.IEnumerator routine;
+        internal MonoBehaviour owner;
+        internal string methodName;
+        internal bool done;
+        internal int yieldFrame;
+        internal float resumeTime;
+        internal Coroutine waitFor;
+    }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+    public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+    /// <summary>Reads file:// addresses at once; there is no network here.</summary>
+    public class WWW : IDisposable
+    {
+        readonly byte[] data;
+        public WWW(string url)
+        {
+            this.url = url;
+            try { data = File.ReadAllBytes(url.StartsWith("file://") ? url.Substring(7) : url); }
+            catch (Exception e) { error = e.Message; data = new byte[0]; }
+        }
+        public string url { get; }
+        public string error { get; }
+        public bool isDone { get { return true; } }
+        public byte[] bytes { get { return data; } }
+        public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
+        public Texture2D texture { get { var t = new Texture2D(2, 2, TextureFormat.RGBA32, false); t.LoadImage(data); return t; } }
+        public void Dispose() { }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
+    [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
+    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
+    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public Type m_Type0, m_Type1;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+    }
+}

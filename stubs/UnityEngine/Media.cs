@@ -1,0 +1,248 @@
+// Stand-in for the Unity engine (not the real engine): animation, sound, particles, rendering and physics parts.
+// Nothing is drawn or heard: each part keeps its state and "plays" for the length of its clip in game time.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public sealed class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+    }
+
+    public sealed class Animation : Behaviour
+    {
+        public AnimationClip clip;
+        public List<AnimationClip> clips = new List<AnimationClip>();
+        [NoClone] string playing;
+        [NoClone] float endTime;
+        public string PlayingClip { get { return isPlaying ? playing : null; } }
+        public bool isPlaying { get { return playing != null && Time.time < endTime; } }
+        public bool Play() { return clip != null && Play(clip.name); }
+        public bool Play(string animation)
+        {
+            var c = clip != null && clip.name == animation ? clip : clips.FirstOrDefault(x => x.name == animation);
+            if (c == null) return false;
+            playing = c.name;
+            endTime = Time.time + c.length;
+            return true;
+        }
+        public void Stop() { playing = null; }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public int fullPathHash { get; internal set; }
+        public float normalizedTime { get; internal set; }
+    }
+
+    public class Animator : Behaviour
+    {
+        [NoClone] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [NoClone] readonly List<string> triggers = new List<string>();
+        [NoClone] float stateStart;
+        public float speed { get; set; } = 1;
+        public string CurrentState { get; private set; }
+        /// <summary>The triggers set so far, in order.</summary>
+        public IReadOnlyList<string> Triggers { get { return triggers; } }
+        public void SetBool(string name, bool value) { bools[name] = value; }
+        public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
+        public void SetTrigger(string name) { triggers.Add(name); }
+        public void ResetTrigger(string name) { triggers.Remove(name); }
+        public void Play(string stateName) { CurrentState = stateName; stateStart = Time.time; }
+        public void Play(int stateNameHash, int layer, float normalizedTime)
+        {
+            CurrentState = states.TryGetValue(stateNameHash, out var n) ? n : null;
+            stateStart = Time.time - normalizedTime;
+        }
+        static readonly Dictionary<int, string> states = new Dictionary<int, string>();
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            int hash = CurrentState == null ? 0 : CurrentState.GetHashCode();
+            if (CurrentState != null) states[hash] = CurrentState;
+            return new AnimatorStateInfo { fullPathHash = hash, normalizedTime = Time.time - stateStart };
+        }
+    }
+
+    public sealed class AudioClip : Object
+    {
+        public float length { get; private set; }
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
+        {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        [NoClone] float startTime = float.NegativeInfinity;
+        [NoClone] bool playing;
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1;
+        public bool mute { get; set; }
+        public bool isPlaying { get { return playing && clip != null && (loop || Time.time < startTime + clip.length); } }
+        public void Play() { playing = true; startTime = Time.time; }
+        public void Stop() { playing = false; }
+    }
+
+    public sealed class AudioListener : Behaviour { }
+
+    public sealed class ParticleSystem : Component
+    {
+        [NoClone] float endTime = float.NegativeInfinity;
+        public float duration { get; set; } = 1;
+        public bool loop { get; set; }
+        public float startRotation { get; set; }
+        public bool isPlaying { get { return loop ? endTime == float.PositiveInfinity : Time.time < endTime; } }
+        public void Play() { endTime = loop ? float.PositiveInfinity : Time.time + duration; }
+        public void Stop() { endTime = float.NegativeInfinity; }
+    }
+
+    public class Renderer : Component
+    {
+        [NoClone] Material instance;
+        public bool enabled { get; set; } = true;
+        public Material sharedMaterial { get; set; }
+        public Material material
+        {
+            get
+            {
+                if (instance == null) instance = sharedMaterial == null ? new Material((Shader)null) : new Material(sharedMaterial);
+                return instance;
+            }
+            set { instance = value; sharedMaterial = value; }
+        }
+    }
+    public class MeshRenderer : Renderer { }
+    public sealed class SpriteRenderer : Renderer { public Sprite sprite { get; set; } }
+
+    public class Shader : Object
+    {
+        static readonly string[] builtIn = { "Standard", "Sprites/Default", "Unlit/Texture", "Unlit/Transparent", "Hidden/Post FX/Uber Shader", "Hidden/Post FX/Bloom", "Hidden/Post FX/Blit" };
+        static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
+        public static Shader Find(string name) { return builtIn.Contains(name) ? new Shader { name = name } : null; }
+        public static int PropertyToID(string name)
+        {
+            lock (ids) { if (!ids.TryGetValue(name, out var id)) ids[name] = id = ids.Count + 1; return id; }
+        }
+    }
+
+    public class Material : Object
+    {
+        [NoClone] readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+        public Shader shader { get; set; }
+        public Texture mainTexture { get; set; }
+        public Color color { get; set; } = Color.white;
+        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
+        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; floats = new Dictionary<int, float>(source.floats); }
+        public void SetFloat(int nameID, float value) { floats[nameID] = value; }
+        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
+        public float GetFloat(int nameID) { return floats.TryGetValue(nameID, out var v) ? v : 0; }
+        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; }
+        public virtual int height { get; set; }
+    }
+    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public sealed class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
+        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) { this.width = width; this.height = height; }
+        /// <summary>Takes the size from a PNG's header; other data is refused, as Unity refuses what it can't decode.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            byte[] signature = { 137, 80, 78, 71, 13, 10, 26, 10 };
+            if (data == null || data.Length < 24 || !data.Take(8).SequenceEqual(signature)) { width = height = 8; return false; }
+            width = data[16] << 24 | data[17] << 16 | data[18] << 8 | data[19];
+            height = data[20] << 24 | data[21] << 16 | data[22] << 8 | data[23];
+            return true;
+        }
+    }
+    public class RenderTexture : Texture
+    {
+        /// <summary>What the last blit drew here, and through which material.</summary>
+        public Texture blitSource; public Material blitMaterial;
+    }
+    public static class Graphics
+    {
+        public static void Blit(Texture source, RenderTexture dest, Material mat)
+        {
+            if (dest == null) return;
+            dest.blitSource = source;
+            dest.blitMaterial = mat;
+        }
+    }
+
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+    }
+
+    public sealed class Mesh : Object
+    {
+        Vector3[] verts = new Vector3[0];
+        Vector2[] uvs = new Vector2[0];
+        public Vector3[] vertices { get { return (Vector3[])verts.Clone(); } set { verts = (Vector3[])value.Clone(); } }
+        public Vector2[] uv { get { return (Vector2[])uvs.Clone(); } set { uvs = (Vector2[])value.Clone(); } }
+        public Vector3[] normals { get; set; }
+        public Vector4[] tangents { get; set; }
+        public Color32[] colors32 { get; set; }
+        public int[] triangles { get; set; }
+        public Bounds bounds { get; set; }
+        public int vertexCount { get { return verts.Length; } }
+        public void Clear() { verts = new Vector3[0]; uvs = new Vector2[0]; normals = null; tangents = null; colors32 = null; triangles = null; }
+        public void MarkDynamic() { }
+    }
+    public sealed class MeshFilter : Component
+    {
+        public Mesh mesh { get; set; }
+        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+    }
+
+    public class Collider : Component { public bool enabled { get; set; } = true; }
+    public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
+    public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
+
+    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public class Rigidbody : Component
+    {
+        public Vector3 angularVelocity { get; set; }
+        public float maxAngularVelocity { get; set; } = 7;
+        /// <summary>Angular acceleration applied for one physics step of the frame's length.</summary>
+        public void AddRelativeTorque(Vector3 torque, ForceMode mode)
+        {
+            var v = angularVelocity + transform.rotation * torque * Time.deltaTime;
+            angularVelocity = v.magnitude > maxAngularVelocity ? v.normalized * maxAngularVelocity : v;
+        }
+    }
+
+    public struct UILineInfo { public int startCharIdx; public float height; }
+    public sealed class TextGenerator
+    {
+        readonly List<UILineInfo> lineList = new List<UILineInfo>();
+        public IList<UILineInfo> lines { get { return lineList; } }
+        public int lineCount { get { return lineList.Count; } }
+        /// <summary>Breaks the text into lines of at most that many characters, at spaces where it can.</summary>
+        internal void Populate(string text, int charsPerLine)
+        {
+            lineList.Clear();
+            int start = 0;
+            text = text ?? "";
+            do
+            {
+                lineList.Add(new UILineInfo { startCharIdx = start });
+                if (text.Length - start <= charsPerLine) break;
+                int cut = text.LastIndexOf(' ', start + charsPerLine, charsPerLine);
+                start = cut > start ? cut + 1 : start + charsPerLine;
+            } while (start < text.Length);
+        }
+    }
+}

@@ -1,0 +1,95 @@
+// Stand-in for the Unity engine (not the real engine): UI, events, scene manager, pointer events and post-processing types.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) { listeners.Add(call); }
+        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
+        public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : MonoBehaviour
+    {
+        readonly TextGenerator generator = new TextGenerator();
+        public virtual string text { get; set; } = "";
+        public virtual Color color { get; set; } = Color.black;
+        /// <summary>How many characters fit on a line of this text box.</summary>
+        public int charsPerLine = 40;
+        public TextGenerator cachedTextGenerator { get { generator.Populate(text, charsPerLine); return generator; } }
+    }
+
+    public class Image : MonoBehaviour
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Button : MonoBehaviour
+    {
+        public bool interactable { get; set; } = true;
+        public Events.UnityEvent onClick { get; } = new Events.UnityEvent();
+    }
+
+    public sealed class Canvas : Behaviour
+    {
+        /// <summary>Text lines are laid out when they are asked for, so there is nothing left to do here.</summary>
+        public static void ForceUpdateCanvases() { }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() { return new Scene { name = Engine.SceneName, buildIndex = Engine.SceneIndex }; }
+        public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
+    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public class PointerEventData
+    {
+        public Vector2 position;
+    }
+}
+
+namespace UnityEngine.PostProcessing
+{
+    public class PostProcessingProfile : ScriptableObject { }
+    public class PostProcessingBehaviour : MonoBehaviour { public PostProcessingProfile profile; }
+    public static class GraphicsUtils
+    {
+        public static void Destroy(Object obj) { Object.Destroy(obj); }
+    }
+}
+
+namespace UnityEngine.Rendering { internal static class Placeholder { } }
+namespace UnityEngine.SocialPlatforms { internal static class Placeholder { } }
