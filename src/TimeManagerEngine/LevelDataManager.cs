@@ -9,7 +9,8 @@ namespace TimeManagerEngine
 	/// <summary>
 	/// Reads the level Player holds from StreamingAssets/Levels (level_01.json, bonus_01.json for bonus
 	/// levels, or LevelFile when set) and builds it: grid, environment, background, path graph, map objects
-	/// with their units, tasks and star times, starting resources, enemies and boosts.
+	/// with their units, tasks and star times, starting resources, enemies and boosts. The game time stays
+	/// stopped until the player starts the level.
 	/// </summary>
 	public class LevelDataManager : wqLocalSingletonBehaviour<LevelDataManager>
 	{
@@ -34,6 +35,7 @@ namespace TimeManagerEngine
 			bool bonus = Player.I.SelectedLevelsMode == LevelsModeEnum.bonusLevels;
 			var path = LevelFile ?? PathFor(bonus, bonus ? Player.I.CurrentLevelBonus : Player.I.CurrentLevel);
 			data = File.Exists(path) ? Read(path) : new LevelData();
+			AppTimer.I.gameTimeScale = 0f;
 			Build();
 		}
 

@@ -73,13 +73,13 @@ namespace UnityEngine
         /// <summary>Builds objects the way a scene or Instantiate does: every field first, then Awake and OnEnable.</summary>
         public static T Build<T>(Func<T> build)
         {
-            if (deferred != null) return build();
+            var outer = deferred;
             deferred = new List<MonoBehaviour>();
             try { return build(); }
             finally
             {
                 var pending = deferred;
-                deferred = null;
+                deferred = outer;
                 foreach (var mb in pending) Refresh(mb);
             }
         }
@@ -200,8 +200,9 @@ namespace UnityEngine
             {
                 case GameObject go:
                     foreach (var child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-                    foreach (var c in go.components.ToList()) DestroyNow(c);
+                    foreach (var c in go.components.Where(c => !(c is Transform)).ToList()) DestroyNow(c);
                     go.transform.parentTransform?.children.Remove(go.transform);
+                    go.transform.isDestroyed = true;
                     go.isDestroyed = true;
                     objects.Remove(go);
                     break;
@@ -274,9 +275,11 @@ namespace UnityEngine
                 return;
             }
             foreach (var go in objects.Where(o => o.transform.parent == null && !o.keepOnLoad).ToList()) DestroyNow(go);
+            bool first = SceneName == "";
             SceneName = name;
             Build(() => { build(); return 0; });
-            foreach (var mb in behaviours.ToList())
+            if (!first)
+                foreach (var mb in behaviours.ToList())
                 if (mb.awoken && !mb.isDestroyed && !Send(mb, "OnLevelWasLoaded")) Send(mb, "OnLevelWasLoaded", SceneIndex);
         }
 

@@ -179,6 +179,7 @@ public class tk2dSprite : tk2dBaseSprite
     protected override int GetCurrentVertexCount() { return CurrentSprite == null ? 0 : CurrentSprite.positions.Length; }
 }
 
+[RequireComponent(typeof(MeshRenderer), typeof(MeshFilter))]
 public class tk2dTextMesh : MonoBehaviour
 {
     [SerializeField] string _text = "";

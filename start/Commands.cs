@@ -1,0 +1,145 @@
+// The typed commands of the start program, and what it prints of the game: what a player would see.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace GameStart
+{
+    using TimeManagerEngine;
+
+    public class Commands
+    {
+        readonly TextWriter output;
+
+        public Commands(TextWriter output) { this.output = output; }
+
+        /// <summary>Runs one command line; false when the player quits.</summary>
+        public bool Execute(string line)
+        {
+            var words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0) return true;
+            try
+            {
+                switch (words[0])
+                {
+                    case "quit": return false;
+                    case "show": Show(); return true;
+                    case "wait":
+                        float seconds;
+                        if (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) { output.WriteLine("usage: wait <seconds>"); return true; }
+                        Engine.Run(seconds);
+                        break;
+                    case "load":
+                        if (words.Length < 2 || !Engine.Scenes.Contains(words[1])) { output.WriteLine("unknown scene; scenes: " + string.Join(", ", Engine.Scenes)); return true; }
+                        Engine.LoadScene(words[1]);
+                        Engine.Step();
+                        break;
+                    case "click": Click(words); break;
+                    case "call": Call(words); break;
+                    default: output.WriteLine("unknown command '" + words[0] + "'; commands: show, click, call, wait, load, quit"); return true;
+                }
+            }
+            catch (Exception e)
+            {
+                output.WriteLine("error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+            }
+            if (Engine.QuitRequested) { output.WriteLine("The game quits."); return false; }
+            output.WriteLine("[" + Engine.SceneName + "]");
+            return true;
+        }
+
+        /// <summary>The live object of that name, active ones first.</summary>
+        public static GameObject Find(string name)
+        {
+            var all = Engine.AllObjects();
+            return all.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? all.FirstOrDefault(o => o.name == name)
+                ?? all.FirstOrDefault(o => string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase) && o.activeInHierarchy);
+        }
+
+        void Click(string[] words)
+        {
+            if (words.Length < 2) { output.WriteLine("usage: click <object>"); return; }
+            var go = Find(words[1]);
+            var item = go != null ? go.GetComponent<tk2dUIItem>() : null;
+            if (item == null) { output.WriteLine("no clickable object '" + words[1] + "'"); return; }
+            if (!item.isActiveAndEnabled) { output.WriteLine(words[1] + " can't be clicked now"); return; }
+            item.SimulateClick();
+            Engine.Step();
+        }
+
+        void Call(string[] words)
+        {
+            if (words.Length < 3) { output.WriteLine("usage: call <object> <method> [args]"); return; }
+            var go = Find(words[1]);
+            if (go == null) { output.WriteLine("no object '" + words[1] + "'"); return; }
+            var args = words.Skip(3).ToArray();
+            foreach (var mb in go.GetComponents<MonoBehaviour>())
+            {
+                var method = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(m => m.Name == words[2] && m.GetParameters().Length == args.Length);
+                if (method == null) continue;
+                var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
+                method.Invoke(mb, values);
+                Engine.Step();
+                return;
+            }
+            output.WriteLine("no method '" + words[2] + "' with " + args.Length + " argument(s) on " + words[1]);
+        }
+
+        static object Convert(string arg, Type type)
+        {
+            if (type == typeof(string)) return arg;
+            if (type == typeof(int)) return int.Parse(arg, CultureInfo.InvariantCulture);
+            if (type == typeof(float)) return float.Parse(arg, CultureInfo.InvariantCulture);
+            if (type == typeof(bool)) return bool.Parse(arg);
+            if (type.IsEnum) return Enum.Parse(type, arg, true);
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                var go = Find(arg);
+                var c = go != null ? go.GetComponent(type) : null;
+                if (c == null) throw new ArgumentException("no " + type.Name + " on '" + arg + "'");
+                return c;
+            }
+            if (type == typeof(GameObject)) return Find(arg) ?? throw new ArgumentException("no object '" + arg + "'");
+            throw new ArgumentException("can't pass '" + arg + "' as " + type.Name);
+        }
+
+        public void Show()
+        {
+            output.WriteLine("Scene: " + Engine.SceneName);
+            var windows = UnityEngine.Object.FindObjectsOfType<wqWindowManager>().SelectMany(w => w.OpenWindows).Select(w => w.name).ToList();
+            output.WriteLine("Windows: " + (windows.Count == 0 ? "none" : string.Join(", ", windows)));
+            var audio = AudioManager.I;
+            var music = audio != null ? audio.GetComponents<AudioSource>().FirstOrDefault() : null;
+            if (music != null && music.isPlaying) output.WriteLine("Music: " + music.clip.name + " at volume " + music.volume.ToString("0.00", CultureInfo.InvariantCulture));
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
+                if (!string.IsNullOrEmpty(text.text) && text.GetComponent<MeshRenderer>().enabled) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+                if (text.enabled && !string.IsNullOrEmpty(text.text)) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
+            if (Engine.SceneName == "Game_temp") ShowLevel();
+        }
+
+        void ShowLevel()
+        {
+            var player = Player.I;
+            var res = player.ResourcesHave;
+            output.WriteLine("Resources: food " + res.food + ", wood " + res.wood + ", stone " + res.stone + ", gem " + res.gem
+                + "; units: workers " + res.worker + ", firemen " + res.fireman + ", wizards " + res.wizard + ", humorists " + res.humorist);
+            var tasks = TaskManager.I;
+            if (tasks != null)
+                for (int i = 0; i < tasks.taskType.Length; i++)
+                    output.WriteLine("Task " + LocalizationManager.GetLocalizedString(GameConsts.TaskToString(tasks.taskType[i])) + ": " + tasks.taskHaveAmount[i] + "/" + tasks.taskAmount[i] + (tasks.IsTaskMet(i) ? " (met)" : ""));
+            output.WriteLine("Stars: " + player.currStarsAmount + "; game time " + (AppTimer.I.gameTimeScale > 0 ? "running" : "stopped"));
+            foreach (var house in ObjectsManager.I.Houses)
+                foreach (var unit in house.workers)
+                    output.WriteLine("Unit " + unit.name + " of " + house.name + ": " + unit.State);
+            var queued = ActionsQueueManager.I.Queue.Select(a => a.action + " " + a.obj.name).ToList();
+            if (queued.Count > 0) output.WriteLine("Queued: " + string.Join(", ", queued));
+            output.WriteLine("Map objects: " + string.Join(", ", ObjectsManager.I.objectsList.OfType<BaseMapObject>().Where(o => o != null && !o.IsDeInited).Select(o => o.name)));
+        }
+    }
+}

@@ -1,0 +1,159 @@
+// The scenes of the game as the engine's scene files would hold them, built from the game's real classes.
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using static GameStart.Kit;
+
+namespace GameStart
+{
+    using TimeManagerEngine;
+
+    public static partial class Scenes
+    {
+        public static void Register()
+        {
+            Engine.RegisterScene("MainMenu", MainMenu);
+            Engine.RegisterScene("Loader", Loader);
+            RegisterMapScenes();
+            RegisterGameScene();
+        }
+
+        /// <summary>The global objects the first scene makes; they stay across loads.</summary>
+        static void Globals()
+        {
+            if (Player.I != null) return;
+            var go = Obj("Globals");
+            go.AddComponent<Player>();
+            var settings = go.AddComponent<ProjectSettings>();
+            settings.copyright = "(c) The game's makers. All rights reserved.";
+            settings.cursorTexture = new Texture2D(32, 32);
+            go.AddComponent<AppTimer>();
+            var audio = go.AddComponent<AudioManager>();
+            Set(audio, "soundAudioClipEntities", new[]
+            {
+                AudioClipId.sound_btn_click, AudioClipId.sound_achievement_earn, AudioClipId.sound_bonus_ready, AudioClipId.sound_clocking,
+                AudioClipId.sound_fireman_horn, AudioClipId.sound_fireman_water, AudioClipId.sound_firework, AudioClipId.sound_mission_completed,
+                AudioClipId.sound_portal, AudioClipId.sound_produce_crystal, AudioClipId.sound_produce_food, AudioClipId.sound_produce_stone,
+                AudioClipId.sound_produce_wood, AudioClipId.sound_task_completed, AudioClipId.sound_well,
+            }.Select(id => Entry(id, 1f)).ToList());
+            audio.musicAudioClipEntities = new[] { AudioClipId.music_main_menu, AudioClipId.music_comics, AudioClipId.music_game_01 }
+                .Select(id => Entry(id, 60f)).ToList();
+            Set(audio, "gameMusicIds", new List<AudioClipId> { AudioClipId.music_game_01 });
+        }
+
+        static AudioClipEntity Entry(AudioClipId id, float seconds)
+        {
+            var entry = new AudioClipEntity();
+            Set(entry, "id", id);
+            Set(entry, "targetAudioClip", Clip(id.ToString(), seconds));
+            return entry;
+        }
+
+        /// <summary>The window manager of a scene, which the windows of several scenes reach as the single one.</summary>
+        static wqWindowManager Windows()
+        {
+            var manager = Make<wqWindowManager>("Windows");
+            manager.gameObject.AddComponent<wqSingleWindowManager>().wndManager = manager;
+            return manager;
+        }
+
+        static void Loader()
+        {
+            Camera();
+            Make<TimeManagerEngine.Loader>("Loader");
+        }
+
+        static void MainMenu()
+        {
+            Globals();
+            Camera();
+            var root = Obj("MainMenu");
+            var menu = root.AddComponent<MainMenuManager>();
+            var windows = Windows();
+            menu.windowManager = windows;
+            var shadow = Make<tk2dSprite>("Shadow", root, false);
+            Set(menu, "shadowScene", shadow);
+            Set(menu, "exitButton", Button("Quit", root, menu, "OnButtonQuit_Click").gameObject);
+            Set(menu, "trophyButton", Button("Trophies", root, menu, "OpenAchievementsPanel").gameObject);
+            Set(menu, "profilesButton", Button("Profiles", root, menu, "OpenPlayerPanel").gameObject);
+            Button("Play", root, menu, "MoveToMap");
+            Button("Settings", root, menu, "OpenSettingsPanel");
+            Button("Extras", root, menu, "OnBtnExtrasClick");
+            var welcome = Obj("WelcomeLabel", root);
+            welcome.AddComponent<WelcomeLabel>().label = Text("WelcomeName", welcome);
+            Set(menu, "welcomeLabel", welcome);
+            Set(menu, "gameNameText", Text("GameName", root, LocalizationManager.GetLocalizedString("game_name")).gameObject);
+            var copyright = Obj("Copyright", root).AddComponent<CopyrightText>();
+            copyright.copyrightText = Text("CopyrightLabel", copyright.gameObject);
+
+            var newPlayer = Window<NewPlayerPanel>(windows);
+            Set(newPlayer, "nameInput", Make<tk2dUITextInput>("NameInput", newPlayer.gameObject));
+            Set(newPlayer, "cancelButton", Make<tk2dSpriteButton>("Cancel", newPlayer.gameObject));
+            Button("NewPlayerOk", newPlayer.gameObject, newPlayer, "OnButtonOk_Clicked");
+
+            var message = Window<MessagePanel>(windows);
+            Set(message, "textTitle", Text("MessageTitle", message.gameObject));
+            Set(message, "textBody", Text("MessageBody", message.gameObject));
+            Confirm(windows);
+
+            var players = Window<PlayersPanel>(windows);
+            players.playersElements = new List<tk2dTextMesh>();
+            players.elementsBorders = new List<GameObject>();
+            for (int i = 1; i <= 3; i++)
+            {
+                var label = Text("PlayerName" + i, players.gameObject);
+                label.gameObject.AddComponent<tk2dUIItem>();
+                players.playersElements.Add(label);
+                players.elementsBorders.Add(Obj("PlayerBorder" + i, players.gameObject));
+            }
+            Set(players, "buttonNew", Make<tk2dSpriteButton>("NewPlayer", players.gameObject));
+            Set(players, "buttonDelete", Make<tk2dSpriteButton>("DeletePlayer", players.gameObject));
+
+            Settings(windows);
+            var achievements = Window<AchievementsPanel>(windows);
+            var description = Make<AchievementDescription>("AchievementDescription", achievements.gameObject);
+            description.titleLabel = Text("AchievementTitle", description.gameObject);
+            description.bodyLabel = Text("AchievementBody", description.gameObject);
+            description.panel = Obj("AchievementPanel", description.gameObject, false);
+            foreach (AchievementType type in System.Enum.GetValues(typeof(AchievementType)))
+            {
+                var element = Make<AchievementElement>("Trophy_" + type, achievements.gameObject);
+                element.type = type;
+                element.trophieAtlas = Atlas;
+                element.trophieSprite = element.gameObject.AddComponent<tk2dSprite>();
+            }
+            var extras = Window<ExtrasPanel>(windows);
+            extras.StrategyGuideWindow = null;
+            Window<MusicPanel>(windows);
+            Window<ArtPanel>(windows);
+            Window<CreditsPanel>(windows);
+            Fill(Engine.AllObjects().Where(o => o.transform.parent == null));
+        }
+
+        static ConfirmPanel Confirm(wqWindowManager windows)
+        {
+            var confirm = Window<ConfirmPanel>(windows);
+            Set(confirm, "textTitle", Text("ConfirmTitle", confirm.gameObject));
+            Set(confirm, "textBody", Text("ConfirmBody", confirm.gameObject));
+            return confirm;
+        }
+
+        static SettingsPanel Settings(wqWindowManager windows)
+        {
+            var settings = Window<SettingsPanel>(windows);
+            var go = settings.gameObject;
+            settings.soundButton = Make<tk2dSpriteButton>("SoundButton", go);
+            settings.musicButton = Make<tk2dSpriteButton>("MusicButton", go);
+            settings.soundSlider = Make<tk2dUIScrollbar>("SoundSlider", go);
+            settings.musicSlider = Make<tk2dUIScrollbar>("MusicSlider", go);
+            settings.fullScreenToggle = Make<tk2dUIToggleButton>("FullscreenToggle", go);
+            settings.systemCursorToggle = Make<tk2dUIToggleButton>("SystemCursorToggle", go);
+            settings.SoundFill = Make<TimeManagerEngine.tk2dFilledSprite>("SoundFill", go);
+            settings.MusicFill = Make<TimeManagerEngine.tk2dFilledSprite>("MusicFill", go);
+            var mode = Window<ModePanel>(windows);
+            mode.ClassicModeCheckIcon = Obj("ClassicModeCheck", mode.gameObject);
+            mode.EasyModeCheckIcon = Obj("EasyModeCheck", mode.gameObject);
+            return settings;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+// Starts the game as the start program does, on a fresh engine and a temporary save folder, and runs its commands.
+using System;
+using System.IO;
+using GameStart;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GameTests
+{
+    public sealed class Play : IDisposable
+    {
+        public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        readonly StringWriter output = new StringWriter();
+        readonly Commands commands;
+
+        public Play(string scene = "MainMenu", bool fresh = true)
+        {
+            Directory.CreateDirectory(DataPath);
+            commands = new Commands(output);
+            Restart(scene);
+        }
+
+        /// <summary>A new process on the same save folder.</summary>
+        public void Restart(string scene = "MainMenu")
+        {
+            Engine.Reset();
+            Application.persistentDataPath = DataPath;
+            Debug.Output = TextWriter.Null;
+            TimeManagerEngine.LevelDataManager.LevelFile = null;
+            Scenes.Register();
+            Engine.LoadScene("MainMenu");
+            Engine.Run(1f);
+            if (scene != "MainMenu") Do("load " + scene);
+        }
+
+        /// <summary>Runs command lines and returns what they printed.</summary>
+        public string Do(params string[] lines)
+        {
+            output.GetStringBuilder().Clear();
+            foreach (var line in lines) commands.Execute(line);
+            Assert.Empty(Engine.Errors);
+            return output.ToString();
+        }
+
+        public string Show() { return Do("show"); }
+
+        public static GameObject Find(string name) { return Commands.Find(name); }
+
+        public static T Get<T>(string name) where T : Component { return Commands.Find(name).GetComponent<T>(); }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            try { Directory.Delete(DataPath, true); } catch (IOException) { }
+        }
+    }
+}
