@@ -29,6 +29,7 @@ namespace GameTests
             Application.persistentDataPath = DataPath;
             Debug.Output = TextWriter.Null;
             TimeManagerEngine.LevelDataManager.LevelFile = null;
+            TimeManagerEngine.AudioManager.PrevScene = TimeManagerEngine.AudioManager.CurrentScene = default;
             Scenes.Register();
             Engine.LoadScene("MainMenu");
             Engine.Run(1f);

@@ -33,7 +33,7 @@ namespace UnityEngine
         /// <summary>Forgets every object and scene: a fresh engine, as a new process would have.</summary>
         public static void Reset()
         {
-            foreach (var go in objects.ToList()) go.isDestroyed = true;
+            foreach (var go in objects.ToList()) { go.isDestroyed = true; foreach (var c in go.components) c.isDestroyed = true; }
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear();
             sceneBuilders.Clear(); sceneOrder.Clear(); Errors.Clear();
             deferred = null; buildingPrefab = 0; pendingScene = null; SceneName = "";
