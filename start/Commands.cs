@@ -121,6 +121,18 @@ namespace GameStart
             foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
                 if (text.enabled && !string.IsNullOrEmpty(text.text)) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
             if (Engine.SceneName == "Game_temp") ShowLevel();
+            if (MetaMapManager.I != null) ShowMap();
+        }
+
+        /// <summary>The open map buttons, as their spot sprites and stars show them; locked ones are counted.</summary>
+        void ShowMap()
+        {
+            var buttons = UnityEngine.Object.FindObjectsOfType<MapLevelButton>();
+            var open = buttons.Where(b => b.buttonSprite.CurrentSprite.name != "1_not_active").ToList();
+            foreach (var b in open)
+                output.WriteLine("  " + b.name + ": " + (b.buttonSprite.CurrentSprite.name == "3_selected" ? "selected" : "open")
+                    + ", stars " + b.stars.Count(s => s.activeSelf));
+            output.WriteLine("  locked levels: " + (buttons.Length - open.Count));
         }
 
         void ShowLevel()

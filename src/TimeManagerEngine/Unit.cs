@@ -34,7 +34,7 @@ namespace TimeManagerEngine
 			get
 			{
 				if (isAtHome) return "at home";
-				if (target == null) return isFree ? "going home" : "idle";
+				if (target == null) return isFree ? "idle" : "going home";
 				return currentAction + " " + target.name + (curRunCoroutine != null ? " (walking)" : " (working)");
 			}
 		}
