@@ -47,6 +47,23 @@ namespace GameTests
 
         public string Show() { return Do("show"); }
 
+        /// <summary>Makes a profile and starts level 1 (or the given level file) up to the running game time.</summary>
+        public void StartLevel(string levelFile = null)
+        {
+            Do("call NameInput set_Text Bob", "click NewPlayerOk");
+            TimeManagerEngine.LevelDataManager.LevelFile = levelFile;
+            Do("load Game_temp");
+            Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick",
+               "click StartOk", "wait 1", "call StartMessage OnButtonOk_Click");
+        }
+
+        /// <summary>Plays level 1 to its finish: food twice, the stone, the mill.</summary>
+        public void PlayLevel1()
+        {
+            Do("wait 13", "click Res_Food(Clone)", "wait 8", "click Obst_Stone01_3", "wait 12", "click Obj_BuildingPlace_4", "wait 15",
+               "click Res_Food(Clone)", "wait 10", "click Res_Food(Clone)", "wait 20");
+        }
+
         public static GameObject Find(string name) { return Commands.Find(name); }
 
         public static T Get<T>(string name) where T : Component { return Commands.Find(name).GetComponent<T>(); }
