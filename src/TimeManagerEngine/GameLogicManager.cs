@@ -15,6 +15,16 @@ namespace TimeManagerEngine
 		public event Action<BaseObject> event_afterObjectCreated;
 		public event Action<BaseObject> event_beforeObjectDestroyed;
 
+		/// <summary>The shown info panel listens to the player's resources, which outlive the level: it closes with the level.</summary>
+		public override void DoDestroy ()
+		{
+			if (InfoPanelManager.I != null)
+			{
+				InfoPanelManager.I.HideInfoPanel();
+			}
+			base.DoDestroy();
+		}
+
 		public void HandleObjectCreated (BaseObject obj)
 		{
 			if (event_afterObjectCreated != null)

@@ -8,7 +8,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; } = Engine.FrameTime;
-        public static float time { get; internal set; }
+        internal static double exactTime;
+        public static float time { get { return (float)exactTime; } }
     }
 
     public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -80,7 +81,7 @@ namespace UnityEngine
         internal string methodName;
         internal bool done;
         internal int yieldFrame;
-        internal float resumeTime;
+        internal double resumeTime;
         internal Coroutine waitFor;
     }
     public sealed class WaitForSeconds : YieldInstruction

@@ -37,7 +37,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); destroyQueue.Clear();
             sceneBuilders.Clear(); sceneOrder.Clear(); Errors.Clear();
             deferred = null; buildingPrefab = 0; pendingScene = null; SceneName = "";
-            FrameCount = 0; Time.time = 0; Time.deltaTime = FrameTime; QuitRequested = false;
+            FrameCount = 0; Time.exactTime = 0; Time.deltaTime = FrameTime; QuitRequested = false;
             Input.heldKeys.Clear();
         }
 
@@ -175,7 +175,7 @@ namespace UnityEngine
             c.waitFor = null;
             switch (c.routine.Current)
             {
-                case WaitForSeconds w: c.resumeTime = Time.time + w.seconds; break;
+                case WaitForSeconds w: c.resumeTime = Time.exactTime + w.seconds; break;
                 case Coroutine inner: c.waitFor = inner; break;
                 case IEnumerator nested: c.waitFor = StartCoroutine(c.owner, nested, null); break;
             }
@@ -184,7 +184,7 @@ namespace UnityEngine
         static bool Ready(Coroutine c)
         {
             if (c.waitFor != null) return c.waitFor.done;
-            return FrameCount > c.yieldFrame && Time.time >= c.resumeTime - 1e-5f;
+            return FrameCount > c.yieldFrame && Time.exactTime >= c.resumeTime - 1e-6;
         }
 
         // ---- destruction ----
@@ -231,7 +231,7 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.deltaTime = FrameTime;
-            Time.time += FrameTime;
+            Time.exactTime += FrameTime;
             var live = behaviours.ToList();
             foreach (var mb in live)
                 if (mb.enabledState && !mb.started && !mb.isDestroyed) { mb.started = true; Send(mb, "Start"); }

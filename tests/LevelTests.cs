@@ -1,0 +1,159 @@
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+    public class LevelTests
+    {
+        [Fact]
+        public void LoadingBuildsTheLevelFromItsFile()
+        {
+            using (var play = new Play())
+            {
+                play.Do("call NameInput set_Text Bob", "click NewPlayerOk", "load Game_temp");
+                Assert.Equal(4, HexGrid.I.GetComponentsInChildren<HexCell>().Length);
+                Assert.Equal("bg_world_1", Background.Instance.backSprite.CurrentSprite.name);
+                var shown = play.Show();
+                Assert.Contains("Map objects: Obj_House01_1, Obj_Farm01_2, Obst_Stone01_3, Obj_BuildingPlace_4", shown);
+                Assert.Contains("Resources: food 5, wood 10, stone 0, gem 0; units: workers 1", shown);
+                Assert.Contains("Task Gather food: 0/10", shown);
+                Assert.Equal(120f, TaskManager.I.endCodtitionAmount03);
+                Assert.Single(ObjectsManager.I.Houses.Single().workers);
+                Assert.Equal(ObjectType.Obj_Mill01, ((BuildingArea)ObjectsManager.I.objectsList[3]).objToBuild);
+                Assert.True(PathGraph.I.GetPoint(4).IsObstaclePoint);
+                Assert.True(LevelDataManager.I.IsBuildingPresent(ObjectType.Obj_Mill01));
+                Assert.False(LevelDataManager.I.IsBuildingPresent(ObjectType.Obj_House02));
+                Assert.Contains("stopped", shown);
+            }
+        }
+
+        [Fact]
+        public void StartPlaysTheDialogueThenTheStartPanelThenTheGame()
+        {
+            using (var play = new Play())
+            {
+                play.Do("call NameInput set_Text Bob", "click NewPlayerOk", "load Game_temp", "wait 2");
+                Assert.Contains("Replica: Welcome, builder!", play.Show());
+                play.Do("call Dialogs OnBtnOkClick");
+                Assert.Contains("Replica: I am ready to help.", play.Show());
+                play.Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick");
+                var shown = play.Show();
+                Assert.Contains("Windows: StartPanel", shown);
+                Assert.Contains("StartTitle: Level 1 goals", shown);
+                Assert.Contains("StartLandName: Green Valley", shown);
+                Assert.Contains("StartTask2: ^cFFFFRemove the stone^cdf9f (1)", shown);
+                Assert.Equal("sp_world01", Play.Get<tk2dSprite>("StartPicture").CurrentSprite.name);
+                Assert.Contains("Music: music_game_01", shown);
+                play.Do("click StartOk", "wait 1");
+                Assert.Contains("Windows: StartMessage", play.Show());
+                Assert.Equal(0f, AppTimer.I.gameTimeScale);
+                play.Do("call StartMessage OnButtonOk_Click");
+                Assert.Equal(1f, AppTimer.I.gameTimeScale);
+            }
+        }
+
+        [Fact]
+        public void TimerTakesAStarAtEachStarTimeInTheTimedModeOnly()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                play.Do("wait 119");
+                Assert.Equal(3, Player.I.currStarsAmount);
+                play.Do("wait 2");
+                Assert.Equal(2, Player.I.currStarsAmount);
+                play.Do("wait 60");
+                Assert.Equal(1, Player.I.currStarsAmount);
+            }
+            using (var play = new Play())
+            {
+                play.Do("call NameInput set_Text Bob", "click NewPlayerOk");
+                Player.I.ChangeGameMode(GameMode.easyMode);
+                play.StartLevel();
+                play.Do("wait 130");
+                Assert.Equal(3, Player.I.currStarsAmount);
+                Assert.False(Play.Find("BoostFreezeTime").activeSelf);
+            }
+        }
+
+        [Fact]
+        public void PlayingToTheFinishKeepsStarsUnlocksAndShowsTheFinish()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                play.PlayLevel1();
+                var shown = play.Show();
+                Assert.Contains("Windows: FinishPanel", shown);
+                Assert.Contains("Task Gather food: 10/0 (met)", shown);
+                Assert.Contains("FinishTitle: Excellent!", shown);
+                Assert.Contains("FinishLevel: Level 1 goals", shown);
+                Assert.True(Play.Find("FinishStar3").activeSelf);
+                Assert.Equal(3, Player.I.levelStars[0]);
+                Assert.Equal(2, Player.I.MaxAvailableLevel);
+                play.Do("call FinishPanel OnButtonContinue_Click", "wait 2");
+                Assert.Equal("MetaMap", Engine.SceneName);
+                Assert.Equal(2, Player.I.CurrentLevel);
+
+                Player.I.MaxAvailableLevel = 5;
+                Player.I.CurrentLevel = 1;
+                Player.I.Save();
+                play.Restart("Game_temp");
+                Assert.Equal(5, Player.I.MaxAvailableLevel);
+                play.Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "click StartOk", "wait 1", "call StartMessage OnButtonOk_Click");
+                play.PlayLevel1();
+                Assert.Equal(5, Player.I.MaxAvailableLevel);
+                play.Do("call FinishPanel OnButtonRestart_Click", "wait 2");
+                Assert.Equal("Game_temp", Engine.SceneName);
+                Assert.Equal(1, Player.I.CurrentLevel);
+            }
+        }
+
+        [Fact]
+        public void PauseContinuesRestartsAndLeavesAfterConfirming()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                play.Do("click Pause");
+                Assert.Contains("Windows: PausePanel", play.Show());
+                Assert.Equal(0f, AppTimer.I.gameTimeScale);
+                play.Do("call PausePanel OnButtonContinue_Click");
+                Assert.Equal(1f, AppTimer.I.gameTimeScale);
+                play.Do("click Pause", "call PausePanel OnButtonSettings_Clicked", "call SettingsPanel OnButtonOk_Clicked");
+                Assert.Contains("Windows: PausePanel", play.Show());
+                play.Do("call PausePanel OnButtonMap_Clicked");
+                Assert.Contains("ConfirmBody: Do you really want to leave the level for the map?", play.Show());
+                play.Do("call ConfirmPanel OnButtonClick_No");
+                Assert.Contains("Windows: PausePanel", play.Show());
+                play.Do("call PausePanel OnButtonRestart_Click", "call ConfirmPanel OnButtonClick_Yes", "wait 2");
+                Assert.Equal("Game_temp", Engine.SceneName);
+                Assert.Contains("Resources: food 5, wood 10", play.Show());
+                play.Do("click Pause", "call PausePanel OnButtonMenu_Clicked", "call ConfirmPanel OnButtonClick_Yes", "wait 2");
+                Assert.Equal("MainMenu", Engine.SceneName);
+            }
+        }
+
+        [Fact]
+        public void TutorialButtonAndModeChangeAskFirstInALevel()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                Assert.True(Play.Find("TutorialButton").activeSelf);
+                play.Do("click TutorialButton", "call ConfirmPanel OnButtonClick_Yes");
+                Assert.False(Player.I.TutorialEnabled);
+                Assert.Equal("Tutorial on", Play.Get<tk2dTextMesh>("TutorialLabel").text);
+                play.Do("click Pause", "call PausePanel OnButtonSettings_Clicked", "call SettingsPanel OnButtonMode_Clicked", "call ModePanel OnFlagEasyClick");
+                Assert.Equal(GameMode.classicMode, Player.I.SelectedGameMode);
+                play.Do("call ModePanel OnBtnOkClick");
+                Assert.Contains("ConfirmBody: The level will be restarted. Change the game mode?", play.Show());
+                play.Do("call ConfirmPanel OnButtonClick_Yes", "wait 2");
+                Assert.Equal(GameMode.easyMode, Player.I.SelectedGameMode);
+                Assert.Equal("Game_temp", Engine.SceneName);
+            }
+        }
+    }
+}
