@@ -331,6 +331,7 @@ namespace GameStart
             obj.spriteObject = Make<tk2dSprite>("Sprite", obj.gameObject);
             obj.spriteObject.SetSprite(Atlas, type.ToString());
             obj.objectsAtlas = Atlas;
+            obj.fakeWorkPoint = new WorkPoint { visualPoint = Obj("FakeWorkPoint", obj.gameObject).transform };
         }
 
         static GameObject UnitPrefab<T>(string name, List<GameObject> prefabs) where T : Unit

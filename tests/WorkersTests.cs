@@ -1,0 +1,154 @@
+using System.IO;
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+    public class WorkersTests
+    {
+        static readonly string Level = Path.Combine(System.AppContext.BaseDirectory, "Data", "workers.json");
+
+        static Play Start()
+        {
+            var play = new Play();
+            play.StartLevel(Level);
+            return play;
+        }
+
+        static T Obj<T>(string name) where T : Component { return Play.Get<T>(name); }
+
+        [Fact]
+        public void ClickShowsTheInfoOrWhyTheActionCantBeDone()
+        {
+            using (var play = Start())
+            {
+                play.Do("click Obst_Wood01_3");
+                Assert.Contains("InfoGive2: 10", play.Show());
+                play.Do("click Obj_Statue_4");
+                Assert.True(Play.Find("NoWayPanel").activeSelf);
+                Assert.DoesNotContain(ActionsQueueManager.I.Queue, a => a.obj.name == "Obj_Statue_4");
+                play.Do("wait 5");
+                Assert.False(Play.Find("NoWayPanel").activeSelf);
+
+                Player.I.DecreaseResources(new ResourcesAmount { food = 45 });
+                play.Do("click Obj_House01_1");
+                Assert.True(Play.Find("NoResourcesPanel1").activeSelf);
+                Assert.Equal("10", Obj<tk2dTextMesh>("Missing1_1").text);
+                Assert.Equal(0, Player.I.ResourcesHave.food);
+            }
+        }
+
+        [Fact]
+        public void AUnitWalksWorksAppliesTheResultAndGoesHome()
+        {
+            using (var play = Start())
+            {
+                var worker = ObjectsManager.I.Houses.First().workers[0];
+                play.Do("click Obst_Wood01_3", "wait 0.5");
+                Assert.Equal(45, Player.I.ResourcesHave.food);
+                Assert.False(worker.isAtHome);
+                Assert.Contains("(walking)", worker.State);
+                play.Do("wait 2.5");
+                Assert.Contains("(working)", worker.State);
+                Assert.True(worker.currWorkPanel.gameObject.activeSelf);
+                play.Do("wait 3");
+                Assert.Null(Play.Find("Obst_Wood01_3"));
+                Assert.Equal(60, Player.I.ResourcesHave.wood);
+                Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+                Assert.False(PathGraph.I.GetPoint(4).IsObstaclePoint);
+                play.Do("wait 5");
+                Assert.True(worker.isAtHome);
+                Assert.False(worker.gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void QueuedActionsWaitForAFreeUnitAndPortalsCarryIt()
+        {
+            using (var play = Start())
+            {
+                var worker = ObjectsManager.I.Houses.First().workers[0];
+                play.Do("click Obst_Wood01_3", "click Res_Stone_7");
+                Assert.Single(ActionsQueueManager.I.Queue);
+                play.Do("wait 9");
+                Assert.Empty(ActionsQueueManager.I.Queue);
+                Assert.Equal("Res_Stone_7", worker.target.name);
+                play.Do("wait 6");
+                Assert.Null(Play.Find("Res_Stone_7"));
+                Assert.Equal(25, Player.I.ResourcesHave.stone);
+                Assert.Equal(5, TaskManager.I.taskHaveAmount[1]);
+            }
+        }
+
+        [Fact]
+        public void BuildingsUpgradeAndRestorablesRestore()
+        {
+            using (var play = Start())
+            {
+                play.Do("click Obj_House01_1", "wait 8");
+                Assert.Null(Play.Find("Obj_House01_1"));
+                var house = ObjectsManager.I.Houses.First(h => h.IsHouse);
+                Assert.Equal(ObjectType.Obj_House02, house.ObjectType);
+                Assert.Equal(2, house.workers.Count);
+                Assert.Equal(2, Player.I.ResourcesHave.worker);
+                Assert.Equal(1, TaskManager.I.taskHaveAmount[2]);
+                Assert.Equal(ActionType.Act_None, GameLogicManager.I.GetAvailableAction(house));
+
+                play.Do("click Obst_Wood01_3", "wait 8", "click Obj_Statue_4", "wait 12");
+                Assert.True(Obj<Statue>("Obj_Statue_4").isRestore);
+                Assert.Equal("statue", Obj<Statue>("Obj_Statue_4").spriteObject.CurrentSprite.name);
+            }
+        }
+
+        [Fact]
+        public void ProductionBuildingsProduceAndAHumoristDoublesThem()
+        {
+            using (var play = Start())
+            {
+                var mill = Obj<ProductionBuilding>("Obj_Mill01_2");
+                play.Do("wait 14");
+                Assert.NotNull(mill.product);
+                Assert.Equal(ObjectType.Obj_Mill01, ((Obstacle)mill.product).creator);
+                play.Do("click Obj_Mill01_2", "wait 5");
+                Assert.NotNull(mill.CurrentHumorist);
+                Assert.Equal(2f, mill.HumoristBoostScale);
+                play.Do("click Res_Food(Clone)", "wait 8");
+                Assert.Equal(55, Player.I.ResourcesHave.food);
+                play.Do("wait 7");
+                Assert.Equal(2, mill.product.RewardMultiplier);
+                play.Do("click Res_Food(Clone)", "wait 8");
+                Assert.Equal(65, Player.I.ResourcesHave.food);
+            }
+        }
+
+        [Fact]
+        public void TheMarketTradesWhenThePlayerHasEnough()
+        {
+            using (var play = Start())
+            {
+                play.Do("click Obj_Market_9");
+                Assert.Equal(45, Player.I.ResourcesHave.food);
+                Assert.Equal(53, Player.I.ResourcesHave.wood);
+                Player.I.DecreaseResources(new ResourcesAmount { food = 43 });
+                play.Do("click Obj_Market_9");
+                Assert.Equal(2, Player.I.ResourcesHave.food);
+                Assert.True(Play.Find("NoResourcesPanel1").activeSelf);
+            }
+        }
+
+        [Fact]
+        public void TheLevelWaitsForPlayingEffectsBeforeItFinishes()
+        {
+            using (var play = Start())
+            {
+                var effect = EffectManager.I.CreateEffect(EffectType.kEffect_CommonMagic);
+                Assert.False(EffectManager.I.CanFinishLevel());
+                play.Do("wait 2");
+                Assert.True(EffectManager.I.CanFinishLevel());
+                Assert.True(effect == null);
+            }
+        }
+    }
+}
