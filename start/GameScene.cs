@@ -148,7 +148,9 @@ namespace GameStart
             {
                 var item = Make<UIBoostItem>("Boost" + type, boostsPanel.gameObject);
                 item.boostType = type;
-                item.gameObject.AddComponent<tk2dUIItem>();
+                var click = item.gameObject.AddComponent<tk2dUIItem>();
+                click.sendMessageTarget = item.gameObject;
+                click.SendMessageOnClickMethodName = "OnClick";
                 return item;
             }).ToList());
 
@@ -226,6 +228,7 @@ namespace GameStart
                 gremlin.aCollider = go.AddComponent<GremlinCollider>();
                 gremlin.aCollider.gremlin = gremlin;
                 gremlin.m_ResourceIcon = Make<tk2dSprite>("CarriedResource", go);
+                Obj("Animations", go).AddComponent<GremlinAnimationEvents>().m_TargetUnit = gremlin;
                 prefabs.Add(go);
             });
             Tutorials(tutorials);
@@ -302,6 +305,7 @@ namespace GameStart
                 go.AddComponent<MeshCollider>();
                 var obj = (BaseMapObject)go.AddComponent(cls);
                 MapObjectParts(obj, type);
+                go.AddComponent<HighlightingObject>().highlightSprite = Make<tk2dSprite>("Highlight", go, false);
                 var building = obj as BaseBuilding;
                 if (building != null)
                     building.workPoints = Enumerable.Range(1, 3).Select(i =>
@@ -343,6 +347,7 @@ namespace GameStart
                 unit.modelTransfrom = Obj("Model", go).transform;
                 unit.uiItem = go.AddComponent<tk2dUIItem>();
                 unit.currWorkPanel = Make<WorkPanel>("WorkPanel", go, false);
+                if (unit is Fireman) Obj("Animations", go).AddComponent<FiremanAnimationEvents>().target = unit as Fireman;
                 Set(unit.currWorkPanel, "timerLabel", Text("WorkTime", unit.currWorkPanel.gameObject));
                 prefabs.Add(go);
             });
@@ -365,6 +370,7 @@ namespace GameStart
                 {
                     var step = Obj(type.Name + "Step" + i, go, false);
                     Text(type.Name + "Hint" + i, step, LocalizationManager.GetLocalizedString("tutorial_" + level + "_" + i));
+                    Make<tk2dUIItem>(type.Name + "Button" + i, step);
                     tutorial.steps.Add(step);
                 }
             }
