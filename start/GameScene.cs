@@ -220,6 +220,7 @@ namespace GameStart
             enemies.prefab_gremlin = Engine.Prefab("Gremlin", go =>
             {
                 go.AddComponent<AudioSource>();
+                go.AddComponent<BoxCollider>();
                 var gremlin = go.AddComponent<Gremlin>();
                 MapObjectParts(gremlin, ObjectType.kObject_Enemy_Gremlin);
                 gremlin.animator = go.AddComponent<Animator>();
@@ -228,7 +229,7 @@ namespace GameStart
                 gremlin.aCollider = go.AddComponent<GremlinCollider>();
                 gremlin.aCollider.gremlin = gremlin;
                 gremlin.m_ResourceIcon = Make<tk2dSprite>("CarriedResource", go);
-                Obj("Animations", go).AddComponent<GremlinAnimationEvents>().m_TargetUnit = gremlin;
+                Obj("GremlinAnimations", go).AddComponent<GremlinAnimationEvents>().m_TargetUnit = gremlin;
                 prefabs.Add(go);
             });
             Tutorials(tutorials);
@@ -347,7 +348,7 @@ namespace GameStart
                 unit.modelTransfrom = Obj("Model", go).transform;
                 unit.uiItem = go.AddComponent<tk2dUIItem>();
                 unit.currWorkPanel = Make<WorkPanel>("WorkPanel", go, false);
-                if (unit is Fireman) Obj("Animations", go).AddComponent<FiremanAnimationEvents>().target = unit as Fireman;
+                if (unit is Fireman) Obj("FiremanAnimations", go).AddComponent<FiremanAnimationEvents>().target = unit as Fireman;
                 Set(unit.currWorkPanel, "timerLabel", Text("WorkTime", unit.currWorkPanel.gameObject));
                 prefabs.Add(go);
             });

@@ -329,7 +329,11 @@ namespace TimeManagerEngine
 				{
 					obj.DeInit(false);
 				}
-				else if (!obj.IsFern && !obj.IsTroll && !obj.IsGnomeSmuggler && !obj.IsSleepyhead)
+				else if (obj.IsSleepyhead && obj.ObjectPathPoint != null)
+				{
+					obj.ObjectPathPoint.PointObjects.Remove(obj);
+				}
+				else if (!obj.IsFern && !obj.IsTroll && !obj.IsGnomeSmuggler)
 				{
 					obj.DeInit(true);
 				}

@@ -12,9 +12,11 @@ namespace TimeManagerEngine
 
 		public State state;
 
+		/// <summary>additionalInfo_1 gives the state a level starts it in.</summary>
 		public override void Init (ObjectType objType)
 		{
 			base.Init(objType);
+			state = (State)additionalInfo_1;
 			spriteObject.SetSprite(objectsAtlas, "garden_tree_" + state);
 		}
 

@@ -7,7 +7,7 @@ namespace TimeManagerEngine
 	public class GremlinCollider : MonoBehaviour
 	{
 		public Gremlin gremlin;
-		public float radius = 40f;
+		public float radius = 80f;
 
 		void Update ()
 		{

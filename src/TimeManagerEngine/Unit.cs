@@ -116,6 +116,11 @@ namespace TimeManagerEngine
 		protected virtual IEnumerator AnimateWork (float duration, Action callback)
 		{
 			PlayAnimation(currentAction, null);
+			if (currWorkPanel != null && !currWorkPanel.gameObject.activeSelf)
+			{
+				// The animation hid the work panel: a panel of the object ends this work, not the time.
+				yield break;
+			}
 			float left = duration;
 			while (left > 0 && !needToStopWork)
 			{

@@ -1,0 +1,104 @@
+using System.IO;
+using System.Linq;
+using TimeManagerEngine;
+using UnityEngine;
+using Xunit;
+
+namespace GameTests
+{
+    public class EnemiesTests
+    {
+        static readonly string Level = Path.Combine(System.AppContext.BaseDirectory, "Data", "enemies.json");
+
+        static Play Start()
+        {
+            var play = new Play();
+            play.StartLevel(Level);
+            return play;
+        }
+
+        static Fireman Fireman { get { return (Fireman)ObjectsManager.I.Houses.Single().workers[0]; } }
+
+        [Fact]
+        public void AFiremanBringsWaterFromTheWellToTheGardenTree()
+        {
+            using (var play = Start())
+            {
+                var well = Play.Get<WaterColumn>("Obj_WaterColumn_2");
+                play.Do("click Obj_GardenTree_3", "wait 3");
+                Assert.Equal(well, Fireman.targetWaterColumn);
+                Assert.Contains(Fireman, well.queue);
+                play.Do("wait 3");
+                Assert.True(Fireman.haveWater);
+                Assert.Empty(well.queue);
+                play.Do("wait 8");
+                Assert.Equal(GardenTree.State.tree, Play.Get<GardenTree>("Obj_GardenTree_3").state);
+                play.Do("wait 4");
+                Assert.True(Fireman.isAtHome);
+            }
+        }
+
+        [Fact]
+        public void TheHonkDrivesAwayTrollsSmugglersFernsAndWaterlilies()
+        {
+            using (var play = Start())
+            {
+                play.Do("click Obst_Troll_4", "wait 3", "call FiremanAnimations HonkStart", "call FiremanAnimations HonkOnEnemyDone", "call FiremanAnimations HonkFinished", "wait 2");
+                Assert.Null(Play.Find("Obst_Troll_4"));
+                Assert.Equal(25, Player.I.ResourcesHave.food);
+                play.Do("wait 3", "click Obj_GnomeSmuggler_5", "wait 4", "call FiremanAnimations HonkOnEnemyDone", "call FiremanAnimations HonkFinished", "wait 4");
+                Assert.Null(Play.Find("Obj_GnomeSmuggler_5"));
+                Assert.Equal(5, Player.I.ResourcesHave.gem);
+                play.Do("wait 3", "click Obst_Fern01_6", "wait 4", "call FiremanAnimations HonkFinished");
+                Assert.True(Play.Get<Obstacle>("Obst_Fern01_6").IsOpened);
+                Assert.False(PathGraph.I.GetPoint(7).IsObstaclePoint);
+                play.Do("wait 3", "click Obst_Waterlily_7", "wait 8");
+                Assert.False(PathGraph.I.GetPoint(8).IsObstaclePoint);
+                play.Do("wait 3");
+                Assert.True(Fireman.isAtHome);
+            }
+        }
+
+        [Fact]
+        public void TheSleepyheadFallsAsleepThroughItsPanel()
+        {
+            using (var play = Start())
+            {
+                play.Do("click Obst_Slepyhead_8", "wait 5");
+                Assert.True(Play.Get<Sleepyhead>("Obst_Slepyhead_8").Panel.activeSelf);
+                play.Do("call Obst_Slepyhead_8 OnClick", "wait 0.5");
+                Assert.False(Play.Get<Sleepyhead>("Obst_Slepyhead_8").Panel.activeSelf);
+                Assert.False(PathGraph.I.GetPoint(9).IsObstaclePoint);
+                play.Do("wait 3");
+                Assert.True(Fireman.isAtHome);
+            }
+        }
+
+        [Fact]
+        public void GremlinsCarryResourcesOffAndFiremenChaseThemBack()
+        {
+            using (var play = Start())
+            {
+                play.Do("wait 16");
+                var gremlin = EnemyManager.I.enemies.Single();
+                Assert.True(gremlin.IsHaveResource);
+                play.Do("call GremlinAnimations PickUpResource");
+                Assert.True(gremlin.m_ResourceIcon.gameObject.activeSelf);
+
+                play.Do("click Pause");
+                Assert.Equal("Idle", gremlin.animator.CurrentState);
+                play.Do("call PausePanel OnButtonContinue_Click");
+                Assert.NotEqual("Idle", gremlin.animator.CurrentState);
+
+                play.Do("click Gremlin(Clone)", "wait 6");
+                Assert.Equal(gremlin, Fireman.target);
+                play.Do("call FiremanAnimations HonkOnEnemyDone");
+                Assert.Equal(25, Player.I.ResourcesHave.food);
+                play.Do("call FiremanAnimations HonkFinished", "wait 8");
+                Assert.Empty(EnemyManager.I.enemies);
+                Assert.True(gremlin == null);
+                Assert.True(Fireman.isAtHome);
+            }
+        }
+    }
+}
