@@ -111,6 +111,9 @@ namespace GameStart
             Text("StartMessageText", message.gameObject, LocalizationManager.GetLocalizedString("game_txt_start_message"));
             var pause = Window<PausePanel>(windows);
             pause.PauseBtn = pauseButton.gameObject;
+            pause.StrategyGuideWindow = Guide();
+            Obj("GameHints", managers).AddComponent<CloseWindowEvents>();
+            Obj("Level4Hint", gui, false).AddComponent<PanelTutorialLevel4>();
             var finish = Window<FinishPanel>(windows);
             finish.stars = Enumerable.Range(1, 3).Select(i => Obj("FinishStar" + i, finish.gameObject, false)).ToArray();
             finish.starsTrophies = Enumerable.Range(1, 3).Select(i => Obj("FinishTrophyStar" + i, finish.gameObject, false)).ToArray();

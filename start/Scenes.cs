@@ -28,6 +28,8 @@ namespace GameStart
             settings.copyright = "(c) The game's makers. All rights reserved.";
             settings.cursorTexture = new Texture2D(32, 32);
             go.AddComponent<AppTimer>();
+            var build = go.AddComponent<BuildProperties>();
+            build.NeedTrophies = build.NeedExstrasPanel = build.NeedBonuseLevels = true;
             var audio = go.AddComponent<AudioManager>();
             Set(audio, "soundAudioClipEntities", new[]
             {
@@ -78,7 +80,8 @@ namespace GameStart
             Set(menu, "profilesButton", Button("Profiles", root, menu, "OpenPlayerPanel").gameObject);
             Button("Play", root, menu, "MoveToMap");
             Button("Settings", root, menu, "OpenSettingsPanel");
-            Button("Extras", root, menu, "OnBtnExtrasClick");
+            Button("Extras", root, menu, "OnBtnExtrasClick").gameObject.AddComponent<CheckBuildProperties>().PropertiesType = CheckBuildProperties.PropertiesTypeEnum.ExstrasPanel;
+            SceneParts(root);
             var welcome = Obj("WelcomeLabel", root);
             welcome.AddComponent<WelcomeLabel>().label = Text("WelcomeName", welcome);
             Set(menu, "welcomeLabel", welcome);
@@ -111,23 +114,56 @@ namespace GameStart
 
             Settings(windows);
             var achievements = Window<AchievementsPanel>(windows);
+            achievements.ButtonOk = Button("AchievementsOk", achievements.gameObject, achievements, "OnButtonOk_Clicked").transform;
             var description = Make<AchievementDescription>("AchievementDescription", achievements.gameObject);
             description.titleLabel = Text("AchievementTitle", description.gameObject);
             description.bodyLabel = Text("AchievementBody", description.gameObject);
             description.panel = Obj("AchievementPanel", description.gameObject, false);
+            description.Icon = Make<tk2dSprite>("AchievementIcon", description.panel);
+            description.trophieAtlas = Atlas;
             foreach (AchievementType type in System.Enum.GetValues(typeof(AchievementType)))
             {
                 var element = Make<AchievementElement>("Trophy_" + type, achievements.gameObject);
                 element.type = type;
                 element.trophieAtlas = Atlas;
                 element.trophieSprite = element.gameObject.AddComponent<tk2dSprite>();
+                var press = element.gameObject.AddComponent<tk2dUIItem>();
+                press.sendMessageTarget = element.gameObject;
+                press.SendMessageOnClickMethodName = "OnButtonAchievement_Down";
             }
-            var extras = Window<ExtrasPanel>(windows);
-            extras.StrategyGuideWindow = null;
-            Window<MusicPanel>(windows);
-            Window<ArtPanel>(windows);
-            Window<CreditsPanel>(windows);
+            var settingsPanel = windows.GetComponentsInChildren<SettingsPanel>(true)[0];
+            settingsPanel.m_ShowCreditsEvent = new UnityEngine.Events.UnityEvent();
+            settingsPanel.m_ShowCreditsEvent.AddListener(() => windows.ChangeWndTo("CreditsPanel"));
+            Extras(windows, Window<ExtrasPanel>(windows));
             Fill(Engine.AllObjects().Where(o => o.transform.parent == null));
+        }
+
+        /// <summary>The pieces of the menu's scene that set themselves up by the screen, the build and the settings.</summary>
+        static void SceneParts(GameObject root)
+        {
+            var logo = Obj("Logo", root).AddComponent<LogoLoader>();
+            logo.logoRender = logo.gameObject.AddComponent<MeshRenderer>();
+            logo.logo2Render = logo.gameObject.AddComponent<SpriteRenderer>();
+            for (int i = 1; i <= 2; i++)
+            {
+                var cloud = Make<SkyCloud>("Cloud" + i, root);
+                cloud.index = i;
+                cloud.transform.position = new Vector3(-500 * i, 300, 0);
+            }
+            var background = Obj("MenuBackground", root).AddComponent<MenuBGController>();
+            background.MenuPanel = Obj("MenuPanel", root).transform;
+            Obj("AspectSprites", root).AddComponent<AspectRatioSpriteChanger>().SpritesArr =
+                new[] { "Sprite4x3", "Sprite16x10", "Sprite16x9" }.Select(n => Obj(n, root)).ToArray();
+            var corner = Obj("CornerButtons", root).AddComponent<AnchorPositionCorector>();
+            corner.Pos16_9 = new Vector2(900, 500);
+            corner.Pos4_3 = new Vector2(700, 500);
+            Obj("RenderBackground", root).AddComponent<RenderBackground>();
+            var effects = Obj("PostEffects", root).AddComponent<PostProcessingProfileSwitcher>();
+            effects.PostProcessingBehaviourRef = Engine.AllObjects().First(o => o.name == "Main Camera").AddComponent<UnityEngine.PostProcessing.PostProcessingBehaviour>();
+            effects.PostProcessingProfilesArr = new[] { new UnityEngine.PostProcessing.PostProcessingProfile { name = "Day" }, new UnityEngine.PostProcessing.PostProcessingProfile { name = "Sepia" } };
+            var sepia = effects.PostProcessingBehaviourRef.gameObject.AddComponent<SepiaCameraEffect>();
+            Set(sepia, "m_SepiaMaterial", new Material(Shader.Find("Unlit/Texture")) { name = "Sepia" });
+            Obj("MenuAnimations", root).AddComponent<AnimatorEvents>();
         }
 
         static ConfirmPanel Confirm(wqWindowManager windows)

@@ -220,7 +220,7 @@ namespace UnityEngine
         public void AddRelativeTorque(Vector3 torque, ForceMode mode)
         {
             var v = angularVelocity + transform.rotation * torque * Time.deltaTime;
-            angularVelocity = v.magnitude > maxAngularVelocity ? v.normalized * maxAngularVelocity : v;
+            angularVelocity = v.magnitude > maxAngularVelocity ? v / v.magnitude * maxAngularVelocity : v;
         }
     }
 
