@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Assets.RenleRa.JsonDotNetUnity.TestCases.TestModels;
+using Newtonsoft.Json;
+using RenleRa.Json.Examples;
+using UnityEngine;
+using UnityEngine.PostProcessing;
+using Xunit;
+
+namespace GameTests
+{
+    public class NoSceneTests
+    {
+        static string Logged(Action run)
+        {
+            var log = new StringWriter();
+            var before = Debug.Output;
+            Debug.Output = log;
+            try { run(); } finally { Debug.Output = before; }
+            return log.ToString();
+        }
+
+        [Fact]
+        public void TheJsonSamplesRoundTripAndLogWhatTheyRead()
+        {
+            Assert.Equal("4", Logged(() => new JNSimpleObjectSample().Sample()).Trim());
+            var lines = Logged(() => new JNBsonSample().Sample()).Trim().Split('\n');
+            Assert.Equal("Simple Object", lines[1].Trim());
+            Assert.NotEmpty(Convert.FromBase64String(lines[0].Trim()));
+        }
+
+        [Fact]
+        public void TheModelsRoundTripThroughJsonNet()
+        {
+            var child = new SampleChild
+            {
+                TextValue = "child", NumberValue = 3, VectorValue = new Vector3(1, 2, 3),
+                ObjectList = new List<SimpleClassObject> { new SimpleClassObject { TextValue = "a", NumberValue = 1, VectorValue = new Vector3(4, 5, 6) } },
+                ObjectDictionary = new Dictionary<int, SimpleClassObject> { { 7, new SimpleClassObject { TextValue = "b" } } },
+            };
+            var back = JsonConvert.DeserializeObject<SampleChild>(JsonConvert.SerializeObject(child));
+            Assert.Equal(new Vector3(1, 2, 3), back.VectorValue);
+            Assert.Equal(new Vector3(4, 5, 6), back.ObjectList[0].VectorValue);
+            Assert.Equal("b", back.ObjectDictionary[7].TextValue);
+            var sample = new SampleObject { StringProperty = "s", FloatProperty = 1.5f, GuidProperty = Guid.NewGuid(), VectorProperty = new Vector3(0, 1, 0) };
+            var sampleBack = JsonConvert.DeserializeObject<SampleObject>(JsonConvert.SerializeObject(sample));
+            Assert.Equal(sample.GuidProperty, sampleBack.GuidProperty);
+            Assert.Equal(sample.VectorProperty, sampleBack.VectorProperty);
+            var author = JsonConvert.DeserializeObject<Obdenix>(JsonConvert.SerializeObject(new Obdenix()));
+            Assert.Equal("Sample Author", author.Name);
+        }
+
+        [Fact]
+        public void MaterialFactoryMakesNamesReusesAndDestroysMaterials()
+        {
+            var factory = new MaterialFactory();
+            var bloom = factory.Get("Hidden/Post FX/Bloom");
+            Assert.Equal("PostFX - Bloom", bloom.name);
+            Assert.Same(bloom, factory.Get("Hidden/Post FX/Bloom"));
+            Assert.Equal("PostFX - Standard", factory.Get("Standard").name);
+            Assert.Throws<ArgumentException>(() => factory.Get("Hidden/None"));
+            factory.Dispose();
+            Engine.Step();
+            Assert.True(bloom == null);
+            Assert.NotSame(bloom, factory.Get("Hidden/Post FX/Bloom"));
+        }
+
+        [Fact]
+        public void TheWheelSpinsWhileAnArrowIsHeldAndSetsTheClampedMotion()
+        {
+            Engine.Reset();
+            var wheel = new GameObject("Wheel");
+            wheel.AddComponent<Rigidbody>();
+            var controller = wheel.AddComponent<ExampleWheelController>();
+            controller.acceleration = 500;
+            controller.motionVectorRenderer = new GameObject("Motion").AddComponent<MeshRenderer>();
+            Input.SetKey(KeyCode.UpArrow, true);
+            Engine.Run(0.1f);
+            Input.SetKey(KeyCode.UpArrow, false);
+            var spin = wheel.GetComponent<Rigidbody>().angularVelocity.x;
+            Assert.True(spin < -40);
+            Engine.Run(0.1f);
+            Assert.Equal(spin, wheel.GetComponent<Rigidbody>().angularVelocity.x);
+            Assert.Equal(0.25f, controller.motionVectorRenderer.material.GetFloat("_MotionAmount"));
+            Engine.Reset();
+        }
+
+        [Fact]
+        public void AFilledSpriteBuildsItsMeshWithTheFillApplied()
+        {
+            Engine.Reset();
+            var go = new GameObject("Fill");
+            var atlas = new GameObject("Atlas").AddComponent<tk2dSpriteCollectionData>();
+            var fill = go.AddComponent<TimeManagerEngine.tk2dFilledSprite>();
+            fill.fillValue = 0.25f;
+            fill.SetSprite(atlas, "bar");
+            var vertices = go.GetComponent<MeshFilter>().mesh.vertices;
+            Assert.Equal(-16f, vertices[1].x, 3);
+            Assert.Equal(-32f, vertices[0].x, 3);
+            Assert.Equal(0.25f, go.GetComponent<MeshFilter>().mesh.uv[1].x, 3);
+            Engine.Reset();
+        }
+    }
+}
