@@ -318,6 +318,7 @@ namespace GameStart
                         point.transform.localPosition = new Vector3((i - 2) * 40, -40, 0);
                         return new WorkPoint { visualPoint = point.transform };
                     }).ToList();
+                if (building != null) Set(go.AddComponent<UpgradeableBuilding>(), "upgradeableIcon", Make<tk2dSprite>("UpgradeIcon", go));
                 var house = obj as House;
                 if (house != null) house.iconUnit = Enumerable.Range(1, 3).Select(i => (tk2dBaseSprite)Make<tk2dSprite>("UnitIcon" + i, go)).ToArray();
                 var production = obj as ProductionBuilding;

@@ -85,6 +85,7 @@ namespace GameTests
             {
                 play.StartLevel();
                 play.PlayLevel1();
+                Assert.True(Object.FindObjectOfType<Farm>().productionCompleted);
                 var shown = play.Show();
                 Assert.Contains("Windows: FinishPanel", shown);
                 Assert.Contains("Task Gather food: 10/0 (met)", shown);

@@ -32,7 +32,10 @@ namespace GameTests
                 play.Do("wait 5");
                 Assert.False(Play.Find("NoWayPanel").activeSelf);
 
+                Assert.Equal("building_enough_resources_to_upgrade", Obj<tk2dSprite>("UpgradeIcon").CurrentSprite.name);
+                Assert.False(Play.Find("UpgradeIcon") != null && Play.Find("Obj_Mill01_2").transform.Find("UpgradeIcon").gameObject.activeSelf);
                 Player.I.DecreaseResources(new ResourcesAmount { food = 45 });
+                Assert.Equal("building_not_enough_resources_to_upgrade", Obj<tk2dSprite>("UpgradeIcon").CurrentSprite.name);
                 play.Do("click Obj_House01_1");
                 Assert.True(Play.Find("NoResourcesPanel1").activeSelf);
                 Assert.Equal("10", Obj<tk2dTextMesh>("Missing1_1").text);

@@ -41,12 +41,13 @@ namespace TimeManagerEngine
 
 		public void StartRunToWorkObject (BaseObject obj)
 		{
+			bool sameTarget = target == obj && !isFree;
 			target = obj;
 			isFree = false;
 			needToStopWork = false;
 			needToReturnHomeAfterWork = true;
 			var building = obj as BaseBuilding;
-			if (building != null)
+			if (building != null && !sameTarget)
 			{
 				building.unitsComing++;
 			}
