@@ -39,6 +39,28 @@ namespace TimeManagerEngine
 
 		public BaseMapObject CreateObject (LevelData.LDMapObject data, PathPoint point)
 		{
+			var pos = data.pos != null && data.pos.Length >= 2 ? new Vector3(data.pos[0], data.pos[1], 0)
+				: point != null ? point.PointPosition : Vector3.zero;
+			pos.z = -pos.y * 0.01f;
+			return Spawn(data, point, pos, null);
+		}
+
+		/// <summary>Takes the old object off the map and puts one of the new type in its place; a house keeps its units.</summary>
+		public BaseMapObject ReplaceObject (BaseMapObject old, ObjectType newType)
+		{
+			var data = new LevelData.LDMapObject
+			{
+				id = old.ObjectID,
+				type = (int)newType,
+				additionalInfo_1 = old.additionalInfo_1,
+				additionalInfo_2 = old.additionalInfo_2,
+			};
+			old.DeInit(true);
+			return Spawn(data, old.ObjectPathPoint, old.transform.position, old as House);
+		}
+
+		BaseMapObject Spawn (LevelData.LDMapObject data, PathPoint point, Vector3 pos, House unitsFrom)
+		{
 			var type = (ObjectType)data.type;
 			var prefab = GetPrefab(type);
 			if (prefab == null)
@@ -46,9 +68,6 @@ namespace TimeManagerEngine
 				Debug.LogError("ObjectsManager: no prefab for " + type);
 				return null;
 			}
-			var pos = data.pos != null && data.pos.Length >= 2 ? new Vector3(data.pos[0], data.pos[1], 0)
-				: point != null ? point.PointPosition : Vector3.zero;
-			pos.z = -pos.y * 0.01f;
 			var go = Instantiate(prefab, pos, Quaternion.identity);
 			go.transform.parent = transform;
 			go.name = type + "_" + data.id;
@@ -66,17 +85,6 @@ namespace TimeManagerEngine
 			{
 				area.objToBuild = (ObjectType)data.objToBuild;
 			}
-			Place(obj, point, type);
-			var house = obj as House;
-			if (house != null)
-			{
-				house.InitWorkers();
-			}
-			return obj;
-		}
-
-		void Place (BaseMapObject obj, PathPoint point, ObjectType type)
-		{
 			obj.ObjectPathPoint = point;
 			if (point != null)
 			{
@@ -84,40 +92,10 @@ namespace TimeManagerEngine
 			}
 			objectsList.Add(obj);
 			obj.Init(type);
-		}
-
-		/// <summary>Takes the old object off the map and puts one of the new type in its place; a house keeps its units.</summary>
-		public BaseMapObject ReplaceObject (BaseMapObject old, ObjectType newType)
-		{
-			var data = new LevelData.LDMapObject
-			{
-				id = old.ObjectID,
-				type = (int)newType,
-				additionalInfo_1 = old.additionalInfo_1,
-				additionalInfo_2 = old.additionalInfo_2,
-				pos = new[] { old.transform.position.x, old.transform.position.y },
-			};
-			var point = old.ObjectPathPoint;
-			var oldHouse = old as House;
-			old.DeInit(true);
-			var prefab = GetPrefab(newType);
-			if (prefab == null)
-			{
-				Debug.LogError("ObjectsManager: no prefab for " + newType);
-				return null;
-			}
-			var go = Instantiate(prefab, old.transform.position, Quaternion.identity);
-			go.transform.parent = transform;
-			go.name = newType + "_" + data.id;
-			var obj = go.GetComponent<BaseMapObject>();
-			obj.ObjectID = data.id;
-			obj.additionalInfo_1 = data.additionalInfo_1;
-			obj.additionalInfo_2 = data.additionalInfo_2;
-			Place(obj, point, newType);
 			var house = obj as House;
 			if (house != null)
 			{
-				house.InitWorkers(oldHouse);
+				house.InitWorkers(unitsFrom);
 			}
 			return obj;
 		}
