@@ -83,7 +83,8 @@ namespace GameStart
                     .FirstOrDefault(m => m.Name == words[2] && m.GetParameters().Length == args.Length);
                 if (method == null) continue;
                 var values = method.GetParameters().Select((p, i) => Convert(args[i], p.ParameterType)).ToArray();
-                method.Invoke(mb, values);
+                var routine = method.Invoke(mb, values) as System.Collections.IEnumerator;
+                if (routine != null) mb.StartCoroutine(routine);
                 Engine.Step();
                 return;
             }

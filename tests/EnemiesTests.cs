@@ -43,7 +43,9 @@ namespace GameTests
         {
             using (var play = Start())
             {
-                play.Do("click Obst_Troll_4", "wait 3", "call FiremanAnimations HonkStart", "call FiremanAnimations HonkOnEnemyDone", "call FiremanAnimations HonkFinished", "wait 2");
+                play.Do("click Obst_Troll_4", "wait 3", "call Fireman(Clone) Growing", "wait 1");
+                Assert.True(Fireman.transform.localScale.x > 1.5f);
+                play.Do("call FiremanAnimations HonkStart", "call FiremanAnimations HonkOnEnemyDone", "call FiremanAnimations HonkFinished", "wait 2");
                 Assert.Null(Play.Find("Obst_Troll_4"));
                 Assert.Equal(25, Player.I.ResourcesHave.food);
                 play.Do("wait 3", "click Obj_GnomeSmuggler_5", "wait 4", "call FiremanAnimations HonkOnEnemyDone", "call FiremanAnimations HonkFinished", "wait 4");

@@ -77,6 +77,11 @@ namespace GameTests
                 Assert.Equal(60, menu.LevelPanels.Count);
                 Assert.True(menu.LevelPanels[0].GetComponent<UnityEngine.UI.Button>().interactable);
                 Assert.False(menu.LevelPanels[1].GetComponent<UnityEngine.UI.Button>().interactable);
+                Player.I.MaxAvailableLevel = 3;
+                play.Do("call StrategyGuide OnLevelBtnClick");
+                menu.LevelPanels[0].OnClick();
+                Assert.Equal("Level 1", menu.LevelPanels[0].LevelTextRef.text);
+                Assert.Contains("GuideLevel: Level 1", play.Show());
 
                 var hints = HintPanelController.Instance.HintElements;
                 hints[1].OnPointerClick(null);

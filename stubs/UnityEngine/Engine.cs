@@ -127,13 +127,14 @@ namespace UnityEngine
             return methods[key] = found;
         }
 
-        /// <summary>Sends a message by name, as Unity does: the most-derived declaration, any access.</summary>
+        /// <summary>Sends a message by name, as Unity does: the most-derived declaration, any access; a message that
+        /// returns IEnumerator runs as a coroutine.</summary>
         public static bool Send(MonoBehaviour mb, string message, params object[] args)
         {
             var method = FindMethod(mb.GetType(), message, args.Length);
             if (method == null) return false;
             var result = Call(mb, method, args);
-            if (message == "Start" && result is IEnumerator routine) StartCoroutine(mb, routine, null);
+            if (result is IEnumerator routine) StartCoroutine(mb, routine, null);
             return true;
         }
 
