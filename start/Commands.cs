@@ -11,6 +11,16 @@ namespace GameStart
 {
     using TimeManagerEngine;
 
+    static class TextPlace
+    {
+        /// <summary>The map button a text belongs to; the map's lines tell of those buttons.</summary>
+        public static MapLevelButton GetComponentInParentButton(this Component c)
+        {
+            var parent = c.transform.parent;
+            return parent != null ? parent.GetComponent<MapLevelButton>() : null;
+        }
+    }
+
     public class Commands
     {
         readonly TextWriter output;
@@ -118,7 +128,7 @@ namespace GameStart
             var music = audio != null ? audio.GetComponents<AudioSource>().FirstOrDefault() : null;
             if (music != null && music.isPlaying) output.WriteLine("Music: " + music.clip.name + " at volume " + music.volume.ToString("0.00", CultureInfo.InvariantCulture));
             foreach (var text in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
-                if (!string.IsNullOrEmpty(text.text) && text.GetComponent<MeshRenderer>().enabled) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
+                if (!string.IsNullOrEmpty(text.text) && text.GetComponent<MeshRenderer>().enabled && text.GetComponentInParentButton() == null) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
             foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
                 if (text.enabled && !string.IsNullOrEmpty(text.text)) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
             if (Engine.SceneName == "Game_temp") ShowLevel();
