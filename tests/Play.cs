@@ -42,6 +42,7 @@ namespace GameTests
             output.GetStringBuilder().Clear();
             foreach (var line in lines) commands.Execute(line);
             Assert.Empty(Engine.Errors);
+            Assert.DoesNotContain("error:", output.ToString());
             return output.ToString();
         }
 
@@ -53,8 +54,9 @@ namespace GameTests
             Do("call NameInput set_Text Bob", "click NewPlayerOk");
             TimeManagerEngine.LevelDataManager.LevelFile = levelFile;
             Do("load Game_temp");
-            Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick",
-               "click StartOk", "wait 1", "call StartMessage OnButtonOk_Click");
+            if (TimeManagerEngine.Player.I.CurrentLevel == 1)
+                Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick");
+            Do("click StartOk", "wait 1", "call StartMessage OnButtonOk_Click");
         }
 
         /// <summary>Plays level 1 to its finish: food twice, the stone, the mill.</summary>
