@@ -74,6 +74,15 @@ namespace GameTests
                 play.Do("wait 3");
                 Assert.True(Fireman.isAtHome);
             }
+            using (var play = Start())
+            {
+                play.Do("click Obst_Slepyhead_8", "wait 5", "call Fireman(Clone) Growing", "wait 3");
+                Assert.Equal(2.5f, Fireman.transform.localScale.x, 2);
+                play.Do("call FiremanAnimations HonkStart", "wait 0.1");
+                Assert.Equal("sleepDead", Play.Get<Sleepyhead>("Obst_Slepyhead_8").animator.CurrentState);
+                play.Do("call FiremanAnimations HonkFinished", "wait 2");
+                Assert.Equal(1f, Fireman.transform.localScale.x, 2);
+            }
         }
 
         [Fact]
