@@ -49,7 +49,6 @@ namespace UnityEngine
         /// <summary>Where the log goes; the start program and tests may redirect it.</summary>
         public static TextWriter Output = Console.Out;
         public static void Log(object message) { Output.WriteLine(message); }
-        public static void LogWarning(object message) { Output.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
@@ -66,8 +65,8 @@ namespace UnityEngine
     public enum CursorMode { Auto, ForceSoftware }
     public static class Cursor
     {
-        public static Texture2D current { get; private set; }
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { current = texture; }
+        /// <summary>There is no pointer here to draw.</summary>
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 
     [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52 }
@@ -103,8 +102,6 @@ namespace UnityEngine
         }
         public string url { get; }
         public string error { get; }
-        public bool isDone { get { return true; } }
-        public byte[] bytes { get { return data; } }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { var t = new Texture2D(2, 2, TextureFormat.RGBA32, false); t.LoadImage(data); return t; } }
         public void Dispose() { }

@@ -317,7 +317,6 @@ namespace UnityEngine
         {
             var go = source.transform is RectTransform ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
             go.activeFlag = source.activeFlag;
-            go.tag = source.tag;
             map[source] = go;
             map[source.transform] = go.transform;
             go.transform.localPosition = source.transform.localPosition;

@@ -18,7 +18,6 @@ namespace UnityEngine
         public List<AnimationClip> clips = new List<AnimationClip>();
         [NoClone] string playing;
         [NoClone] float endTime;
-        public string PlayingClip { get { return isPlaying ? playing : null; } }
         public bool isPlaying { get { return playing != null && Time.time < endTime; } }
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string animation)
@@ -43,14 +42,12 @@ namespace UnityEngine
         [NoClone] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NoClone] readonly List<string> triggers = new List<string>();
         [NoClone] float stateStart;
-        public float speed { get; set; } = 1;
         public string CurrentState { get; private set; }
         /// <summary>The triggers set so far, in order.</summary>
         public IReadOnlyList<string> Triggers { get { return triggers; } }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
         public void Play(string stateName) { CurrentState = stateName; stateStart = Time.time; }
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
@@ -82,7 +79,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool loop { get; set; }
         public float volume { get; set; } = 1;
-        public bool mute { get; set; }
         public bool isPlaying { get { return playing && clip != null && (loop || Time.time < startTime + clip.length); } }
         public void Play() { playing = true; startTime = Time.time; }
         public void Stop() { playing = false; }
@@ -166,15 +162,14 @@ namespace UnityEngine
     }
     public class RenderTexture : Texture
     {
-        /// <summary>What the last blit drew here, and through which material.</summary>
-        public Texture blitSource; public Material blitMaterial;
+        /// <summary>The material the last blit drew through.</summary>
+        public Material blitMaterial;
     }
     public static class Graphics
     {
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
             if (dest == null) return;
-            dest.blitSource = source;
             dest.blitMaterial = mat;
         }
     }
@@ -182,8 +177,7 @@ namespace UnityEngine
     public sealed class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
     }
 
     public sealed class Mesh : Object

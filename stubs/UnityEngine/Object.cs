@@ -68,7 +68,6 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
     }
 
@@ -104,7 +103,6 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.routine == routine); }
         public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
     }
 
     public sealed class GameObject : Object
@@ -128,8 +126,6 @@ namespace UnityEngine
         public Transform transform { get { return ownTransform; } }
         public bool activeSelf { get { return activeFlag; } }
         public bool activeInHierarchy { get { return activeFlag && !isDestroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public void SetActive(bool value)
         {
@@ -154,7 +150,6 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.isDestroyed && type.IsInstanceOfType(c)); }
         public T GetComponent<T>() { foreach (var c in components) if (c is T t && !c.isDestroyed) return t; return default(T); }
         public T[] GetComponents<T>() { return components.Where(c => !c.isDestroyed).OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var found = new List<T>();
@@ -198,9 +193,7 @@ namespace UnityEngine
         public Transform GetChild(int index) { return children[index]; }
         public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { if (parentTransform != null) SetSiblingIndex(parentTransform.children.Count - 1); }
         public void SetSiblingIndex(int index)
         {
             if (parentTransform == null) return;

@@ -18,7 +18,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public void Invoke() { foreach (var l in listeners.ToList()) l(); }
     }
 }
@@ -59,13 +58,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene { name = Engine.SceneName, buildIndex = Engine.SceneIndex }; }
-        public static void LoadScene(string sceneName) { Engine.RequestLoad(sceneName); }
+        public static Scene GetActiveScene() { return new Scene { name = Engine.SceneName }; }
     }
 }
 

@@ -36,7 +36,6 @@ public class tk2dSpriteCollectionData : MonoBehaviour
     public List<tk2dSpriteDefinition> definitions = new List<tk2dSpriteDefinition>();
     public tk2dSpriteDefinition[] spriteDefinitions { get { return definitions.ToArray(); } }
     public int Count { get { return definitions.Count; } }
-    public int GetSpriteIdByName(string name) { return GetSpriteIdByName(name, 0); }
     public int GetSpriteIdByName(string name, int defaultValue)
     {
         int i = definitions.FindIndex(d => d.name == name);
@@ -226,7 +225,6 @@ public class tk2dTextMesh : MonoBehaviour
 public class tk2dUIItem : MonoBehaviour
 {
     public event Action OnDown, OnUp, OnClick;
-    public event Action<tk2dUIItem> OnClickUIItem;
     /// <summary>Like tk2d: on a click, the named method is sent to every script on this target.</summary>
     public GameObject sendMessageTarget;
     public string SendMessageOnClickMethodName = "";
@@ -238,14 +236,13 @@ public class tk2dUIItem : MonoBehaviour
         OnDown?.Invoke();
         OnUp?.Invoke();
         OnClick?.Invoke();
-        OnClickUIItem?.Invoke(this);
         if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnClickMethodName))
             foreach (var mb in sendMessageTarget.GetComponents<MonoBehaviour>())
                 if (!Engine.Send(mb, SendMessageOnClickMethodName, this)) Engine.Send(mb, SendMessageOnClickMethodName);
     }
 }
 
-public class tk2dUIBaseItemControl : MonoBehaviour { public tk2dUIItem uiItem; }
+public class tk2dUIBaseItemControl : MonoBehaviour { }
 public class tk2dUIHoverItem : tk2dUIBaseItemControl { }
 public class tk2dUIScrollbar : tk2dUIBaseItemControl { public float Value { get; set; } }
 public class tk2dUIToggleButton : tk2dUIBaseItemControl { public bool IsOn { get; set; } }
@@ -300,7 +297,6 @@ public class tk2dSpriteAnimator : MonoBehaviour
     public tk2dSpriteAnimationClip CurrentClip { get; private set; }
     public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
     float endTime;
-    public bool Playing { get { return CurrentClip != null && Time.time < endTime; } }
     public void Play(string name)
     {
         CurrentClip = Library != null ? Library.GetClipByName(name) : null;
