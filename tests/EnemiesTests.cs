@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using TimeManagerEngine;
 using UnityEngine;
@@ -8,14 +7,7 @@ namespace GameTests
 {
     public class EnemiesTests
     {
-        static readonly string Level = Path.Combine(System.AppContext.BaseDirectory, "Data", "enemies.json");
-
-        static Play Start()
-        {
-            var play = new Play();
-            play.StartLevel(Level);
-            return play;
-        }
+        static Play Start() { return Play.InLevel("enemies"); }
 
         static Fireman Fireman { get { return (Fireman)ObjectsManager.I.Houses.Single().workers[0]; } }
 

@@ -48,6 +48,20 @@ namespace GameTests
 
         public string Show() { return Do("show"); }
 
+        /// <summary>A level file of the tests' data.</summary>
+        public static string DataLevel(string name)
+        {
+            return Path.Combine(AppContext.BaseDirectory, "Data", name + ".json");
+        }
+
+        /// <summary>A new game that has started playing one of the tests' level files.</summary>
+        public static Play InLevel(string name)
+        {
+            var play = new Play();
+            play.StartLevel(DataLevel(name));
+            return play;
+        }
+
         /// <summary>Makes a profile and starts level 1 (or the given level file) up to the running game time.</summary>
         public void StartLevel(string levelFile = null)
         {

@@ -41,7 +41,7 @@ namespace GameTests
         {
             using (var play = new Play())
             {
-                play.StartLevel(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data", "workers.json"));
+                play.StartLevel(Play.DataLevel("workers"));
                 var graph = PathGraph.I;
                 var path = graph.CalculatePath(graph.GetPoint(1), graph.GetPoint(8));
                 Assert.Equal(new[] { 1, 2, 6, 7, 8 }, path.points.Select(p => p.PointID));

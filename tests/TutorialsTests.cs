@@ -8,7 +8,7 @@ namespace GameTests
 {
     public class TutorialsTests
     {
-        static readonly string Level = Path.Combine(System.AppContext.BaseDirectory, "Data", "workers.json");
+        static readonly string Level = Play.DataLevel("workers");
 
         /// <summary>Starts the workers level as the given main level, with that level's tutorial.</summary>
         static Play AtLevel(int level, string file = null)

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using TimeManagerEngine;
 using UnityEngine;
@@ -8,14 +7,7 @@ namespace GameTests
 {
     public class WorkersTests
     {
-        static readonly string Level = Path.Combine(System.AppContext.BaseDirectory, "Data", "workers.json");
-
-        static Play Start()
-        {
-            var play = new Play();
-            play.StartLevel(Level);
-            return play;
-        }
+        static Play Start() { return Play.InLevel("workers"); }
 
         static T Obj<T>(string name) where T : Component { return Play.Get<T>(name); }
 
