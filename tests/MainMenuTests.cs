@@ -36,6 +36,7 @@ namespace GameTests
             {
                 play.Do("call NameInput set_Text \tBob", "click NewPlayerOk");
                 Assert.Equal("Bob", Play.Get<tk2dTextMesh>("WelcomeName").text);
+                play.Restart();
                 Assert.Contains("Windows: none", play.Show());
 
                 play.Do("click Profiles", "call PlayersPanel OnButtonCreate_Clicked", "call NameInput set_Text Bob", "click NewPlayerOk");
@@ -113,6 +114,24 @@ namespace GameTests
                 play.Do("call SettingsPanel OnSliderSound_ValueChanged SoundSlider", "call SettingsPanel OnButtonOk_Clicked");
                 play.Restart();
                 Assert.Equal(25, Player.I.SoundVolume);
+            }
+        }
+
+        [Fact]
+        public void FullscreenAndAMutedVolumeAreKeptThroughOkAndDecline()
+        {
+            using (var play = new Play())
+            {
+                NewProfile(play, "Bob");
+                play.Do("click Settings");
+                Play.Get<tk2dUIToggleButton>("FullscreenToggle").IsOn = false;
+                play.Do("call SettingsPanel OnToggleFullscreen_Toggle FullscreenToggle", "call SettingsPanel OnButtonMusic_Clicked", "call SettingsPanel OnButtonOk_Clicked");
+                play.Restart();
+                Assert.False(Player.I.Fullscreen);
+                play.Do("click Settings", "call SettingsPanel OnButtonDecline_Clicked");
+                Assert.True(Player.I.IsMuteMusic);
+                play.Do("click Settings", "call SettingsPanel OnButtonMusic_Clicked");
+                Assert.Equal(100, Player.I.MusicVolume);
             }
         }
 

@@ -27,6 +27,7 @@ namespace GameTests
                 Assert.Equal("StartComics", Engine.SceneName);
                 play.Do("click Next", "wait 1.5");
                 Assert.Equal("MetaMap", Engine.SceneName);
+                Assert.Contains("Music: music_main_menu", play.Do("wait 2", "show"));
             }
         }
 

@@ -11,6 +11,14 @@ namespace TimeManagerEngine
 
 		public event Action OnMapButtonUpdate;
 
+		void Start ()
+		{
+			if (AudioManager.PrevScene == AudioManager.SceneForMusicEnum.GameComics)
+			{
+				AudioManager.I.PlayMusic(AudioClipId.music_main_menu);
+			}
+		}
+
 		public void UpdateButtons ()
 		{
 			if (OnMapButtonUpdate != null)

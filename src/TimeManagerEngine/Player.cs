@@ -105,6 +105,7 @@ namespace TimeManagerEngine
 				data.Profiles[name] = new Profile();
 			}
 			SelectPlayer(name);
+			Save();
 		}
 
 		public void SelectPlayer (string id)
@@ -167,6 +168,10 @@ namespace TimeManagerEngine
 			get { return data.IsMuteSound ? 0 : data.SoundVolume; }
 			set
 			{
+				if (value == SoundVolume)
+				{
+					return;
+				}
 				data.SoundVolume = value;
 				data.IsMuteSound = false;
 				if (event_sound_volume_changed != null)
@@ -181,6 +186,10 @@ namespace TimeManagerEngine
 			get { return data.IsMuteMusic ? 0 : data.MusicVolume; }
 			set
 			{
+				if (value == MusicVolume)
+				{
+					return;
+				}
 				data.MusicVolume = value;
 				data.IsMuteMusic = false;
 				if (event_music_volume_changed != null)
@@ -216,7 +225,7 @@ namespace TimeManagerEngine
 			}
 		}
 
-		public bool Fullscreen { get { return data.Fullscreen; } set { data.Fullscreen = value; } }
+		public bool Fullscreen { get { return data.Fullscreen; } set { data.Fullscreen = value; Save(); } }
 		public bool SystemCursor { get { return data.SystemCursor; } set { data.SystemCursor = value; } }
 
 		// ---- resources of the level in play ----
