@@ -36,6 +36,7 @@ namespace GameTests
             {
                 play.Do("call NameInput set_Text Bob", "click NewPlayerOk", "load Game_temp", "wait 2");
                 Assert.Contains("Replica: Welcome, builder!", play.Show());
+                Assert.Contains("Task1: ^cFFFFGather food^c00DF  (10)", play.Show());
                 play.Do("call Dialogs OnBtnOkClick");
                 Assert.Contains("Replica: I am ready to help.", play.Show());
                 play.Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick");
@@ -150,6 +151,9 @@ namespace GameTests
                 play.Do("click TutorialButton", "call ConfirmPanel OnButtonClick_Yes");
                 Assert.False(Player.I.TutorialEnabled);
                 Assert.Equal("Tutorial on", Play.Get<tk2dTextMesh>("TutorialLabel").text);
+                Assert.False(Play.Find("Tutorial1lvlHint1").activeInHierarchy);
+                play.Do("click TutorialButton", "call ConfirmPanel OnButtonClick_Yes");
+                Assert.True(Play.Find("Tutorial1lvlHint1").activeInHierarchy);
                 play.Do("click Pause", "call PausePanel OnButtonSettings_Clicked", "call SettingsPanel OnButtonMode_Clicked", "call ModePanel OnFlagEasyClick");
                 Assert.Equal(GameMode.classicMode, Player.I.SelectedGameMode);
                 play.Do("call ModePanel OnBtnOkClick");

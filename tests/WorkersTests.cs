@@ -42,6 +42,7 @@ namespace GameTests
             {
                 var worker = ObjectsManager.I.Houses.First().workers[0];
                 play.Do("click Obst_Wood01_3", "wait 0.5");
+                Assert.Contains("InfoTitle2:", play.Show());
                 Assert.Equal(45, Player.I.ResourcesHave.food);
                 Assert.False(worker.isAtHome);
                 Assert.Contains("(walking)", worker.State);
@@ -50,6 +51,7 @@ namespace GameTests
                 Assert.True(worker.currWorkPanel.gameObject.activeSelf);
                 play.Do("wait 3");
                 Assert.Null(Play.Find("Obst_Wood01_3"));
+                Assert.DoesNotContain("InfoTitle", play.Show());
                 Assert.Equal(60, Player.I.ResourcesHave.wood);
                 Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
                 Assert.False(PathGraph.I.GetPoint(4).IsObstaclePoint);
@@ -74,6 +76,21 @@ namespace GameTests
                 Assert.Null(Play.Find("Res_Stone_7"));
                 Assert.Equal(25, Player.I.ResourcesHave.stone);
                 Assert.Equal(5, TaskManager.I.taskHaveAmount[1]);
+            }
+        }
+
+        [Fact]
+        public void WhileTheTimeStandsAClickQueuesAndASecondClickTakesItBack()
+        {
+            using (var play = Start())
+            {
+                AppTimer.I.gameTimeScale = 0f;
+                play.Do("click Obst_Wood01_3", "wait 1");
+                Assert.Equal("Obst_Wood01_3", ActionsQueueManager.I.Queue.Single().obj.name);
+                Assert.Equal(45, Player.I.ResourcesHave.food);
+                play.Do("click Obst_Wood01_3");
+                Assert.Empty(ActionsQueueManager.I.Queue);
+                Assert.Equal(50, Player.I.ResourcesHave.food);
             }
         }
 

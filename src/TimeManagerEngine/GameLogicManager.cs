@@ -15,6 +15,8 @@ namespace TimeManagerEngine
 		public event Action<BaseObject> event_afterObjectCreated;
 		public event Action<BaseObject> event_beforeObjectDestroyed;
 
+		BaseMapObject infoObject;
+
 		/// <summary>The shown info panel listens to the player's resources, which outlive the level: it closes with the level.</summary>
 		public override void DoDestroy ()
 		{
@@ -35,6 +37,10 @@ namespace TimeManagerEngine
 
 		public void HandleObjectDestroyed (BaseObject obj)
 		{
+			if (obj == infoObject && InfoPanelManager.I != null)
+			{
+				InfoPanelManager.I.HideInfoPanel();
+			}
 			if (event_beforeObjectDestroyed != null)
 			{
 				event_beforeObjectDestroyed(obj);
@@ -76,7 +82,7 @@ namespace TimeManagerEngine
 		public ActionType GetAvailableAction (BaseMapObject obj, bool forInfo = false)
 		{
 			var type = obj.ObjectType;
-			if (obj is BuildingArea)
+			if (obj is BuildingArea || ((obj is Farm || obj is WaterColumn) && !IsRestored(obj)))
 			{
 				return ActionType.Act_Obj_Build;
 			}
@@ -203,7 +209,18 @@ namespace TimeManagerEngine
 
 		public void SelectObject (BaseMapObject obj)
 		{
-			if (AppTimer.I.gameTimeScale == 0f || obj == null || obj.IsDeInited || ActionsQueueManager.I.IsBusy(obj))
+			if (obj == null || obj.IsDeInited)
+			{
+				return;
+			}
+			var queued = ActionsQueueManager.I.Queue.FirstOrDefault(a => a.obj == obj);
+			if (queued != null)
+			{
+				ActionsQueueManager.I.RemoveAction(queued.action, obj);
+				Player.I.AddResources(Materials(GetResourcesAmountForAction(queued.action, obj)));
+				return;
+			}
+			if (ActionsQueueManager.I.IsBusy(obj))
 			{
 				return;
 			}
@@ -216,6 +233,7 @@ namespace TimeManagerEngine
 			else if (InfoPanelManager.I != null && ActionPanelsManager.I.IsCanShowInfo(obj))
 			{
 				InfoPanelManager.I.ShowInfoPanel(obj);
+				infoObject = obj;
 			}
 			if (action == ActionType.Act_None)
 			{
@@ -328,6 +346,11 @@ namespace TimeManagerEngine
 				else if (obj.IsWaterlily)
 				{
 					obj.DeInit(false);
+				}
+				else if (GameConsts.IsObst_Bridge(type))
+				{
+					obj.DeInit(false);
+					obj.GetComponent<MeshCollider>().enabled = false;
 				}
 				else if (obj.IsSleepyhead && obj.ObjectPathPoint != null)
 				{

@@ -20,6 +20,8 @@ namespace TimeManagerEngine
 			public int additionalInfo_1;
 			public int additionalInfo_2;
 			public int level;
+			/// <summary>A farm or well placed broken, to be restored.</summary>
+			public bool isDestroyed;
 			/// <summary>The building a building place holds (an ObjectType).</summary>
 			public int objToBuild;
 			/// <summary>Where it stands; the path point's place when left out.</summary>

@@ -80,6 +80,8 @@ namespace TimeManagerEngine
 			{
 				building.level = data.level;
 			}
+			if (obj is Farm) (obj as Farm).isDestroyed = data.isDestroyed;
+			if (obj is WaterColumn) (obj as WaterColumn).isDestroyed = data.isDestroyed;
 			var area = obj as BuildingArea;
 			if (area != null)
 			{

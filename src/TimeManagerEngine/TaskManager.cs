@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace TimeManagerEngine
@@ -37,6 +38,17 @@ namespace TimeManagerEngine
 			endCodtitionAmount02 = star2Time;
 			endCodtitionAmount01 = star1Time;
 			completed = false;
+			StartCoroutine(ShowLoadedTasks());
+		}
+
+		/// <summary>The panels that show the tasks listen from their Start: they hear of the loaded tasks a frame later.</summary>
+		IEnumerator ShowLoadedTasks ()
+		{
+			yield return null;
+			if (event_taskChanged != null)
+			{
+				event_taskChanged();
+			}
 		}
 
 		public bool IsTaskMet (int i)

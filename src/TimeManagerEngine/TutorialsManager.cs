@@ -18,6 +18,7 @@ namespace TimeManagerEngine
 		void Start ()
 		{
 			AppTimer.I.event_GameTimeScaleChanged += HandleTimeScaleChanged;
+			Player.I.event_tutorial_enabled_changed += HandleTutorialEnabledChanged;
 		}
 
 		public override void DoDestroy ()
@@ -26,7 +27,24 @@ namespace TimeManagerEngine
 			{
 				AppTimer.I.event_GameTimeScaleChanged -= HandleTimeScaleChanged;
 			}
+			if (Player.I != null)
+			{
+				Player.I.event_tutorial_enabled_changed -= HandleTutorialEnabledChanged;
+			}
 			base.DoDestroy();
+		}
+
+		/// <summary>Turning tutorials off hides the shown one; turning them on shows it again, or launches it.</summary>
+		void HandleTutorialEnabledChanged ()
+		{
+			if (current != null)
+			{
+				current.gameObject.SetActive(Player.I.TutorialEnabled);
+			}
+			else
+			{
+				HandleTimeScaleChanged(AppTimer.I.gameTimeScale);
+			}
 		}
 
 		void HandleTimeScaleChanged (float scale)
