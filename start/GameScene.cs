@@ -358,27 +358,51 @@ namespace GameStart
             });
         }
 
-        /// <summary>The tutorials of the levels: each step is a hint with a button that clicks what lies beneath.</summary>
+        /// <summary>
+        /// The tutorials of the levels. Each step is a hint with its buttons: a button sends its tutorial the
+        /// handler of that step and stands over the map object the step points at on its level (a product over
+        /// the building that makes it), as the step's picture is drawn over it.
+        /// </summary>
         static void Tutorials(TutorialsManager manager)
         {
-            var implementations = new (int level, Type type, int steps)[]
+            var food3 = ("OnItem_Clicked", 300f, -50f);
+            var implementations = new (int level, Type type, (string handler, float x, float y)[][] steps)[]
             {
-                (1, typeof(Tutorial1lvl), 4), (2, typeof(Tutorial2lvl), 5), (3, typeof(Tutorial3lvl), 3), (4, typeof(Tutorial4lvl), 3),
-                (5, typeof(Tutorial5lvl), 4), (6, typeof(Tutorial1), 3), (7, typeof(Tutorial2), 3), (8, typeof(Tutorial5), 4), (9, typeof(Tutorial9), 1),
+                (1, typeof(Tutorial1lvl), new[] { new[] { food3 }, new[] { ("OnItem_Clicked", 0f, 200f) }, new[] { ("OnFinalItem_Clicked", 0f, 400f) }, new[] { ("OnItemClickedBeforeFerm", 300f, -50f) } }),
+                (2, typeof(Tutorial2lvl), new[] { new[] { ("OnItem_Clicked", 0f, 200f) }, new[] { ("OnSawmillClicked", 0f, 400f) },
+                    new[] { ("OnFerm1Clicked", 300f, -50f), ("OnFerm2Clicked", 0f, -250f) }, new[] { food3 }, new[] { ("OnItem_Clicked", 0f, 350f) } }),
+                (3, typeof(Tutorial3lvl), new[] { new[] { ("OnItem_Clicked", 0f, 200f) }, new[] { ("OnItem_Clicked", 0f, 400f) }, new[] { ("OnButtonOkClick", 300f, 400f) } }),
+                (4, typeof(Tutorial4lvl), new[] { new[] { ("OnBtnOkClick", 0f, 200f) }, new[] { ("OnWorkClick", 0f, 0f) }, new[] { ("OnBtnOkClick", 0f, 400f) } }),
+                (5, typeof(Tutorial5lvl), new[] { new[] { ("OnBtnOkClick", 0f, 200f) }, new[] { ("OnHideStepClick", 0f, 0f) }, new[] { ("OnBtnOkClick", 0f, 400f) }, new[] { ("OnBtnOkClick", 0f, 400f) } }),
+                (6, typeof(Tutorial1), new[] { new[] { ("OnItem_Clicked", 0f, 200f) }, new[] { food3 }, new[] { ("OnItem_Clicked", 0f, 400f) } }),
+                (7, typeof(Tutorial2), new[] { new[] { ("OnNextBtnClicked", 0f, 0f) }, new[] { ("OnItem_Clicked", 0f, 200f) }, new[] { ("OnItem_Clicked", 0f, 400f) } }),
+                (8, typeof(Tutorial5), new[] { new[] { ("OnActionQueueButton_Clicked", 0f, 200f) }, new[] { ("OnActionQueueButton_Clicked", 300f, 0f) },
+                    new[] { ("OnActionQueueButton_Clicked", 0f, -200f) }, new[] { ("OnActionDequeuButton_Clicked", 0f, -200f) } }),
+                (9, typeof(Tutorial9), new[] { new[] { ("Click", 0f, 0f) } }),
             };
             foreach (var (level, type, steps) in implementations)
             {
                 var go = Obj(type.Name, manager.gameObject, false);
                 var tutorial = (TutorialImplementation)go.AddComponent(type);
                 tutorial.level = level;
-                for (int i = 1; i <= steps; i++)
+                for (int i = 1; i <= steps.Length; i++)
                 {
                     var step = Obj(type.Name + "Step" + i, go, false);
                     Text(type.Name + "Hint" + i, step, LocalizationManager.GetLocalizedString("tutorial_" + level + "_" + i));
-                    Make<tk2dUIItem>(type.Name + "Button" + i, step);
+                    var buttons = steps[i - 1];
+                    for (int b = 0; b < buttons.Length; b++)
+                    {
+                        var button = Button(type.Name + "Button" + i + (buttons.Length > 1 ? "_" + (b + 1) : ""), step, tutorial, buttons[b].handler);
+                        button.transform.position = new Vector3(buttons[b].x, buttons[b].y, 0);
+                    }
                     tutorial.steps.Add(step);
                 }
             }
+            var ferms = manager.GetComponentsInChildren<Tutorial2lvl>(true)[0];
+            ferms.Ferm1 = ferms.steps[2].transform.GetChild(1).gameObject;
+            ferms.Ferm2 = ferms.steps[2].transform.GetChild(2).gameObject;
+            var boost = manager.GetComponentsInChildren<Tutorial9>(true)[0];
+            boost.TutorBody = boost.steps[0].transform;
         }
     }
 }

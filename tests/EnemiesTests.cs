@@ -7,7 +7,7 @@ namespace GameTests
 {
     public class EnemiesTests
     {
-        static Play Start() { return Play.InLevel("enemies"); }
+        static Play Start() { return Play.InLevel("bonus_01"); }
 
         static Fireman Fireman { get { return (Fireman)ObjectsManager.I.Houses.Single().workers[0]; } }
 

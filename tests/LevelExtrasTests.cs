@@ -44,11 +44,10 @@ namespace GameTests
             {
                 play.StartLevel();
                 Assert.True(Play.Find("Tutorial1lvlStep1").activeSelf);
-                Play.Find("Tutorial1lvlButton1").transform.position = new Vector3(0, 190, 0);
-                play.Do("wait 0.5", "call Tutorial1lvl OnItem_Clicked Tutorial1lvlButton1");
+                play.Do("wait 13", "click Tutorial1lvlButton1", "wait 0.5");
                 Assert.False(Play.Find("Tutorial1lvlStep1").activeSelf);
-                Assert.Equal("Obst_Stone01_3", ObjectsManager.I.Houses.First().workers[0].target.name);
-                play.Do("wait 12");
+                Assert.Equal("Res_Food(Clone)", ObjectsManager.I.Houses.First().workers[0].target.name);
+                play.Do("wait 10");
                 Assert.True(Play.Find("Tutorial1lvlStep2").activeSelf);
             }
             using (var play = new Play())

@@ -117,6 +117,30 @@ namespace GameTests
         }
 
         [Fact]
+        public void LevelTwoAndBonusLevelOneAreWonFromTheMapAndTheGuideOpensAtLevelTwo()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                play.PlayLevel1();
+                play.Do("call FinishPanel OnButtonContinue_Click", "wait 2", "click Level2", "click PlayLevel", "wait 2");
+                Assert.Contains("StartLevelText: A sawmill will give the village wood.", play.Show());
+                play.Do("click StartOk", "wait 1", "call StartMessage OnButtonOk_Click", "click Obst_Wood01_3", "wait 12", "click Obj_BuildingPlace_4", "wait 14");
+                for (int i = 0; i < 6; i++) play.Do("click Res_Food(Clone)", "wait 9");
+                Assert.Contains("Windows: FinishPanel", play.Show());
+                Assert.Equal(3, Player.I.MaxAvailableLevel);
+
+                play.Do("call FinishPanel OnButtonContinue_Click", "wait 2", "click BonusLevel1", "click PlayLevel", "wait 2", "click StartOk", "wait 1",
+                    "call StartMessage OnButtonOk_Click", "click Obj_GardenTree_3", "wait 20", "click Obst_Waterlily_7", "wait 20");
+                Assert.Contains("Windows: FinishPanel", play.Show());
+                Assert.Equal(2, Player.I.MaxAvailableLevelBonus);
+
+                play.Do("load MainMenu", "wait 1", "click Extras", "call ExtrasPanel OnButtonStrategyGuide_Clicked", "call StrategyGuide OnLeftArrowClick");
+                Assert.Contains("GuideLevel: Level 2", play.Show());
+            }
+        }
+
+        [Fact]
         public void PauseContinuesRestartsAndLeavesAfterConfirming()
         {
             using (var play = new Play())

@@ -48,13 +48,13 @@ namespace GameTests
 
         public string Show() { return Do("show"); }
 
-        /// <summary>A level file of the tests' data.</summary>
+        /// <summary>A shipped level file, e.g. level_04 or bonus_01.</summary>
         public static string DataLevel(string name)
         {
-            return Path.Combine(AppContext.BaseDirectory, "Data", name + ".json");
+            return Path.Combine(AppContext.BaseDirectory, "StreamingAssets", "Levels", name + ".json");
         }
 
-        /// <summary>A new game that has started playing one of the tests' level files.</summary>
+        /// <summary>A new game that has started playing one of the shipped level files.</summary>
         public static Play InLevel(string name)
         {
             var play = new Play();

@@ -41,7 +41,7 @@ namespace GameTests
         {
             using (var play = new Play())
             {
-                play.StartLevel(Play.DataLevel("workers"));
+                play.StartLevel(Play.DataLevel("level_04"));
                 var graph = PathGraph.I;
                 var path = graph.CalculatePath(graph.GetPoint(1), graph.GetPoint(8));
                 Assert.Equal(new[] { 1, 2, 6, 7, 8 }, path.points.Select(p => p.PointID));
@@ -72,6 +72,13 @@ namespace GameTests
                 Assert.Equal(10, logic.GetReward(ActionType.Act_Obst_Remove, stone).stone);
                 Assert.True(logic.CheckIfActionCanBeDone(ActionType.Act_Obst_Remove, stone));
                 Assert.True(LevelDataManager.I.IsBuildingPresent(ObjectType.Obj_Mill01));
+
+                foreach (ObjectType type in System.Enum.GetValues(typeof(ObjectType)))
+                {
+                    if (GameConsts.IsProductionBuilding(type) || GameConsts.IsFarm(type)) Assert.True(ObjectsDataManager.I.GetProductionTime(type) > 0, type + " produces");
+                    if (GameConsts.IsObstacle(type) || GameConsts.IsResource(type) || GameConsts.IsItem(type))
+                        Assert.True(GameLogicManager.UnitFor(ObjectsDataManager.I.GetObstRemoveCost(type), ActionType.Act_Obst_Remove) != ResourceType.Res_Worker || ObjectsDataManager.I.GetObstRemoveCost(type).worker > 0, type + " takes a unit");
+                }
             }
         }
 

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using TimeManagerEngine;
 using UnityEngine;
@@ -8,52 +7,53 @@ namespace GameTests
 {
     public class TutorialsTests
     {
-        static readonly string Level = Play.DataLevel("workers");
-
-        /// <summary>Starts the workers level as the given main level, with that level's tutorial.</summary>
-        static Play AtLevel(int level, string file = null)
+        /// <summary>Starts the shipped main level with that level's tutorial.</summary>
+        static Play AtLevel(int level)
         {
             var play = new Play();
             play.Do("call NameInput set_Text Bob", "click NewPlayerOk");
             Player.I.MaxAvailableLevel = level;
             Player.I.CurrentLevel = level;
-            play.StartLevel(file ?? Level);
+            play.StartLevel();
             play.Do("wait 0.5");
             return play;
-        }
-
-        /// <summary>Puts the step's button over a map object, as the step's picture is drawn over it.</summary>
-        static string Over(string tutorial, int step, string mapObject)
-        {
-            Play.Find(tutorial + "Button" + step).transform.position = Play.Find(mapObject).transform.position;
-            return tutorial + "Button" + step;
         }
 
         static bool Shown(string tutorial, int step) { return Play.Find(tutorial + "Step" + step).activeSelf; }
 
         [Fact]
-        public void Tutorial2lvlSendsTheWorkerThenPointsAtTheSawmill()
+        public void Tutorial2lvlSendsTheWorkerThenPointsAtTheSawmillAndBothFarms()
         {
             using (var play = AtLevel(2))
             {
-                play.Do("call Tutorial2lvl OnItem_Clicked " + Over("Tutorial2lvl", 1, "Obst_Wood01_3"));
+                play.Do("click Tutorial2lvlButton1");
                 Assert.False(Shown("Tutorial2lvl", 1));
                 play.Do("wait 10");
                 Assert.True(Shown("Tutorial2lvl", 2));
-                play.Do("call Tutorial2lvl OnSawmillClicked " + Over("Tutorial2lvl", 2, "Obj_Mill01_2"));
+                play.Do("click Tutorial2lvlButton2");
                 Assert.True(Shown("Tutorial2lvl", 3));
+                play.Do("wait 12", "click Tutorial2lvlButton3_1");
+                Assert.False(Play.Find("Tutorial2lvlButton3_1").activeSelf);
+                Assert.True(Shown("Tutorial2lvl", 3));
+                play.Do("click Tutorial2lvlButton3_2", "wait 15");
+                Assert.True(Shown("Tutorial2lvl", 4));
             }
         }
 
         [Fact]
-        public void Tutorial3lvlGoesOnWhenTheResourcesAreThere()
+        public void Tutorial3lvlGoesOnWithTheResourcesThenWithTheBridge()
         {
             using (var play = AtLevel(3))
             {
                 Assert.True(Shown("Tutorial3lvl", 1));
-                play.Do("call Tutorial3lvl OnItem_Clicked " + Over("Tutorial3lvl", 1, "Obst_Wood01_3"));
-                Assert.Equal(1, Play.Get<Tutorial3lvl>("Tutorial3lvl").CurrentStep);
+                play.Do("click Tutorial3lvlButton1", "wait 8");
+                Assert.True(Shown("Tutorial3lvl", 2));
                 Assert.False(Play.Find("UIBlocker").activeSelf);
+                play.Do("click Tutorial3lvlButton2", "wait 14");
+                Assert.True(Shown("Tutorial3lvl", 3));
+                Assert.False(Play.Get<MeshCollider>("Obst_Bridge01_4").enabled);
+                Assert.False(PathGraph.I.GetPoint(5).IsObstaclePoint);
+                Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
             }
         }
 
@@ -62,17 +62,17 @@ namespace GameTests
         {
             using (var play = AtLevel(4))
             {
-                play.Do("wait 61", "call Tutorial4lvl OnBtnOkClick " + Over("Tutorial4lvl", 1, "Obj_House01_1"));
+                play.Do("click Tutorial4lvlButton1", "wait 61");
                 Assert.True(Shown("Tutorial4lvl", 2));
-                play.Do("call Tutorial4lvl OnWorkClick");
+                play.Do("click Tutorial4lvlButton2");
                 Assert.True(Shown("Tutorial4lvl", 3));
                 Assert.Equal(2f, BoostsManager.I.WorkSpeedCoeff);
             }
             using (var play = AtLevel(5))
             {
-                play.Do("wait 61", "call Tutorial5lvl OnBtnOkClick " + Over("Tutorial5lvl", 1, "Obj_House01_1"));
+                play.Do("wait 61", "click Tutorial5lvlButton1");
                 Assert.True(Shown("Tutorial5lvl", 2));
-                play.Do("call Tutorial5lvl OnHideStepClick");
+                play.Do("click Tutorial5lvlButton2");
                 Assert.False(Shown("Tutorial5lvl", 2));
                 Assert.Equal(2f, BoostsManager.I.WorkSpeedCoeff);
             }
@@ -81,31 +81,34 @@ namespace GameTests
         [Fact]
         public void Tutorial1AndTutorial2FollowTheWorkerHome()
         {
-            using (var play = AtLevel(6, Path.Combine(System.AppContext.BaseDirectory, "StreamingAssets", "Levels", "level_01.json")))
+            using (var play = AtLevel(6))
             {
-                play.Do("call Tutorial1 OnItem_Clicked " + Over("Tutorial1", 1, "Obst_Stone01_3"), "wait 10");
+                play.Do("click Tutorial1Button1", "wait 12");
                 Assert.True(Shown("Tutorial1", 2));
             }
             using (var play = AtLevel(7))
             {
-                play.Do("call Tutorial2 OnNextBtnClicked");
+                play.Do("click Tutorial2Button1");
                 Assert.True(Shown("Tutorial2", 2));
-                play.Do("call Tutorial2 OnItem_Clicked " + Over("Tutorial2", 2, "Obst_Wood01_3"), "wait 10");
+                play.Do("click Tutorial2Button2", "wait 10");
                 Assert.True(Shown("Tutorial2", 3));
             }
         }
 
         [Fact]
-        public void Tutorial5QueuesAnActionThenStopsTheTimeUntilItIsTaken()
+        public void Tutorial5QueuesThreeActionsWhileTheTimeStandsThenOneIsTakenBack()
         {
             using (var play = AtLevel(8))
             {
-                play.Do("call Tutorial5 OnActionQueueButton_Clicked " + Over("Tutorial5", 1, "Obst_Wood01_3"), "wait 1");
+                play.Do("click Tutorial5Button1", "wait 1");
                 Assert.True(Shown("Tutorial5", 2));
                 Assert.Equal(0f, AppTimer.I.gameTimeScale);
-                play.Do("call Tutorial5 OnActionDequeuButton_Clicked " + Over("Tutorial5", 2, "Obst_Wood01_3"));
-                Assert.True(Shown("Tutorial5", 3));
+                play.Do("click Tutorial5Button2", "click Tutorial5Button3");
                 Assert.Equal(1f, AppTimer.I.gameTimeScale);
+                Assert.Equal(2, ActionsQueueManager.I.Queue.Count);
+                play.Do("click Tutorial5Button4");
+                Assert.Equal("Obst_Stone01_2", ActionsQueueManager.I.Queue.Single().obj.name);
+                Assert.Equal(10, Player.I.ResourcesHave.food);
             }
         }
 
@@ -114,21 +117,13 @@ namespace GameTests
         {
             using (var play = AtLevel(9))
             {
-                var body = Play.Get<Tutorial9>("Tutorial9").TutorBody;
-                Obj(body, "Tutorial9Arrow");
+                Assert.False(Play.Find("Tutorial9Hint1").activeSelf);
                 play.Do("wait 61");
-                Assert.True(body.GetChild(0).gameObject.activeSelf);
+                Assert.True(Play.Find("Tutorial9Hint1").activeSelf);
                 Assert.True(Play.Find("UIBlocker").activeSelf);
-                play.Do("call Tutorial9 Click");
+                play.Do("click Tutorial9Button1");
                 Assert.True(BoostsManager.I.boosts[BoostsManager.BoostType.WorkSpeed].isWorking);
             }
-        }
-
-        static void Obj(Transform parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent, false);
-            go.SetActive(false);
         }
 
         [Fact]

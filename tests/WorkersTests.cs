@@ -7,7 +7,7 @@ namespace GameTests
 {
     public class WorkersTests
     {
-        static Play Start() { return Play.InLevel("workers"); }
+        static Play Start() { return Play.InLevel("level_04"); }
 
         static T Obj<T>(string name) where T : Component { return Play.Get<T>(name); }
 
@@ -111,6 +111,20 @@ namespace GameTests
                 play.Do("click Obst_Wood01_3", "wait 8", "click Obj_Statue_4", "wait 12");
                 Assert.True(Obj<Statue>("Obj_Statue_4").isRestore);
                 Assert.Equal("statue", Obj<Statue>("Obj_Statue_4").spriteObject.CurrentSprite.name);
+            }
+        }
+
+        [Fact]
+        public void ABrokenWellOrFarmPlacedByTheLevelIsRestoredByAWorker()
+        {
+            using (var play = Play.InLevel("level_09"))
+            {
+                var well = Obj<WaterColumn>("Obj_WaterColumn_3");
+                Assert.True(well.isDestroyed);
+                play.Do("click Obj_WaterColumn_3", "wait 15");
+                Assert.False(well.isDestroyed);
+                Assert.Equal(1, TaskManager.I.taskHaveAmount[0]);
+                Assert.Equal(ActionType.Act_None, GameLogicManager.I.GetAvailableAction(well));
             }
         }
 
