@@ -62,22 +62,64 @@ namespace GameStart
             return true;
         }
 
-        /// <summary>The live object of that name, active ones first.</summary>
+        /// <summary>
+        /// The live object of that name, active ones first; "name#2" is the second of several of that name,
+        /// counted as show counts them.
+        /// </summary>
         public static GameObject Find(string name)
         {
+            int hash = name.LastIndexOf('#'), number;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out number))
+                return Named(name.Substring(0, hash)).ElementAtOrDefault(number - 1);
             var all = Engine.AllObjects();
             return all.FirstOrDefault(o => o.name == name && o.activeInHierarchy) ?? all.FirstOrDefault(o => o.name == name)
                 ?? all.FirstOrDefault(o => string.Equals(o.name, name, StringComparison.OrdinalIgnoreCase) && o.activeInHierarchy);
+        }
+
+        static IEnumerable<GameObject> Named(string name)
+        {
+            var all = Engine.AllObjects().Where(o => o.name == name).ToList();
+            return all.Where(o => o.activeInHierarchy).Concat(all.Where(o => !o.activeInHierarchy));
+        }
+
+        /// <summary>The name that finds this object: with #n when several objects share its name.</summary>
+        static string NameOf(GameObject go)
+        {
+            var named = Named(go.name).ToList();
+            return named.Count > 1 ? go.name + "#" + (named.IndexOf(go) + 1) : go.name;
+        }
+
+        /// <summary>
+        /// Why the engine would not deliver a click to the object now, or null: it must be active, its collider
+        /// on, its tk2dUIItem or Button enabled and interactable, and not behind an open window.
+        /// </summary>
+        static string Refusal(GameObject go)
+        {
+            var item = go.GetComponent<tk2dUIItem>();
+            var button = go.GetComponent<UnityEngine.UI.Button>();
+            if (item == null && button == null && go.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>() == null) return "is not clickable";
+            if (!go.activeInHierarchy) return "is hidden";
+            var collider = go.GetComponent<Collider>();
+            if (collider != null && !collider.enabled) return "takes no clicks now";
+            if ((item != null && !item.enabled) || (button != null && (!button.enabled || !button.interactable))) return "is off";
+            var top = UnityEngine.Object.FindObjectsOfType<wqWindowManager>().Select(w => w.OpenWindows.LastOrDefault()).FirstOrDefault(w => w != null);
+            if (top != null && !go.transform.IsChildOf(top.transform)) return "is behind " + top.name;
+            return null;
         }
 
         void Click(string[] words)
         {
             if (words.Length < 2) { output.WriteLine("usage: click <object>"); return; }
             var go = Find(words[1]);
-            var item = go != null ? go.GetComponent<tk2dUIItem>() : null;
-            if (item == null) { output.WriteLine("no clickable object '" + words[1] + "'"); return; }
-            if (!item.isActiveAndEnabled) { output.WriteLine(words[1] + " can't be clicked now"); return; }
-            item.SimulateClick();
+            if (go == null) { output.WriteLine("no object '" + words[1] + "'"); return; }
+            var refusal = Refusal(go);
+            if (refusal != null) { output.WriteLine(words[1] + " can't be clicked now: it " + refusal); return; }
+            var item = go.GetComponent<tk2dUIItem>();
+            if (item != null) item.SimulateClick();
+            var button = go.GetComponent<UnityEngine.UI.Button>();
+            if (button != null) button.onClick.Invoke();
+            var pointer = go.GetComponent<UnityEngine.EventSystems.IPointerClickHandler>();
+            if (pointer != null) pointer.OnPointerClick(new UnityEngine.EventSystems.PointerEventData());
             Engine.Step();
         }
 
@@ -133,6 +175,9 @@ namespace GameStart
                 if (text.enabled && !string.IsNullOrEmpty(text.text)) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
             if (Engine.SceneName == "Game_temp") ShowLevel();
             if (MetaMapManager.I != null) ShowMap();
+            var map = Engine.SceneName == "Game_temp" ? ObjectsManager.I.objectsList.OfType<BaseMapObject>().Where(o => o != null).Select(o => o.gameObject).ToList() : new List<GameObject>();
+            var clickable = Engine.AllObjects().Where(o => !map.Contains(o) && o.GetComponent<MapLevelButton>() == null && Refusal(o) == null).Select(NameOf).ToList();
+            output.WriteLine("Clickable: " + (clickable.Count == 0 ? "none" : string.Join(", ", clickable)));
         }
 
         /// <summary>The open map buttons, as their spot sprites and stars show them; locked ones are counted.</summary>

@@ -55,8 +55,8 @@ namespace GameStart
             var gui = Obj("GameGUI");
             var achievements = managers.AddComponent<AchievementManager>();
             achievements.panel = Make<GameAchievementPanel>("AchievementPopup", gui);
-            achievements.panel.anim = Animation(achievements.panel.gameObject, ("show", 1f), ("hide", 1f));
-            Make<AchievementDescription>("AchievementDescription", gui);
+            achievements.panel.anim = Animation(achievements.panel.gameObject, ("game_achievement_show", 1f), ("game_achievement_hide", 1f));
+            Make<AchievementDescription>("AchievementDescription", gui).panel = Obj("AchievementDescriptionPanel", gui, false);
             var guiManager = gui.AddComponent<GameGUIManager>();
             var windows = Windows();
             guiManager.windowManager = windows;
@@ -71,7 +71,8 @@ namespace GameStart
             Set(guiManager, "changeTutorialEnabledButton", tutorialButton.gameObject);
             Set(guiManager, "changeTutorialEnabledLabel", Text("TutorialLabel", tutorialButton.gameObject));
             var pauseButton = Button("Pause", gui, guiManager, "OpenPausePanel");
-            Set(guiManager, "_pauseBattonCollider", pauseButton.gameObject.AddComponent<BoxCollider>());
+            pauseButton.gameObject.AddComponent<BoxCollider>();
+            Set(guiManager, "_pauseBattonCollider", pauseButton.GetComponent<BoxCollider>());
 
             // dialogue before the level
             var dialogs = Make<DialogsManager>("Dialogs", gui);
@@ -86,6 +87,7 @@ namespace GameStart
                 c.Label = Text("Replica", go);
                 c.InterlocutorIcon = Make<tk2dSprite>("InterlocutorIcon", go);
                 c.Char = Make<tk2dSprite>("Char", go);
+                Button("CharOk", go, c, "OnBtnOkClick");
                 prefabs.Add(go);
             }).GetComponent<CharController>()).ToArray();
             dialogs.DialogStructuresList = new List<DialogStructure>
@@ -109,11 +111,15 @@ namespace GameStart
             message.Timer = Make<TestTimer>("LevelClock", gui);
             message.Timer.TimerCountText = Make<UnityEngine.UI.Text>("LevelClockText", message.Timer.gameObject);
             Text("StartMessageText", message.gameObject, LocalizationManager.GetLocalizedString("game_txt_start_message"));
+            Buttons(message, ("StartMessageOk", "OnButtonOk_Click"));
             var pause = Window<PausePanel>(windows);
-            pause.PauseBtn = pauseButton.gameObject;
+            pause.PauseBtn = Obj("PausedIcon", pause.gameObject, false);
             pause.StrategyGuideWindow = Guide();
+            Buttons(pause, ("PauseContinue", "OnButtonContinue_Click"), ("PauseRestart", "OnButtonRestart_Click"), ("PauseSettings", "OnButtonSettings_Clicked"),
+                ("PauseMap", "OnButtonMap_Clicked"), ("PauseMenu", "OnButtonMenu_Clicked"));
+            pause.CEButtons = Obj("PauseGuideButtons", pause.gameObject);
+            Button("PauseGuide", pause.CEButtons, pause, "OnButtonStrategyGuide_Clicked");
             Obj("GameHints", managers).AddComponent<CloseWindowEvents>();
-            Obj("Level4Hint", gui, false).AddComponent<PanelTutorialLevel4>();
             var finish = Window<FinishPanel>(windows);
             finish.stars = Enumerable.Range(1, 3).Select(i => Obj("FinishStar" + i, finish.gameObject, false)).ToArray();
             finish.starsTrophies = Enumerable.Range(1, 3).Select(i => Obj("FinishTrophyStar" + i, finish.gameObject, false)).ToArray();
@@ -126,6 +132,7 @@ namespace GameStart
             }).ToArray();
             finish.TextTitle = Text("FinishTitle", finish.gameObject);
             finish.LevelNumber = Text("FinishLevel", finish.gameObject);
+            Buttons(finish, ("FinishContinue", "OnButtonContinue_Click"), ("FinishRestart", "OnButtonRestart_Click"));
             Confirm(windows);
             Settings(windows).gameObject.GetComponent<SettingsPanel>();
             windows.GetComponentsInChildren<ModePanel>(true)[0].UIManager = guiManager;
@@ -227,6 +234,7 @@ namespace GameStart
                 var gremlin = go.AddComponent<Gremlin>();
                 MapObjectParts(gremlin, ObjectType.kObject_Enemy_Gremlin);
                 gremlin.animator = go.AddComponent<Animator>();
+                gremlin.animator.clips.Add(Clip("PickUp", 1f, (0.5f, "PickUpResource")));
                 gremlin.modelTransfrom = Obj("Model", go).transform;
                 gremlin.fakeWorkPoint = new WorkPoint { visualPoint = Obj("FiremanPoint", go).transform };
                 gremlin.aCollider = go.AddComponent<GremlinCollider>();
@@ -329,6 +337,32 @@ namespace GameStart
                 if (obstacle != null) obstacle.WorkPointsTransform = Obj("WorkPoints", go).transform;
                 var well = obj as WaterColumn;
                 if (well != null) well.waterPoint = new WorkPoint { visualPoint = Obj("WaterPoint", go).transform };
+                var market = obj as Market;
+                if (market != null)
+                {
+                    market.tradePanel = Obj("TradePanel", go, false);
+                    Button("TradePanelClose", market.tradePanel, market, "HideInfoPanel");
+                }
+                var sleepyhead = obj as Sleepyhead;
+                if (sleepyhead != null)
+                {
+                    sleepyhead.Panel = Button("SleepyheadPanel", go, sleepyhead, "OnClick").gameObject;
+                    sleepyhead.Panel.SetActive(false);
+                }
+                var paper = obj as PaperWithNotes;
+                if (paper != null)
+                {
+                    paper.Panel = Obj("PaperPanel", go, false);
+                    paper.TextRef = Text("PaperText", paper.Panel);
+                    Button("PaperPanelOk", paper.Panel, paper, "OnClick");
+                }
+                if (obj is Ship || obj is RestoringBuilding)
+                {
+                    var restored = Obj("Restored", go);
+                    restored.AddComponent<MeshRenderer>().enabled = false;
+                    Set(obj, "RestoreObj", restored);
+                    obj.spriteObject.gameObject.AddComponent<BoxCollider>();
+                }
                 prefabs.Add(go);
             });
         }
@@ -352,7 +386,12 @@ namespace GameStart
                 unit.modelTransfrom = Obj("Model", go).transform;
                 unit.uiItem = go.AddComponent<tk2dUIItem>();
                 unit.currWorkPanel = Make<WorkPanel>("WorkPanel", go, false);
-                if (unit is Fireman) Obj("FiremanAnimations", go).AddComponent<FiremanAnimationEvents>().target = unit as Fireman;
+                if (unit is Fireman)
+                {
+                    Obj("FiremanAnimations", go).AddComponent<FiremanAnimationEvents>().target = unit as Fireman;
+                    unit.animator.clips.Add(Clip("honk", 2f, (0f, "HonkStart"), (1f, "HonkOnEnemyDone"), (2f, "HonkFinished")));
+                    unit.animator.clips.Add(Clip("idle", 6f, (6f, "Growing")));
+                }
                 Set(unit.currWorkPanel, "timerLabel", Text("WorkTime", unit.currWorkPanel.gameObject));
                 prefabs.Add(go);
             });
@@ -401,6 +440,7 @@ namespace GameStart
             var ferms = manager.GetComponentsInChildren<Tutorial2lvl>(true)[0];
             ferms.Ferm1 = ferms.steps[2].transform.GetChild(1).gameObject;
             ferms.Ferm2 = ferms.steps[2].transform.GetChild(2).gameObject;
+            Obj("Level4Hint", manager.GetComponentsInChildren<Tutorial4lvl>(true)[0].steps[1]).AddComponent<PanelTutorialLevel4>();
             var boost = manager.GetComponentsInChildren<Tutorial9>(true)[0];
             boost.TutorBody = boost.steps[0].transform;
         }

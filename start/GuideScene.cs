@@ -27,11 +27,14 @@ namespace GameStart
             guide.TopText = UIText("GuideTop", go);
             guide.TasksTextArr = Enumerable.Range(1, 6).Select(i => UIText("GuideTask" + i, go, 30)).ToArray();
             guide.SpareTasksTextArr = Enumerable.Range(1, 6).Select(i => { var t = UIText("GuideSpareTask" + i, go, 60); t.enabled = false; return t; }).ToArray();
-            guide.LeftArrow = Make<Button>("GuideLeft", go);
-            guide.RightArrow = Make<Button>("GuideRight", go);
+            guide.LeftArrow = UIButton("GuideLeft", go, guide.OnLeftArrowClick);
+            guide.RightArrow = UIButton("GuideRight", go, guide.OnRightArrowClick);
+            UIButton("GuideClose", go, guide.OnCloseBtnClick);
+            UIButton("GuideLevels", go, guide.OnLevelBtnClick);
             guide.GameScreenRef = Obj("GuideScreen", go).transform;
             guide.GameScreenRef.gameObject.AddComponent<Image>();
             guide.ZoomIconRef = Make<Image>("GuideZoom", go);
+            guide.ZoomIconRef.gameObject.AddComponent<Button>().onClick.AddListener(guide.OnZoomBtnClick);
             guide.ZoomIcons = new[] { Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero), Sprite.Create(new Texture2D(8, 8), new Rect(0, 0, 8, 8), Vector2.zero) };
             guide.ZoomIcons[0].name = "zoom_in";
             guide.ZoomIcons[1].name = "zoom_out";
@@ -64,8 +67,8 @@ namespace GameStart
             menu.SelectedColor = Color.green;
             menu.LevelPanelPrefab = Engine.Prefab("GuideLevel", p =>
             {
-                p.AddComponent<Button>();
                 var panel = p.AddComponent<SGLevelPanel>();
+                p.AddComponent<Button>().onClick.AddPersistentListener(panel, "OnClick");
                 panel.LevelTextRef = UIText("GuideLevelText", p);
                 panel.ImageRef = p.AddComponent<Image>();
             }).GetComponent<SGLevelPanel>();
@@ -77,6 +80,7 @@ namespace GameStart
         {
             var credits = Window<CreditsPanel>(windows);
             Make<CreditsCopyright>("CreditsCopyright", credits.gameObject);
+            Buttons(credits, ("CreditsOk", "OnButtonOk_Clicked"));
             extras.m_ShowCreditsEvent = new UnityEngine.Events.UnityEvent();
             extras.m_ShowCreditsEvent.AddListener(() => windows.ChangeWndTo("CreditsPanel", true, true, true));
             extras.StrategyGuideWindow = Guide();
@@ -84,12 +88,15 @@ namespace GameStart
             music.ExtrasSongArr = Enumerable.Range(0, 3).Select(i =>
             {
                 var song = Make<ExtrasSong>("Song" + (i + 1), music.gameObject);
+                Press(song.gameObject, song, "OnBtnSongClick");
                 song.ID = i;
                 song.SougBtnIcon = Make<tk2dSprite>("SongIcon" + (i + 1), song.gameObject);
                 song.SougBtnIcon.SetSprite(Atlas, "play");
                 return song;
             }).ToArray();
+            Buttons(music, ("MusicBack", "OnBackBtnClick"));
             var art = Window<ArtPanel>(windows);
+            Buttons(art, ("ArtLeft", "OnLeftArrowClick"), ("ArtRight", "OnRightArrowClick"), ("ArtBack", "OnBackBtnClick"));
             art.SketchesArr = Enumerable.Range(1, 3).Select(i =>
             {
                 var sketch = Make<Sketche>("Sketch" + i, art.gameObject, false);

@@ -40,6 +40,7 @@ namespace GameStart
                 var button = go.AddComponent<MapLevelButton>();
                 button.levelNum = number;
                 button.LevelType = bonus ? LevelsModeEnum.bonusLevels : LevelsModeEnum.Common;
+                if (bonus) go.AddComponent<CheckBuildProperties>().PropertiesType = CheckBuildProperties.PropertiesTypeEnum.BonuseLevels;
                 button.mapButtonAtlas = Atlas;
                 button.buttonSprite = Make<tk2dSprite>("Spot", go);
                 button.LevelNumber = Text("Number", go, number.ToString());
@@ -64,9 +65,7 @@ namespace GameStart
             var comics = root.AddComponent<ComicsManager>();
             var windows = Windows();
             Set(comics, "windowManager", windows);
-            var newPlayer = Window<NewPlayerPanel>(windows);
-            Set(newPlayer, "nameInput", Make<tk2dUITextInput>("NameInput", newPlayer.gameObject));
-            Button("NewPlayerOk", newPlayer.gameObject, newPlayer, "OnButtonOk_Clicked");
+            NewPlayer(windows);
             Set(comics, "bottomPanelAnim", Animation(Obj("BottomPanel", root), ("bottom_panel_show", 0.5f), ("bottom_panel_hide", 0.5f)));
             Set(comics, "shadowScene", Make<tk2dSprite>("Shadow", root, false));
             var holder = Obj("Panels", root);
@@ -89,8 +88,10 @@ namespace GameStart
             Camera();
             var root = Obj("FinalComics");
             var switcher = root.AddComponent<ScenesSwitcher>();
-            root.AddComponent<UnityEngine.UI.Button>();
+            root.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(switcher.OnClick);
             switcher.AnimRef = Obj("Fader", root).AddComponent<Animator>();
+            switcher.AnimRef.clips.Add(Clip("Start", 1f, (0.5f, "OnFader")));
+            switcher.AnimRef.clips.Add(Clip("Exit", 1f, (1f, "OnExitFader")));
             switcher.AnimRef.gameObject.AddComponent<FaderAnimEvents>().ScenesSwitcherRef = switcher;
             switcher.ScenesArr = Enumerable.Range(1, 3).Select(i =>
             {
@@ -119,6 +120,7 @@ namespace GameStart
             var finished = new UnityEngine.Events.UnityEvent();
             finished.AddListener(controller.ChangeScene);
             Set(controller, "m_OnComicsFinished", finished);
+            UIButton("ComicsNext", root, controller.OnButtonClick, controller.ChangeComics);
         }
 
         /// <summary>Comics as lists of descriptions, with Next and Skip.</summary>
@@ -133,6 +135,7 @@ namespace GameStart
                 list.DescriptionText = Enumerable.Range(1, 3).Select(j => Obj("Description" + i + "_" + j, list.gameObject).AddComponent<Animator>()).ToArray();
                 return list;
             }).ToArray();
+            Buttons(manager, ("ComicsNext", "OnBtnNextClick"), ("ComicsSkip", "OnBtnSkipClick"));
         }
     }
 }

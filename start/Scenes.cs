@@ -76,7 +76,9 @@ namespace GameStart
             var shadow = Make<tk2dSprite>("Shadow", root, false);
             Set(menu, "shadowScene", shadow);
             Set(menu, "exitButton", Button("Quit", root, menu, "OnButtonQuit_Click").gameObject);
-            Set(menu, "trophyButton", Button("Trophies", root, menu, "OpenAchievementsPanel").gameObject);
+            var trophies = Button("Trophies", root, menu, "OpenAchievementsPanel");
+            trophies.gameObject.AddComponent<CheckBuildProperties>().PropertiesType = CheckBuildProperties.PropertiesTypeEnum.Trophies;
+            Set(menu, "trophyButton", trophies.gameObject);
             Set(menu, "profilesButton", Button("Profiles", root, menu, "OpenPlayerPanel").gameObject);
             Button("Play", root, menu, "MoveToMap");
             Button("Settings", root, menu, "OpenSettingsPanel");
@@ -89,14 +91,13 @@ namespace GameStart
             var copyright = Obj("Copyright", root).AddComponent<CopyrightText>();
             copyright.copyrightText = Text("CopyrightLabel", copyright.gameObject);
 
-            var newPlayer = Window<NewPlayerPanel>(windows);
-            Set(newPlayer, "nameInput", Make<tk2dUITextInput>("NameInput", newPlayer.gameObject));
-            Set(newPlayer, "cancelButton", Make<tk2dSpriteButton>("Cancel", newPlayer.gameObject));
-            Button("NewPlayerOk", newPlayer.gameObject, newPlayer, "OnButtonOk_Clicked");
+            var newPlayer = NewPlayer(windows);
+            Set(newPlayer, "cancelButton", Button("Cancel", newPlayer.gameObject, newPlayer, "OnButtonCancel_Clicked").gameObject.AddComponent<tk2dSpriteButton>());
 
             var message = Window<MessagePanel>(windows);
             Set(message, "textTitle", Text("MessageTitle", message.gameObject));
             Set(message, "textBody", Text("MessageBody", message.gameObject));
+            Buttons(message, ("MessageOk", "OnButtonClick_Ok"));
             Confirm(windows);
 
             var players = Window<PlayersPanel>(windows);
@@ -105,12 +106,13 @@ namespace GameStart
             for (int i = 1; i <= 3; i++)
             {
                 var label = Text("PlayerName" + i, players.gameObject);
-                label.gameObject.AddComponent<tk2dUIItem>();
+                Press(label.gameObject, players, "OnPlayerElement_Clicked");
                 players.playersElements.Add(label);
                 players.elementsBorders.Add(Obj("PlayerBorder" + i, players.gameObject));
             }
-            Set(players, "buttonNew", Make<tk2dSpriteButton>("NewPlayer", players.gameObject));
-            Set(players, "buttonDelete", Make<tk2dSpriteButton>("DeletePlayer", players.gameObject));
+            Set(players, "buttonNew", Button("NewPlayer", players.gameObject, players, "OnButtonCreate_Clicked").gameObject.AddComponent<tk2dSpriteButton>());
+            Set(players, "buttonDelete", Button("DeletePlayer", players.gameObject, players, "OnButtonDelete_Clicked").gameObject.AddComponent<tk2dSpriteButton>());
+            Buttons(players, ("PlayersOk", "OnButtonOk_Clicked"));
 
             Settings(windows);
             var achievements = Window<AchievementsPanel>(windows);
@@ -119,6 +121,7 @@ namespace GameStart
             description.titleLabel = Text("AchievementTitle", description.gameObject);
             description.bodyLabel = Text("AchievementBody", description.gameObject);
             description.panel = Obj("AchievementPanel", description.gameObject, false);
+            Button("AchievementPanelClose", description.panel, description, "Hide");
             description.Icon = Make<tk2dSprite>("AchievementIcon", description.panel);
             description.trophieAtlas = Atlas;
             foreach (AchievementType type in System.Enum.GetValues(typeof(AchievementType)))
@@ -134,7 +137,10 @@ namespace GameStart
             var settingsPanel = windows.GetComponentsInChildren<SettingsPanel>(true)[0];
             settingsPanel.m_ShowCreditsEvent = new UnityEngine.Events.UnityEvent();
             settingsPanel.m_ShowCreditsEvent.AddListener(() => windows.ChangeWndTo("CreditsPanel"));
-            Extras(windows, Window<ExtrasPanel>(windows));
+            var extras = Window<ExtrasPanel>(windows);
+            Buttons(extras, ("ExtrasMusic", "OnMusicBtnClick"), ("ExtrasArt", "OnArtBtnClick"), ("ExtrasCredits", "OnButtonCredits_Clicked"),
+                ("ExtrasGuide", "OnButtonStrategyGuide_Clicked"), ("ExtrasClose", "OnCloseBtnClick"));
+            Extras(windows, extras);
             Fill(Engine.AllObjects().Where(o => o.transform.parent == null));
         }
 
@@ -163,7 +169,11 @@ namespace GameStart
             effects.PostProcessingProfilesArr = new[] { new UnityEngine.PostProcessing.PostProcessingProfile { name = "Day" }, new UnityEngine.PostProcessing.PostProcessingProfile { name = "Sepia" } };
             var sepia = effects.PostProcessingBehaviourRef.gameObject.AddComponent<SepiaCameraEffect>();
             Set(sepia, "m_SepiaMaterial", new Material(Shader.Find("Unlit/Texture")) { name = "Sepia" });
-            Obj("MenuAnimations", root).AddComponent<AnimatorEvents>();
+            var menuAnimations = Obj("MenuAnimations", root);
+            menuAnimations.AddComponent<AnimatorEvents>();
+            var panelAnimator = menuAnimations.AddComponent<Animator>();
+            panelAnimator.clips.Add(Clip("panel_open", 0.5f, (0f, "PanelStartOpenEvent"), (0.5f, "PanelEndOpenEvent")));
+            panelAnimator.Play("panel_open");
         }
 
         static ConfirmPanel Confirm(wqWindowManager windows)
@@ -171,25 +181,53 @@ namespace GameStart
             var confirm = Window<ConfirmPanel>(windows);
             Set(confirm, "textTitle", Text("ConfirmTitle", confirm.gameObject));
             Set(confirm, "textBody", Text("ConfirmBody", confirm.gameObject));
+            Buttons(confirm, ("ConfirmYes", "OnButtonClick_Yes"), ("ConfirmNo", "OnButtonClick_No"));
             return confirm;
+        }
+
+        static NewPlayerPanel NewPlayer(wqWindowManager windows)
+        {
+            var newPlayer = Window<NewPlayerPanel>(windows);
+            Set(newPlayer, "nameInput", Make<tk2dUITextInput>("NameInput", newPlayer.gameObject));
+            Buttons(newPlayer, ("NewPlayerOk", "OnButtonOk_Clicked"));
+            return newPlayer;
         }
 
         static SettingsPanel Settings(wqWindowManager windows)
         {
             var settings = Window<SettingsPanel>(windows);
             var go = settings.gameObject;
-            settings.soundButton = Make<tk2dSpriteButton>("SoundButton", go);
-            settings.musicButton = Make<tk2dSpriteButton>("MusicButton", go);
-            settings.soundSlider = Make<tk2dUIScrollbar>("SoundSlider", go);
-            settings.musicSlider = Make<tk2dUIScrollbar>("MusicSlider", go);
-            settings.fullScreenToggle = Make<tk2dUIToggleButton>("FullscreenToggle", go);
-            settings.systemCursorToggle = Make<tk2dUIToggleButton>("SystemCursorToggle", go);
+            settings.soundButton = Button("SoundButton", go, settings, "OnButtonSound_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
+            settings.musicButton = Button("MusicButton", go, settings, "OnButtonMusic_Clicked").gameObject.AddComponent<tk2dSpriteButton>();
+            settings.soundSlider = Slider("SoundSlider", settings, "OnSliderSound_ValueChanged");
+            settings.musicSlider = Slider("MusicSlider", settings, "OnSliderMusic_ValueChanged");
+            settings.fullScreenToggle = Toggle("FullscreenToggle", settings, "OnToggleFullscreen_Toggle");
+            settings.systemCursorToggle = Toggle("SystemCursorToggle", settings, "OnToggleSystemCursor_Changed");
             settings.SoundFill = Make<TimeManagerEngine.tk2dFilledSprite>("SoundFill", go);
             settings.MusicFill = Make<TimeManagerEngine.tk2dFilledSprite>("MusicFill", go);
+            Buttons(settings, ("SettingsOk", "OnButtonOk_Clicked"), ("SettingsDecline", "OnButtonDecline_Clicked"),
+                ("SettingsCredits", "OnButtonCredits_Clicked"), ("SettingsMode", "OnButtonMode_Clicked"));
             var mode = Window<ModePanel>(windows);
             mode.ClassicModeCheckIcon = Obj("ClassicModeCheck", mode.gameObject);
             mode.EasyModeCheckIcon = Obj("EasyModeCheck", mode.gameObject);
+            Buttons(mode, ("ClassicMode", "OnFlagClassicClick"), ("EasyMode", "OnFlagEasyClick"), ("ModeOk", "OnBtnOkClick"));
             return settings;
+        }
+
+        static tk2dUIScrollbar Slider(string name, Component target, string method)
+        {
+            var slider = Make<tk2dUIScrollbar>(name, target.gameObject);
+            slider.sendMessageTarget = target.gameObject;
+            slider.SendMessageOnScrollMethodName = method;
+            return slider;
+        }
+
+        static tk2dUIToggleButton Toggle(string name, Component target, string method)
+        {
+            var toggle = Button(name, target.gameObject).gameObject.AddComponent<tk2dUIToggleButton>();
+            toggle.sendMessageTarget = target.gameObject;
+            toggle.SendMessageOnToggleMethodName = method;
+            return toggle;
         }
     }
 }

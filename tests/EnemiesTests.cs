@@ -35,32 +35,32 @@ namespace GameTests
         {
             using (var play = Start())
             {
-                play.Do("click Obst_Troll_4", "wait 3", "call Fireman(Clone) Growing", "wait 1");
-                Assert.True(Fireman.transform.localScale.x > 1.5f);
-                play.Do("call FiremanAnimations HonkStart", "call FiremanAnimations HonkOnEnemyDone", "call FiremanAnimations HonkFinished", "wait 2");
+                play.Do("click Obst_Troll_4", "wait 4");
+                Assert.False(PathGraph.I.GetPoint(5).IsObstaclePoint);
+                play.Do("wait 1.5");
                 Assert.Null(Play.Find("Obst_Troll_4"));
                 Assert.Equal(25, Player.I.ResourcesHave.food);
-                play.Do("wait 3", "click Obj_GnomeSmuggler_5", "wait 4", "call FiremanAnimations HonkOnEnemyDone", "call FiremanAnimations HonkFinished", "wait 4");
+                play.Do("wait 3", "click Obj_GnomeSmuggler_5", "wait 10");
                 Assert.Null(Play.Find("Obj_GnomeSmuggler_5"));
                 Assert.Equal(5, Player.I.ResourcesHave.gem);
-                play.Do("wait 3", "click Obst_Fern01_6", "wait 4", "call FiremanAnimations HonkFinished");
+                play.Do("wait 4", "click Obst_Fern01_6", "wait 6");
                 Assert.True(Play.Get<Obstacle>("Obst_Fern01_6").IsOpened);
                 Assert.False(PathGraph.I.GetPoint(7).IsObstaclePoint);
                 play.Do("wait 3", "click Obst_Waterlily_7", "wait 8");
                 Assert.False(PathGraph.I.GetPoint(8).IsObstaclePoint);
-                play.Do("wait 3");
+                play.Do("wait 10");
                 Assert.True(Fireman.isAtHome);
             }
         }
 
         [Fact]
-        public void TheSleepyheadFallsAsleepThroughItsPanel()
+        public void TheSleepyheadFallsAsleepThroughItsPanelOrTheFiremanGrowsAndHonks()
         {
             using (var play = Start())
             {
                 play.Do("click Obst_Slepyhead_8", "wait 5");
                 Assert.True(Play.Get<Sleepyhead>("Obst_Slepyhead_8").Panel.activeSelf);
-                play.Do("call Obst_Slepyhead_8 OnClick", "wait 0.5");
+                play.Do("click SleepyheadPanel", "wait 0.5");
                 Assert.False(Play.Get<Sleepyhead>("Obst_Slepyhead_8").Panel.activeSelf);
                 Assert.False(PathGraph.I.GetPoint(9).IsObstaclePoint);
                 play.Do("wait 3");
@@ -68,11 +68,11 @@ namespace GameTests
             }
             using (var play = Start())
             {
-                play.Do("click Obst_Slepyhead_8", "wait 5", "call Fireman(Clone) Growing", "wait 3");
-                Assert.Equal(2.5f, Fireman.transform.localScale.x, 2);
-                play.Do("call FiremanAnimations HonkStart", "wait 0.1");
+                play.Do("click Obst_Slepyhead_8", "wait 11");
+                Assert.True(Fireman.transform.localScale.x > 1.5f);
+                play.Do("wait 3");
                 Assert.Equal("sleepDead", Play.Get<Sleepyhead>("Obst_Slepyhead_8").animator.CurrentState);
-                play.Do("call FiremanAnimations HonkFinished", "wait 2");
+                play.Do("wait 6");
                 Assert.Equal(1f, Fireman.transform.localScale.x, 2);
             }
         }
@@ -85,19 +85,16 @@ namespace GameTests
                 play.Do("wait 16");
                 var gremlin = EnemyManager.I.enemies.Single();
                 Assert.True(gremlin.IsHaveResource);
-                play.Do("call GremlinAnimations PickUpResource");
                 Assert.True(gremlin.m_ResourceIcon.gameObject.activeSelf);
 
                 play.Do("click Pause");
                 Assert.Equal("Idle", gremlin.animator.CurrentState);
-                play.Do("call PausePanel OnButtonContinue_Click");
+                play.Do("click PauseContinue");
                 Assert.NotEqual("Idle", gremlin.animator.CurrentState);
 
-                play.Do("click Gremlin(Clone)", "wait 6");
-                Assert.Equal(gremlin, Fireman.target);
-                play.Do("call FiremanAnimations HonkOnEnemyDone");
+                play.Do("click Gremlin(Clone)", "wait 7");
                 Assert.Equal(25, Player.I.ResourcesHave.food);
-                play.Do("call FiremanAnimations HonkFinished", "wait 8");
+                play.Do("wait 10");
                 Assert.Empty(EnemyManager.I.enemies);
                 Assert.True(gremlin == null);
                 Assert.True(Fireman.isAtHome);

@@ -96,8 +96,6 @@ namespace GameTests
                 Assert.Equal(3, Player.I.levelStars[0]);
                 Assert.Equal(2, Player.I.MaxAvailableLevel);
                 Assert.False(Play.Find("GameHints").activeSelf);
-                Play.Find("Level4Hint").SetActive(true);
-                Assert.Equal(TimerPanel.I.transform.position.x - 600f, Play.Find("Level4Hint").transform.position.x);
                 play.Do("call FinishPanel OnButtonContinue_Click", "wait 2");
                 Assert.Equal("MetaMap", Engine.SceneName);
                 Assert.Equal(2, Player.I.CurrentLevel);

@@ -64,6 +64,7 @@ namespace GameTests
             {
                 play.Do("click Tutorial4lvlButton1", "wait 61");
                 Assert.True(Shown("Tutorial4lvl", 2));
+                Assert.Equal(TimerPanel.I.transform.position.x - 600f, Play.Find("Level4Hint").transform.position.x);
                 play.Do("click Tutorial4lvlButton2");
                 Assert.True(Shown("Tutorial4lvl", 3));
                 Assert.Equal(2f, BoostsManager.I.WorkSpeedCoeff);

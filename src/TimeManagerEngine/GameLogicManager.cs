@@ -356,7 +356,11 @@ namespace TimeManagerEngine
 				{
 					obj.ObjectPathPoint.PointObjects.Remove(obj);
 				}
-				else if (!obj.IsFern && !obj.IsTroll && !obj.IsGnomeSmuggler)
+				else if (obj.IsTroll)
+				{
+					Destroy(obj.gameObject);
+				}
+				else if (!obj.IsFern && !obj.IsGnomeSmuggler)
 				{
 					obj.DeInit(true);
 				}

@@ -2,7 +2,10 @@ using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>A troll blocking a path point until a fireman's honk drives it away.</summary>
+	/// <summary>
+	/// A troll blocking a path point until a fireman's honk drives it away: it leaves the map as it dies, and
+	/// is destroyed when the fireman's work is done, which gives its reward.
+	/// </summary>
 	public class Troll : BaseMapObject
 	{
 		public Animator animator;
@@ -17,7 +20,7 @@ namespace TimeManagerEngine
 			{
 				animator.Play("Troll_death");
 			}
-			DeInit(true, 1f);
+			DeInit(false);
 		}
 	}
 }

@@ -38,9 +38,15 @@ namespace UnityEngine
         public static void Quit() { Engine.QuitRequested = true; }
     }
 
+    /// <summary>The screen's size, as a player build takes it from -screen-width and -screen-height.</summary>
+    public static class Screen
+    {
+        public static int width = 1920, height = 1080;
+    }
+
     public sealed class Camera : Behaviour
     {
-        public float aspect { get; set; } = 16f / 9f;
+        public float aspect { get; set; } = (float)Screen.width / Screen.height;
         public static Camera main { get { return Object.FindObjectOfType<Camera>(); } }
     }
 

@@ -39,6 +39,7 @@ namespace UnityEngine
             deferred = null; buildingPrefab = 0; pendingScene = null; SceneName = "";
             FrameCount = 0; Time.exactTime = 0; Time.deltaTime = FrameTime; QuitRequested = false;
             Input.heldKeys.Clear();
+            Animator.Reset();
         }
 
         internal static void Register(GameObject go) { if (!go.isPrefab) objects.Add(go); }
@@ -238,6 +239,10 @@ namespace UnityEngine
                 if (mb.enabledState && !mb.started && !mb.isDestroyed) { mb.started = true; Send(mb, "Start"); }
             foreach (var mb in live)
                 if (mb.enabledState && mb.started && !mb.isDestroyed) Send(mb, "Update");
+            Animator.Tick();
+            foreach (var camera in Object.FindObjectsOfType<Camera>())
+                foreach (var mb in camera.GetComponents<MonoBehaviour>())
+                    if (mb.enabledState) Send(mb, "OnRenderImage", new RenderTexture(), new RenderTexture());
             foreach (var c in coroutines.ToList())
                 if (!c.done && Ready(c)) Advance(c);
             coroutines.RemoveAll(c => c.done);
@@ -378,7 +383,7 @@ namespace UnityEngine
                 var copy = Activator.CreateInstance(type, true);
                 for (var t = type; t != null && t != typeof(object); t = t.BaseType)
                     foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (TryCopyValue(f.GetValue(value), map, out var e)) f.SetValue(copy, e);
+                        if (!f.IsDefined(typeof(NonSerializedAttribute)) && TryCopyValue(f.GetValue(value), map, out var e)) f.SetValue(copy, e);
                 result = copy;
                 return true;
             }

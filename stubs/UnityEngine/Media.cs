@@ -6,10 +6,19 @@ using System.Linq;
 
 namespace UnityEngine
 {
+    /// <summary>An event of a clip: at its time the named message goes to the scripts of the animated object.</summary>
+    public sealed class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+    }
+
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
+        public void AddEvent(AnimationEvent evt) { events = events.Append(evt).OrderBy(e => e.time).ToArray(); }
     }
 
     public sealed class Animation : Behaviour
@@ -39,21 +48,57 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        static readonly List<Animator> playing = new List<Animator>();
         [NoClone] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         [NoClone] readonly List<string> triggers = new List<string>();
         [NoClone] float stateStart;
+        [NoClone] AnimationClip clip;
+        [NoClone] int nextEvent;
+        /// <summary>The clips of its controller: a state, or a trigger that leads to one, plays the clip of its name.</summary>
+        public List<AnimationClip> clips = new List<AnimationClip>();
         public string CurrentState { get; private set; }
         /// <summary>The triggers set so far, in order.</summary>
         public IReadOnlyList<string> Triggers { get { return triggers; } }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
-        public void SetTrigger(string name) { triggers.Add(name); }
-        public void Play(string stateName) { CurrentState = stateName; stateStart = Time.time; }
+        public void SetTrigger(string name)
+        {
+            triggers.Add(name);
+            if (clips.Any(c => c.name == name)) Play(name);
+        }
+        public void Play(string stateName) { CurrentState = stateName; stateStart = Time.time; StartClip(); }
         public void Play(int stateNameHash, int layer, float normalizedTime)
         {
             CurrentState = states.TryGetValue(stateNameHash, out var n) ? n : null;
             stateStart = Time.time - normalizedTime;
+            StartClip();
         }
+
+        void StartClip()
+        {
+            clip = clips.FirstOrDefault(c => c.name == CurrentState);
+            float elapsed = Time.time - stateStart;
+            nextEvent = clip == null ? 0 : clip.events.Count(e => e.time < elapsed);
+            if (clip != null && !playing.Contains(this)) playing.Add(this);
+        }
+
+        /// <summary>Each frame: the events of the playing clips whose time has come go to the scripts of their objects.</summary>
+        internal static void Tick()
+        {
+            foreach (var a in playing.ToList())
+            {
+                if (a.owner == null || a.isDestroyed || a.clip == null || a.nextEvent >= a.clip.events.Length) { playing.Remove(a); continue; }
+                if (!a.isActiveAndEnabled) continue;
+                var clip = a.clip;
+                while (a.clip == clip && a.nextEvent < clip.events.Length && clip.events[a.nextEvent].time <= Time.time - a.stateStart)
+                {
+                    var name = clip.events[a.nextEvent++].functionName;
+                    foreach (var mb in a.GetComponents<MonoBehaviour>()) Engine.Send(mb, name);
+                }
+            }
+        }
+
+        internal static void Reset() { playing.Clear(); }
         static readonly Dictionary<int, string> states = new Dictionary<int, string>();
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

@@ -188,6 +188,11 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public bool IsChildOf(Transform parent)
+        {
+            for (var t = this; t != null; t = t.parentTransform) if (t == parent) return true;
+            return false;
+        }
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }

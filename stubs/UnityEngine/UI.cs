@@ -14,11 +14,26 @@ namespace UnityEngine.Events
 {
     public delegate void UnityAction();
 
+    [System.Serializable]
     public class UnityEvent
     {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
-        public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void Invoke() { foreach (var l in listeners.ToList()) l(); }
+        /// <summary>A call the scene file holds: a method of a script by name; a copy of the object calls its own script.</summary>
+        [System.Serializable]
+        class PersistentCall
+        {
+            public MonoBehaviour target;
+            public string methodName;
+        }
+
+        [System.NonSerialized] List<UnityAction> listeners;
+        List<PersistentCall> calls = new List<PersistentCall>();
+        public void AddListener(UnityAction call) { (listeners ?? (listeners = new List<UnityAction>())).Add(call); }
+        public void AddPersistentListener(MonoBehaviour target, string methodName) { calls.Add(new PersistentCall { target = target, methodName = methodName }); }
+        public void Invoke()
+        {
+            foreach (var c in calls.ToList()) if (c.target != null) Engine.Send(c.target, c.methodName);
+            if (listeners != null) foreach (var l in listeners.ToList()) l();
+        }
     }
 }
 
@@ -42,8 +57,9 @@ namespace UnityEngine.UI
 
     public class Button : MonoBehaviour
     {
+        [SerializeField] Events.UnityEvent m_OnClick = new Events.UnityEvent();
         public bool interactable { get; set; } = true;
-        public Events.UnityEvent onClick { get; } = new Events.UnityEvent();
+        public Events.UnityEvent onClick { get { return m_OnClick; } }
     }
 
     public sealed class Canvas : Behaviour

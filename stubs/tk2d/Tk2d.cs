@@ -242,10 +242,41 @@ public class tk2dUIItem : MonoBehaviour
     }
 }
 
-public class tk2dUIBaseItemControl : MonoBehaviour { }
+public class tk2dUIBaseItemControl : MonoBehaviour
+{
+    protected static void Send(GameObject target, string method, object control)
+    {
+        if (target == null || string.IsNullOrEmpty(method)) return;
+        foreach (var mb in target.GetComponents<MonoBehaviour>()) Engine.Send(mb, method, control);
+    }
+}
 public class tk2dUIHoverItem : tk2dUIBaseItemControl { }
-public class tk2dUIScrollbar : tk2dUIBaseItemControl { public float Value { get; set; } }
-public class tk2dUIToggleButton : tk2dUIBaseItemControl { public bool IsOn { get; set; } }
+/// <summary>A slider: a new value, as a drag sets it, sends the named method with the slider to the target.</summary>
+public class tk2dUIScrollbar : tk2dUIBaseItemControl
+{
+    float value;
+    public GameObject sendMessageTarget;
+    public string SendMessageOnScrollMethodName = "";
+    public float Value
+    {
+        get { return value; }
+        set { this.value = value; Send(sendMessageTarget, SendMessageOnScrollMethodName, this); }
+    }
+}
+
+/// <summary>A toggle: a click on its item turns it over and sends the named method with the toggle to the target.</summary>
+public class tk2dUIToggleButton : tk2dUIBaseItemControl
+{
+    public GameObject sendMessageTarget;
+    public string SendMessageOnToggleMethodName = "";
+    public bool IsOn { get; set; }
+    public tk2dUIItem uiItem;
+    void Awake()
+    {
+        if (uiItem == null) uiItem = GetComponent<tk2dUIItem>();
+        if (uiItem != null) uiItem.OnClick += () => { IsOn = !IsOn; Send(sendMessageTarget, SendMessageOnToggleMethodName, this); };
+    }
+}
 public class tk2dUIProgressBar : tk2dUIBaseItemControl { public float Value { get; set; } }
 public class tk2dUITextInput : tk2dUIBaseItemControl
 {
@@ -270,10 +301,21 @@ public class tk2dCamera : MonoBehaviour
     void Awake() { instance = this; }
 }
 
+/// <summary>A button's look; a disabled button takes no clicks.</summary>
 public class tk2dSpriteButton : MonoBehaviour
 {
     public enum eButtonState { kNormal, kDisabled, kOn, kOff }
-    public eButtonState ButtonState { get; set; }
+    eButtonState state;
+    public eButtonState ButtonState
+    {
+        get { return state; }
+        set
+        {
+            state = value;
+            var item = GetComponent<tk2dUIItem>();
+            if (item != null) item.enabled = value != eButtonState.kDisabled;
+        }
+    }
 }
 
 public class tk2dSpriteAnimationClip
