@@ -11,7 +11,11 @@ namespace GameStart
         public static int Main(string[] args)
         {
             for (int i = 0; i + 1 < args.Length; i++)
+            {
                 if (args[i] == "--level") TimeManagerEngine.LevelDataManager.LevelFile = Path.GetFullPath(args[i + 1]);
+                if (args[i] == "-screen-width") Screen.width = int.Parse(args[i + 1]);
+                if (args[i] == "-screen-height") Screen.height = int.Parse(args[i + 1]);
+            }
             Debug.Output = args.Contains("--log") ? Console.Out : TextWriter.Null;
             Scenes.Register();
             Engine.LoadScene("MainMenu");

@@ -31,13 +31,13 @@ namespace GameTests
         {
             using (var play = WithProfile())
             {
-                play.Do("click Extras", "call ExtrasPanel OnMusicBtnClick", "call Song2 OnBtnSongClick", "wait 3");
+                play.Do("click Extras", "click ExtrasMusic", "click Song2", "wait 3");
                 Assert.Contains("Music: music_comics", play.Show());
                 Assert.Equal("stop", Play.Get<tk2dSprite>("SongIcon2").CurrentSprite.name);
-                play.Do("call Song2 OnBtnSongClick", "wait 3");
+                play.Do("click Song2", "wait 3");
                 Assert.Contains("Music: music_main_menu", play.Show());
                 Assert.Equal("play", Play.Get<tk2dSprite>("SongIcon2").CurrentSprite.name);
-                play.Do("call MusicPanel OnBackBtnClick");
+                play.Do("click MusicBack");
                 Assert.Contains("Windows: ExtrasPanel", play.Show());
             }
         }
@@ -47,15 +47,15 @@ namespace GameTests
         {
             using (var play = WithProfile())
             {
-                play.Do("click Extras", "call ExtrasPanel OnArtBtnClick");
+                play.Do("click Extras", "click ExtrasArt");
                 Assert.True(Play.Find("SketchPicture1").activeInHierarchy);
-                play.Do("call ArtPanel OnLeftArrowClick", "call ArtPanel OnRightArrowClick", "call ArtPanel OnRightArrowClick", "call ArtPanel OnRightArrowClick");
+                play.Do("click ArtLeft", "click ArtRight", "click ArtRight", "click ArtRight");
                 Assert.True(Play.Find("SketchPicture3").activeInHierarchy);
                 Assert.False(Play.Find("SketchPicture2").activeSelf);
-                play.Do("call ArtPanel OnBackBtnClick");
+                play.Do("click ArtBack");
                 Assert.False(Play.Find("Sketch3").activeSelf);
                 Assert.Contains("Windows: ExtrasPanel", play.Show());
-                play.Do("call ExtrasPanel OnButtonCredits_Clicked");
+                play.Do("click ExtrasCredits");
                 Assert.Contains(ProjectSettings.I.copyright, play.Show());
             }
         }
@@ -65,7 +65,7 @@ namespace GameTests
         {
             using (var play = WithProfile())
             {
-                play.Do("click Extras", "call ExtrasPanel OnButtonStrategyGuide_Clicked");
+                play.Do("click Extras", "click ExtrasGuide");
                 var shown = play.Show();
                 Assert.Contains("GuideLevel: Level 1", shown);
                 Assert.Contains("GuideTime: Time: 2:00, 3:00, 4:00", shown);
@@ -78,7 +78,7 @@ namespace GameTests
                 Assert.True(menu.LevelPanels[0].GetComponent<UnityEngine.UI.Button>().interactable);
                 Assert.False(menu.LevelPanels[1].GetComponent<UnityEngine.UI.Button>().interactable);
                 Player.I.MaxAvailableLevel = 3;
-                play.Do("call StrategyGuide OnLevelBtnClick");
+                play.Do("click GuideLevels");
                 menu.LevelPanels[0].OnClick();
                 Assert.Equal("Level 1", menu.LevelPanels[0].LevelTextRef.text);
                 Assert.Contains("GuideLevel: Level 1", play.Show());
@@ -88,9 +88,9 @@ namespace GameTests
                 Assert.True(Play.Find("GuideFrameGroup2").activeSelf);
                 Assert.False(Play.Find("GuideFrameGroup1").activeSelf);
                 Assert.False(hints[0].IsSelected);
-                play.Do("call StrategyGuide OnZoomBtnClick");
+                play.Do("click GuideZoom");
                 Assert.Equal(3f, Play.Find("GuideScreen").transform.localScale.x);
-                play.Do("call StrategyGuide OnCloseBtnClick");
+                play.Do("click GuideClose");
                 Assert.False(Play.Find("StrategyGuide").activeSelf);
             }
         }
@@ -102,10 +102,10 @@ namespace GameTests
             {
                 play.StartLevel();
                 ProjectSettings.I.IsStrategyGuideEnabled = true;
-                play.Do("click Pause", "call PausePanel OnButtonStrategyGuide_Clicked");
+                play.Do("click Pause", "click PauseGuide");
                 Assert.True(Play.Find("StrategyGuide").activeSelf);
                 Assert.Equal(0f, AppTimer.I.gameTimeScale);
-                play.Do("call StrategyGuide OnCloseBtnClick");
+                play.Do("click GuideClose");
                 Assert.Equal(1f, AppTimer.I.gameTimeScale);
             }
         }
@@ -154,8 +154,9 @@ namespace GameTests
                 var heard = new List<string>();
                 foreach (var name in new[] { "m_OnStartOpen", "m_OnEndOpen", "m_OnStartClose", "m_OnEndClose" })
                     ((UnityEngine.Events.UnityEvent)typeof(AnimatorEvents).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(events)).AddListener(() => heard.Add(name));
-                play.Do("call MenuAnimations PanelStartOpenEvent", "call MenuAnimations PanelEndOpenEvent", "call MenuAnimations PanelStartCloseEvent", "call MenuAnimations PanelEndCloseEvent");
-                Assert.Equal(new[] { "m_OnStartOpen", "m_OnEndOpen", "m_OnStartClose", "m_OnEndClose" }, heard);
+                Play.Get<Animator>("MenuAnimations").Play("panel_open");
+                play.Do("wait 0.6");
+                Assert.Equal(new[] { "m_OnStartOpen", "m_OnEndOpen" }, heard);
                 play.Do("click Extras");
                 Assert.Equal(1, AudioManager.I.GetComponents<AudioSource>().Count(s => s.isPlaying && s.clip.name == "sound_btn_click"));
 

@@ -37,9 +37,9 @@ namespace GameTests
                 play.Do("call NameInput set_Text Bob", "click NewPlayerOk", "load Game_temp", "wait 2");
                 Assert.Contains("Replica: Welcome, builder!", play.Show());
                 Assert.Contains("Task1: ^cFFFFGather food^c00DF  (10)", play.Show());
-                play.Do("call Dialogs OnBtnOkClick");
+                play.Do("click CharOk");
                 Assert.Contains("Replica: I am ready to help.", play.Show());
-                play.Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick");
+                play.Do("click CharOk", "click CharOk");
                 var shown = play.Show();
                 Assert.Contains("Windows: StartPanel", shown);
                 Assert.Contains("StartTitle: Level 1 goals", shown);
@@ -50,7 +50,7 @@ namespace GameTests
                 play.Do("click StartOk", "wait 1");
                 Assert.Contains("Windows: StartMessage", play.Show());
                 Assert.Equal(0f, AppTimer.I.gameTimeScale);
-                play.Do("call StartMessage OnButtonOk_Click");
+                play.Do("click StartMessageOk");
                 Assert.Equal(1f, AppTimer.I.gameTimeScale);
             }
         }
@@ -96,7 +96,7 @@ namespace GameTests
                 Assert.Equal(3, Player.I.levelStars[0]);
                 Assert.Equal(2, Player.I.MaxAvailableLevel);
                 Assert.False(Play.Find("GameHints").activeSelf);
-                play.Do("call FinishPanel OnButtonContinue_Click", "wait 2");
+                play.Do("click FinishContinue", "wait 2");
                 Assert.Equal("MetaMap", Engine.SceneName);
                 Assert.Equal(2, Player.I.CurrentLevel);
 
@@ -105,10 +105,10 @@ namespace GameTests
                 Player.I.Save();
                 play.Restart("Game_temp");
                 Assert.Equal(5, Player.I.MaxAvailableLevel);
-                play.Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "click StartOk", "wait 1", "call StartMessage OnButtonOk_Click");
+                play.Do("click CharOk", "click CharOk", "click CharOk", "click StartOk", "wait 1", "click StartMessageOk");
                 play.PlayLevel1();
                 Assert.Equal(5, Player.I.MaxAvailableLevel);
-                play.Do("call FinishPanel OnButtonRestart_Click", "wait 2");
+                play.Do("click FinishRestart", "wait 2");
                 Assert.Equal("Game_temp", Engine.SceneName);
                 Assert.Equal(1, Player.I.CurrentLevel);
             }
@@ -121,19 +121,19 @@ namespace GameTests
             {
                 play.StartLevel();
                 play.PlayLevel1();
-                play.Do("call FinishPanel OnButtonContinue_Click", "wait 2", "click Level2", "click PlayLevel", "wait 2");
+                play.Do("click FinishContinue", "wait 2", "click Level2", "click PlayLevel", "wait 2");
                 Assert.Contains("StartLevelText: A sawmill will give the village wood.", play.Show());
-                play.Do("click StartOk", "wait 1", "call StartMessage OnButtonOk_Click", "click Obst_Wood01_3", "wait 12", "click Obj_BuildingPlace_4", "wait 14");
+                play.Do("click StartOk", "wait 1", "click StartMessageOk", "click Obst_Wood01_3", "wait 12", "click Obj_BuildingPlace_4", "wait 14");
                 for (int i = 0; i < 6; i++) play.Do("click Res_Food(Clone)", "wait 9");
                 Assert.Contains("Windows: FinishPanel", play.Show());
                 Assert.Equal(3, Player.I.MaxAvailableLevel);
 
-                play.Do("call FinishPanel OnButtonContinue_Click", "wait 2", "click BonusLevel1", "click PlayLevel", "wait 2", "click StartOk", "wait 1",
-                    "call StartMessage OnButtonOk_Click", "click Obj_GardenTree_3", "wait 20", "click Obst_Waterlily_7", "wait 20");
+                play.Do("click FinishContinue", "wait 2", "click BonusLevel1", "click PlayLevel", "wait 2", "click StartOk", "wait 1",
+                    "click StartMessageOk", "click Obj_GardenTree_3", "wait 20", "click Obst_Waterlily_7", "wait 20");
                 Assert.Contains("Windows: FinishPanel", play.Show());
                 Assert.Equal(2, Player.I.MaxAvailableLevelBonus);
 
-                play.Do("load MainMenu", "wait 1", "click Extras", "call ExtrasPanel OnButtonStrategyGuide_Clicked", "call StrategyGuide OnLeftArrowClick");
+                play.Do("load MainMenu", "wait 1", "click Extras", "click ExtrasGuide", "click GuideLeft");
                 Assert.Contains("GuideLevel: Level 2", play.Show());
             }
         }
@@ -147,18 +147,18 @@ namespace GameTests
                 play.Do("click Pause");
                 Assert.Contains("Windows: PausePanel", play.Show());
                 Assert.Equal(0f, AppTimer.I.gameTimeScale);
-                play.Do("call PausePanel OnButtonContinue_Click");
+                play.Do("click PauseContinue");
                 Assert.Equal(1f, AppTimer.I.gameTimeScale);
-                play.Do("click Pause", "call PausePanel OnButtonSettings_Clicked", "call SettingsPanel OnButtonOk_Clicked");
+                play.Do("click Pause", "click PauseSettings", "click SettingsOk");
                 Assert.Contains("Windows: PausePanel", play.Show());
-                play.Do("call PausePanel OnButtonMap_Clicked");
+                play.Do("click PauseMap");
                 Assert.Contains("ConfirmBody: Do you really want to leave the level for the map?", play.Show());
-                play.Do("call ConfirmPanel OnButtonClick_No");
+                play.Do("click ConfirmNo");
                 Assert.Contains("Windows: PausePanel", play.Show());
-                play.Do("call PausePanel OnButtonRestart_Click", "call ConfirmPanel OnButtonClick_Yes", "wait 2");
+                play.Do("click PauseRestart", "click ConfirmYes", "wait 2");
                 Assert.Equal("Game_temp", Engine.SceneName);
                 Assert.Contains("Resources: food 5, wood 10", play.Show());
-                play.Do("click Pause", "call PausePanel OnButtonMenu_Clicked", "call ConfirmPanel OnButtonClick_Yes", "wait 2");
+                play.Do("click Pause", "click PauseMenu", "click ConfirmYes", "wait 2");
                 Assert.Equal("MainMenu", Engine.SceneName);
             }
         }
@@ -170,17 +170,17 @@ namespace GameTests
             {
                 play.StartLevel();
                 Assert.True(Play.Find("TutorialButton").activeSelf);
-                play.Do("click TutorialButton", "call ConfirmPanel OnButtonClick_Yes");
+                play.Do("click TutorialButton", "click ConfirmYes");
                 Assert.False(Player.I.TutorialEnabled);
                 Assert.Equal("Tutorial on", Play.Get<tk2dTextMesh>("TutorialLabel").text);
                 Assert.False(Play.Find("Tutorial1lvlHint1").activeInHierarchy);
-                play.Do("click TutorialButton", "call ConfirmPanel OnButtonClick_Yes");
+                play.Do("click TutorialButton", "click ConfirmYes");
                 Assert.True(Play.Find("Tutorial1lvlHint1").activeInHierarchy);
-                play.Do("click Pause", "call PausePanel OnButtonSettings_Clicked", "call SettingsPanel OnButtonMode_Clicked", "call ModePanel OnFlagEasyClick");
+                play.Do("click Pause", "click PauseSettings", "click SettingsMode", "click EasyMode");
                 Assert.Equal(GameMode.classicMode, Player.I.SelectedGameMode);
-                play.Do("call ModePanel OnBtnOkClick");
+                play.Do("click ModeOk");
                 Assert.Contains("ConfirmBody: The level will be restarted. Change the game mode?", play.Show());
-                play.Do("call ConfirmPanel OnButtonClick_Yes", "wait 2");
+                play.Do("click ConfirmYes", "wait 2");
                 Assert.Equal(GameMode.easyMode, Player.I.SelectedGameMode);
                 Assert.Equal("Game_temp", Engine.SceneName);
             }

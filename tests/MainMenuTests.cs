@@ -39,29 +39,29 @@ namespace GameTests
                 play.Restart();
                 Assert.Contains("Windows: none", play.Show());
 
-                play.Do("click Profiles", "call PlayersPanel OnButtonCreate_Clicked", "call NameInput set_Text Bob", "click NewPlayerOk");
+                play.Do("click Profiles", "click NewPlayer", "call NameInput set_Text Bob", "click NewPlayerOk");
                 var shown = play.Show();
                 Assert.Contains("Windows: MessagePanel", shown);
                 Assert.Contains("MessageBody: A player with this name already exists.", shown);
-                play.Do("call MessagePanel OnButtonClick_Ok");
+                play.Do("click MessageOk");
                 Assert.Contains("Windows: NewPlayerPanel", play.Show());
                 play.Do("call NameInput set_Text", "click NewPlayerOk");
                 Assert.Contains("MessageBody: Please enter a name.", play.Show());
-                play.Do("call MessagePanel OnButtonClick_Ok");
+                play.Do("click MessageOk");
 
                 NewProfile(play, "Ann");
-                play.Do("call PlayersPanel OnButtonCreate_Clicked");
+                play.Do("click NewPlayer");
                 NewProfile(play, "Cid");
                 Assert.Contains("Windows: PlayersPanel", play.Show());
                 Assert.Equal(tk2dSpriteButton.eButtonState.kDisabled, Play.Get<tk2dSpriteButton>("NewPlayer").ButtonState);
                 Assert.True(Play.Find("PlayerBorder3").activeSelf);
 
-                play.Do("call PlayersPanel OnPlayerElement_Clicked PlayerName1");
+                play.Do("click PlayerName1");
                 Assert.Equal("Bob", Player.I.SelectedId);
                 Assert.True(Play.Find("PlayerBorder1").activeSelf);
-                play.Do("call PlayersPanel OnButtonDelete_Clicked");
+                play.Do("click DeletePlayer");
                 Assert.Contains("ConfirmBody: Do you really want to delete the player Bob?", play.Show());
-                play.Do("call ConfirmPanel OnButtonClick_Yes", "call PlayersPanel OnButtonOk_Clicked");
+                play.Do("click ConfirmYes", "click PlayersOk");
                 Assert.Equal(new[] { "Ann", "Cid" }, Player.I.Ids);
 
                 play.Restart();
@@ -79,7 +79,7 @@ namespace GameTests
                 NewProfile(play, "Bob");
                 play.Do("click Profiles");
                 Assert.Equal(tk2dSpriteButton.eButtonState.kDisabled, Play.Get<tk2dSpriteButton>("DeletePlayer").ButtonState);
-                play.Do("call PlayersPanel OnButtonDelete_Clicked");
+                play.Refused("DeletePlayer");
                 Assert.Contains("Windows: PlayersPanel", play.Show());
                 Assert.Single(Player.I.Ids);
             }
@@ -92,26 +92,23 @@ namespace GameTests
             {
                 NewProfile(play, "Bob");
                 play.Do("click Settings");
-                Play.Get<tk2dUIScrollbar>("MusicSlider").Value = 0.4f;
-                play.Do("call SettingsPanel OnSliderMusic_ValueChanged MusicSlider", "wait 3");
+                play.Do("call MusicSlider set_Value 0.4", "wait 3");
                 Assert.Equal(40, Player.I.MusicVolume);
                 Assert.Equal(0.4f, AudioManager.I.GetComponents<AudioSource>()[0].volume, 2);
-                play.Do("call SettingsPanel OnButtonSound_Clicked");
+                play.Do("click SoundButton");
                 Assert.True(Player.I.IsMuteSound);
                 Assert.Equal(0, Player.I.SoundVolume);
                 Assert.Equal(tk2dSpriteButton.eButtonState.kOff, Play.Get<tk2dSpriteButton>("SoundButton").ButtonState);
-                play.Do("call SettingsPanel OnButtonSound_Clicked");
+                play.Do("click SoundButton");
                 Assert.Equal(100, Player.I.SoundVolume);
-                Play.Get<tk2dUIToggleButton>("SystemCursorToggle").IsOn = true;
-                play.Do("call SettingsPanel OnToggleSystemCursor_Changed SystemCursorToggle");
+                play.Do("click SystemCursorToggle");
                 Assert.True(Player.I.SystemCursor);
-                play.Do("call SettingsPanel OnButtonDecline_Clicked");
+                play.Do("click SettingsDecline");
                 Assert.Equal(100, Player.I.MusicVolume);
                 Assert.Contains("Windows: none", play.Show());
 
                 play.Do("click Settings");
-                Play.Get<tk2dUIScrollbar>("SoundSlider").Value = 0.25f;
-                play.Do("call SettingsPanel OnSliderSound_ValueChanged SoundSlider", "call SettingsPanel OnButtonOk_Clicked");
+                play.Do("call SoundSlider set_Value 0.25", "click SettingsOk");
                 play.Restart();
                 Assert.Equal(25, Player.I.SoundVolume);
             }
@@ -124,13 +121,12 @@ namespace GameTests
             {
                 NewProfile(play, "Bob");
                 play.Do("click Settings");
-                Play.Get<tk2dUIToggleButton>("FullscreenToggle").IsOn = false;
-                play.Do("call SettingsPanel OnToggleFullscreen_Toggle FullscreenToggle", "call SettingsPanel OnButtonMusic_Clicked", "call SettingsPanel OnButtonOk_Clicked");
+                play.Do("click FullscreenToggle", "click MusicButton", "click SettingsOk");
                 play.Restart();
                 Assert.False(Player.I.Fullscreen);
-                play.Do("click Settings", "call SettingsPanel OnButtonDecline_Clicked");
+                play.Do("click Settings", "click SettingsDecline");
                 Assert.True(Player.I.IsMuteMusic);
-                play.Do("click Settings", "call SettingsPanel OnButtonMusic_Clicked");
+                play.Do("click Settings", "click MusicButton");
                 Assert.Equal(100, Player.I.MusicVolume);
             }
         }
@@ -141,11 +137,11 @@ namespace GameTests
             using (var play = new Play())
             {
                 NewProfile(play, "Bob");
-                play.Do("click Settings", "call SettingsPanel OnButtonMode_Clicked");
+                play.Do("click Settings", "click SettingsMode");
                 Assert.Contains("Windows: ModePanel", play.Show());
-                play.Do("call ModePanel OnFlagEasyClick");
+                play.Do("click EasyMode");
                 Assert.Equal(GameMode.easyMode, Player.I.SelectedGameMode);
-                play.Do("call ModePanel OnBtnOkClick");
+                play.Do("click ModeOk");
                 Assert.Contains("Windows: SettingsPanel", play.Show());
             }
         }
@@ -156,11 +152,11 @@ namespace GameTests
             using (var play = new Play())
             {
                 NewProfile(play, "Bob");
-                play.Do("click Quit", "call ConfirmPanel OnButtonClick_No");
+                play.Do("click Quit", "click ConfirmNo");
                 Assert.Contains("Windows: none", play.Show());
                 Assert.False(Engine.QuitRequested);
                 File.Delete(Player.SavePath);
-                play.Do("click Quit", "call ConfirmPanel OnButtonClick_Yes");
+                play.Do("click Quit", "click ConfirmYes");
                 Assert.True(Engine.QuitRequested);
                 Assert.True(File.Exists(Player.SavePath));
             }

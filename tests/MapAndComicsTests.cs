@@ -46,15 +46,15 @@ namespace GameTests
         {
             using (var play = WithProfile("ControllerComics"))
             {
-                play.Do("call ComicsController ChangeComics");
+                play.Do("click ComicsNext");
                 Assert.False(Play.Get<Animator>("ComicsPanel1").GetBool("IsOpened"));
                 Assert.True(Play.Get<Animator>("ComicsPanel2").GetBool("IsOpened"));
                 Assert.False(tk2dUIManager.Instance.enabled);
-                play.Do("call ComicsController ChangeComics", "call ComicsController ChangeComics", "wait 0.1");
+                play.Do("click ComicsNext", "click ComicsNext", "wait 0.1");
                 Assert.Equal("MetaMap", Engine.SceneName);
                 Player.I.MaxAvailableLevel = 3;
                 Player.I.CurrentLevel = 2;
-                play.Do("load ControllerComics", "call ComicsController ChangeComics", "call ComicsController ChangeComics", "call ComicsController ChangeComics", "wait 0.1");
+                play.Do("load ControllerComics", "click ComicsNext", "click ComicsNext", "click ComicsNext", "wait 0.1");
                 Assert.Equal("Game_temp", Engine.SceneName);
             }
         }
@@ -64,12 +64,12 @@ namespace GameTests
         {
             using (var play = WithProfile("ListComics"))
             {
-                play.Do("call ComicsManager OnBtnNextClick");
+                play.Do("click ComicsNext");
                 Assert.Contains("Show", Play.Get<Animator>("Description1_2").Triggers);
-                play.Do("call ComicsManager OnBtnNextClick", "call ComicsManager OnBtnNextClick");
+                play.Do("click ComicsNext", "click ComicsNext");
                 Assert.True(Play.Find("ComicsList2").activeSelf);
                 Assert.Contains("Show", Play.Get<Animator>("Description2_1").Triggers);
-                play.Do("call ComicsManager OnBtnSkipClick", "wait 0.1");
+                play.Do("click ComicsSkip", "wait 0.1");
                 Assert.Equal("MetaMap", Engine.SceneName);
             }
         }
@@ -79,15 +79,16 @@ namespace GameTests
         {
             using (var play = WithProfile("FinalComics"))
             {
-                play.Do("call FinalComics OnClick");
+                play.Do("click FinalComics");
                 Assert.Equal("Start", Play.Get<Animator>("Fader").Triggers.Last());
                 Assert.False(Play.Get<UnityEngine.UI.Button>("FinalComics").enabled);
-                play.Do("call Fader OnFader");
+                play.Refused("FinalComics");
+                play.Do("wait 0.5");
                 Assert.True(Play.Find("ComicsScene2").activeSelf);
                 Assert.False(Play.Find("ComicsScene1").activeSelf);
-                play.Do("call FinalComics OnClick", "call Fader OnFader", "call FinalComics OnClick");
+                play.Do("click FinalComics", "wait 0.5", "click FinalComics");
                 Assert.Equal("Exit", Play.Get<Animator>("Fader").Triggers.Last());
-                play.Do("call Fader OnExitFader", "wait 0.1");
+                play.Do("wait 1.1");
                 Assert.Equal("MetaMap", Engine.SceneName);
             }
         }

@@ -43,6 +43,16 @@ namespace GameTests
             foreach (var line in lines) commands.Execute(line);
             Assert.Empty(Engine.Errors);
             Assert.DoesNotContain("error:", output.ToString());
+            Assert.DoesNotContain("can't be clicked", output.ToString());
+            return output.ToString();
+        }
+
+        /// <summary>Clicks an object that the engine must not let the click reach, and returns why.</summary>
+        public string Refused(string name)
+        {
+            output.GetStringBuilder().Clear();
+            commands.Execute("click " + name);
+            Assert.Contains(name + " can't be clicked now", output.ToString());
             return output.ToString();
         }
 
@@ -62,15 +72,15 @@ namespace GameTests
             return play;
         }
 
-        /// <summary>Makes a profile and starts level 1 (or the given level file) up to the running game time.</summary>
+        /// <summary>Makes a profile if there is none and starts level 1 (or the given level file) up to the running game time.</summary>
         public void StartLevel(string levelFile = null)
         {
-            Do("call NameInput set_Text Bob", "click NewPlayerOk");
+            if (TimeManagerEngine.Player.I.SelectedId == "") Do("call NameInput set_Text Bob", "click NewPlayerOk");
             TimeManagerEngine.LevelDataManager.LevelFile = levelFile;
             Do("load Game_temp");
             if (TimeManagerEngine.Player.I.CurrentLevel == 1)
-                Do("call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick", "call Dialogs OnBtnOkClick");
-            Do("click StartOk", "wait 1", "call StartMessage OnButtonOk_Click");
+                Do("click CharOk", "click CharOk", "click CharOk");
+            Do("click StartOk", "wait 1", "click StartMessageOk");
         }
 
         /// <summary>Plays level 1 to its finish: food twice, the stone, the mill.</summary>
