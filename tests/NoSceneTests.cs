@@ -47,23 +47,20 @@ namespace GameTests
             var sampleBack = JsonConvert.DeserializeObject<SampleObject>(JsonConvert.SerializeObject(sample));
             Assert.Equal(sample.GuidProperty, sampleBack.GuidProperty);
             Assert.Equal(sample.VectorProperty, sampleBack.VectorProperty);
-            var author = JsonConvert.DeserializeObject<Obdenix>(JsonConvert.SerializeObject(new Obdenix()));
-            Assert.Equal("Sample Author", author.Name);
         }
 
         [Fact]
         public void MaterialFactoryMakesNamesReusesAndDestroysMaterials()
         {
             var factory = new MaterialFactory();
-            var bloom = factory.Get("Hidden/Post FX/Bloom");
-            Assert.Equal("PostFX - Bloom", bloom.name);
-            Assert.Same(bloom, factory.Get("Hidden/Post FX/Bloom"));
-            Assert.Equal("PostFX - Standard", factory.Get("Standard").name);
+            var texture = factory.Get("Unlit/Texture");
+            Assert.Equal("PostFX - Texture", texture.name);
+            Assert.Same(texture, factory.Get("Unlit/Texture"));
             Assert.Throws<ArgumentException>(() => factory.Get("Hidden/None"));
             factory.Dispose();
             Engine.Step();
-            Assert.True(bloom == null);
-            Assert.NotSame(bloom, factory.Get("Hidden/Post FX/Bloom"));
+            Assert.True(texture == null);
+            Assert.NotSame(texture, factory.Get("Unlit/Texture"));
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace UnityEngine
         public static float time { get { return (float)exactTime; } }
     }
 
-    public enum RuntimePlatform { OSXPlayer = 1, WindowsPlayer = 2, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -58,7 +58,7 @@ namespace UnityEngine
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
-    public enum KeyCode { None = 0, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276 }
+    public enum KeyCode { UpArrow = 273, DownArrow = 274 }
 
     public static class Input
     {
@@ -68,15 +68,15 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return heldKeys.Contains(key); }
     }
 
-    public enum CursorMode { Auto, ForceSoftware }
+    public enum CursorMode { Auto }
     public static class Cursor
     {
         /// <summary>There is no pointer here to draw.</summary>
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
     }
 
-    [Flags] public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52 }
-    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+    [Flags] public enum HideFlags { DontSave = 52 }
+    public enum PrimitiveType { Cube = 3 }
 
     public class YieldInstruction { }
     public sealed class Coroutine : YieldInstruction
@@ -97,20 +97,16 @@ namespace UnityEngine
     public sealed class WaitForFixedUpdate : YieldInstruction { }
 
     /// <summary>Reads file:// addresses at once; there is no network here.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         readonly byte[] data;
         public WWW(string url)
         {
-            this.url = url;
             try { data = File.ReadAllBytes(url.StartsWith("file://") ? url.Substring(7) : url); }
-            catch (Exception e) { error = e.Message; data = new byte[0]; }
+            catch (Exception) { data = new byte[0]; }
         }
-        public string url { get; }
-        public string error { get; }
         public string text { get { return System.Text.Encoding.UTF8.GetString(data); } }
         public Texture2D texture { get { var t = new Texture2D(2, 2, TextureFormat.RGBA32, false); t.LoadImage(data); return t; } }
-        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
@@ -123,7 +119,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
     public sealed class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        internal Type m_Type0, m_Type1;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
         public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }

@@ -11,7 +11,7 @@ namespace UnityEngine
     /// <summary>What the engine does between frames; the start program and the tests drive it.</summary>
     public static class Engine
     {
-        public const float FrameTime = 0.02f;
+        internal const float FrameTime = 0.02f;
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
@@ -23,9 +23,9 @@ namespace UnityEngine
         internal static int buildingPrefab;
         static string pendingScene;
 
-        public static int FrameCount { get; private set; }
+        internal static int FrameCount { get; private set; }
         public static string SceneName { get; private set; } = "";
-        public static int SceneIndex { get { return sceneOrder.IndexOf(SceneName); } }
+        internal static int SceneIndex { get { return sceneOrder.IndexOf(SceneName); } }
         public static bool QuitRequested { get; internal set; }
         /// <summary>Errors the game's own code threw inside messages and coroutines (Unity logs and goes on).</summary>
         public static readonly List<Exception> Errors = new List<Exception>();

@@ -162,7 +162,7 @@ namespace UnityEngine
 
     public class Shader : Object
     {
-        static readonly string[] builtIn = { "Standard", "Sprites/Default", "Unlit/Texture", "Unlit/Transparent", "Hidden/Post FX/Uber Shader", "Hidden/Post FX/Bloom", "Hidden/Post FX/Blit" };
+        static readonly string[] builtIn = { "Sprites/Default", "Unlit/Texture" };
         static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
         public static Shader Find(string name) { return builtIn.Contains(name) ? new Shader { name = name } : null; }
         public static int PropertyToID(string name)
@@ -174,13 +174,10 @@ namespace UnityEngine
     public class Material : Object
     {
         [NoClone] readonly Dictionary<int, float> floats = new Dictionary<int, float>();
-        public Shader shader { get; set; }
         public Texture mainTexture { get; set; }
-        public Color color { get; set; } = Color.white;
-        public Material(Shader shader) { this.shader = shader; name = shader?.name ?? ""; }
-        public Material(Material source) { shader = source.shader; mainTexture = source.mainTexture; color = source.color; name = source.name; floats = new Dictionary<int, float>(source.floats); }
+        public Material(Shader shader) { name = shader?.name ?? ""; }
+        public Material(Material source) { mainTexture = source.mainTexture; name = source.name; floats = new Dictionary<int, float>(source.floats); }
         public void SetFloat(int nameID, float value) { floats[nameID] = value; }
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
         public float GetFloat(int nameID) { return floats.TryGetValue(nameID, out var v) ? v : 0; }
         public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
     }
@@ -190,7 +187,7 @@ namespace UnityEngine
         public virtual int width { get; set; }
         public virtual int height { get; set; }
     }
-    public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+    public enum TextureFormat { RGBA32 = 4 }
     public sealed class Texture2D : Texture
     {
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, false) { }
@@ -243,14 +240,13 @@ namespace UnityEngine
     public sealed class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Collider : Component { public bool enabled { get; set; } = true; }
     public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
     public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
 
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
+    public enum ForceMode { Acceleration = 5 }
     public class Rigidbody : Component
     {
         public Vector3 angularVelocity { get; set; }

@@ -15,7 +15,6 @@ namespace UnityEngine
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
         public HideFlags hideFlags { get; set; }
-        public int GetInstanceID() { return instanceId; }
         public override int GetHashCode() { return instanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
@@ -31,7 +30,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return Engine.Clone(original, null, null, null); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return Engine.Clone(original, parent, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return Engine.Clone(original, null, position, rotation); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Engine.Clone(original, null, position, rotation); }
 
         public static void Destroy(Object obj) { Engine.ScheduleDestroy(obj); }
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
@@ -66,7 +64,6 @@ namespace UnityEngine
         public Transform transform { get { return owner?.transform; } }
         public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return owner.GetComponent(type); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
     }
@@ -84,7 +81,7 @@ namespace UnityEngine
                 if (this is MonoBehaviour mb) Engine.Refresh(mb);
             }
         }
-        public bool isActiveAndEnabled { get { return isEnabled && owner != null && owner.activeInHierarchy; } }
+        internal bool isActiveAndEnabled { get { return isEnabled && owner != null && owner.activeInHierarchy; } }
         internal void SetEnabledSilently(bool value) { isEnabled = value; }
     }
 
@@ -111,7 +108,6 @@ namespace UnityEngine
         [NoClone] internal bool activeFlag = true, keepOnLoad, isPrefab;
         [NoClone] Transform ownTransform;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -163,11 +159,6 @@ namespace UnityEngine
             foreach (var child in go.transform.children) Collect(child.gameObject, found, includeInactive);
         }
 
-        public static GameObject Find(string name)
-        {
-            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
-
         public static GameObject CreatePrimitive(PrimitiveType type)
         {
             var go = new GameObject(type.ToString());
@@ -199,7 +190,7 @@ namespace UnityEngine
         public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetSiblingIndex(int index)
+        internal void SetSiblingIndex(int index)
         {
             if (parentTransform == null) return;
             parentTransform.children.Remove(this);
@@ -211,8 +202,7 @@ namespace UnityEngine
             get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-        public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+        internal Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
         public Vector3 position
         {
             get { return parentTransform == null ? localPosition : parentTransform.TransformPoint(localPosition); }
@@ -224,7 +214,7 @@ namespace UnityEngine
             var q = localPosition + localRotation * Vector3.Scale(localScale, p);
             return parentTransform == null ? q : parentTransform.TransformPoint(q);
         }
-        public Vector3 InverseTransformPoint(Vector3 p)
+        internal Vector3 InverseTransformPoint(Vector3 p)
         {
             var q = parentTransform == null ? p : parentTransform.InverseTransformPoint(p);
             var r = Quaternion.Inverse(localRotation) * (q - localPosition);
@@ -232,7 +222,6 @@ namespace UnityEngine
         }
         static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             if (newParent == parentTransform) return;

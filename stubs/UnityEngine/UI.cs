@@ -4,10 +4,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public class ScriptableObject : Object
-    {
-        public static T CreateInstance<T>() where T : ScriptableObject, new() { return new T(); }
-    }
+    public class ScriptableObject : Object { }
 }
 
 namespace UnityEngine.Events
@@ -52,7 +49,6 @@ namespace UnityEngine.UI
     public class Image : MonoBehaviour
     {
         public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
 
     public class Button : MonoBehaviour
@@ -88,10 +84,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public class PointerEventData
-    {
-        public Vector2 position;
-    }
+    public class PointerEventData { }
 }
 
 namespace UnityEngine.PostProcessing

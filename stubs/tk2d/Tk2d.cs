@@ -33,7 +33,7 @@ public class tk2dSpriteDefinition
 
 public class tk2dSpriteCollectionData : MonoBehaviour
 {
-    public List<tk2dSpriteDefinition> definitions = new List<tk2dSpriteDefinition>();
+    internal List<tk2dSpriteDefinition> definitions = new List<tk2dSpriteDefinition>();
     public tk2dSpriteDefinition[] spriteDefinitions { get { return definitions.ToArray(); } }
     public int Count { get { return definitions.Count; } }
     public int GetSpriteIdByName(string name, int defaultValue)
@@ -42,7 +42,7 @@ public class tk2dSpriteCollectionData : MonoBehaviour
         return i < 0 ? defaultValue : i;
     }
     /// <summary>The id of that sprite, made as a blank placeholder when the collection lacks it.</summary>
-    public int PlaceholderId(string name)
+    internal int PlaceholderId(string name)
     {
         int i = GetSpriteIdByName(name, -1);
         if (i >= 0) return i;
@@ -185,10 +185,10 @@ public class tk2dTextMesh : MonoBehaviour
     public string text { get { return _text; } set { _text = value ?? ""; } }
     public Color color { get; set; } = Color.white;
     public int wordWrapWidth { get; set; }
-    public int maxChars { get; set; } = 255;
+    internal int maxChars { get; set; } = 255;
     public Vector3 scale { get; set; } = Vector3.one;
     /// <summary>Width and height of one character cell, in local units.</summary>
-    public float characterWidth = 10, lineHeight = 20;
+    internal float characterWidth = 10, lineHeight = 20;
     public string FormattedText { get { return string.Join("\n", Lines(_text)); } }
     public void Commit() { }
     public int NumTotalCharacters() { return _text.Length; }
@@ -295,7 +295,7 @@ public class tk2dUIManager : MonoBehaviour
 public class tk2dCamera : MonoBehaviour
 {
     static tk2dCamera instance;
-    public int nativeResolutionWidth = 1024, nativeResolutionHeight = 768;
+    internal int nativeResolutionWidth = 1024, nativeResolutionHeight = 768;
     public static tk2dCamera Instance { get { return instance != null ? instance : (instance = FindObjectOfType<tk2dCamera>()); } }
     public Vector2 NativeResolution { get { return new Vector2(nativeResolutionWidth, nativeResolutionHeight); } }
     void Awake() { instance = this; }
@@ -318,39 +318,13 @@ public class tk2dSpriteButton : MonoBehaviour
     }
 }
 
-public class tk2dSpriteAnimationClip
-{
-    public string name;
-    public float fps = 30;
-    public int frameCount = 1;
-    public float Length { get { return frameCount / fps; } }
-}
+public class tk2dSpriteAnimationClip { }
 
-public class tk2dSpriteAnimation : MonoBehaviour
-{
-    public List<tk2dSpriteAnimationClip> clips = new List<tk2dSpriteAnimationClip>();
-    public tk2dSpriteAnimationClip GetClipByName(string name) { return clips.FirstOrDefault(c => c.name == name); }
-}
+public class tk2dSpriteAnimation : MonoBehaviour { }
 
 public class tk2dSpriteAnimator : MonoBehaviour
 {
     public tk2dSpriteAnimation Library { get; set; }
     public bool playAutomatically { get; set; } = true;
-    public tk2dSpriteAnimationClip CurrentClip { get; private set; }
-    public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
-    float endTime;
-    public void Play(string name)
-    {
-        CurrentClip = Library != null ? Library.GetClipByName(name) : null;
-        if (CurrentClip != null) endTime = Time.time + CurrentClip.Length;
-    }
-    void Update()
-    {
-        if (CurrentClip != null && Time.time >= endTime)
-        {
-            var done = CurrentClip;
-            CurrentClip = null;
-            AnimationCompleted?.Invoke(this, done);
-        }
-    }
+    public void Play(string name) { }
 }
