@@ -82,11 +82,14 @@ namespace GameTests
             using (var play = new Play())
             {
                 play.StartLevel();
-                var stone = Play.Get<HighlightingObject>("Obst_Stone01_3");
-                var place = Play.Get<HighlightingObject>("Obj_BuildingPlace_4");
-                play.Do("wait 15.5");
-                Assert.Equal(1, stone.HighlightCount);
-                Assert.Equal(0, place.HighlightCount);
+                var stone = Play.Get<HighlightingObject>("Obst_Stone01_3").highlightSprite.gameObject;
+                var place = Play.Get<HighlightingObject>("Obj_BuildingPlace_4").highlightSprite.gameObject;
+                Assert.False(stone.activeSelf);
+                for (int i = 0; i < 160 && !stone.activeSelf; i++) play.Do("wait 0.1");
+                Assert.True(stone.activeSelf);
+                Assert.False(place.activeSelf);
+                play.Do("wait 1.1");
+                Assert.False(stone.activeSelf);
             }
         }
     }

@@ -19,8 +19,6 @@ namespace TimeManagerEngine
 		public List<GameObject> animationRelatedObjects = new List<GameObject>();
 		protected Coroutine curRunCoroutine;
 
-		public string CurrentAnimation { get; private set; }
-
 		protected virtual void Start () { }
 
 		protected virtual void OnPathPointChanged () { }
@@ -28,7 +26,6 @@ namespace TimeManagerEngine
 		public void PlayAnimation (ActionType action, string animName)
 		{
 			var name = GetAnimationNameAndEnableObjects(action, animName);
-			CurrentAnimation = name;
 			if (animator != null && !string.IsNullOrEmpty(name))
 			{
 				animator.Play(name);

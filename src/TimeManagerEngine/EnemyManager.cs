@@ -63,6 +63,7 @@ namespace TimeManagerEngine
 			enemies.Add(gremlin);
 		}
 
+		/// <param name="wasWaitingForFireman">Unread: a fireman whose gremlin is gone goes home by himself.</param>
 		public void HandleEnemyDestroyed (Gremlin enemy, bool wasWaitingForFireman)
 		{
 			enemies.Remove(enemy);

@@ -79,6 +79,7 @@ namespace TimeManagerEngine
 		}
 
 		/// <summary>The action a click on the object asks for; Act_None when there is nothing to do.</summary>
+		/// <param name="forInfo">Unread: the info panel describes the same action a click asks for.</param>
 		public ActionType GetAvailableAction (BaseMapObject obj, bool forInfo = false)
 		{
 			var type = obj.ObjectType;

@@ -8,8 +8,6 @@ namespace TimeManagerEngine
 		public tk2dSprite highlightSprite;
 		public float highlightTime = 1f;
 
-		public int HighlightCount { get; private set; }
-
 		void Start ()
 		{
 			var highlighter = FindObjectOfType<ObjectsHighlighter>();
@@ -32,7 +30,6 @@ namespace TimeManagerEngine
 
 		public void Highlight ()
 		{
-			HighlightCount++;
 			if (highlightSprite != null)
 			{
 				highlightSprite.gameObject.SetActive(true);

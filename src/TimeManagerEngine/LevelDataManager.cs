@@ -19,13 +19,13 @@ namespace TimeManagerEngine
 
 		LevelData data;
 
-		public static string PathFor (bool bonus, int level)
+		static string PathFor (bool bonus, int level)
 		{
 			var name = (bonus ? "bonus_" : "level_") + level.ToString("00") + ".json";
 			return Path.Combine(Path.Combine(Application.streamingAssetsPath, "Levels"), name);
 		}
 
-		public static LevelData Read (string path)
+		static LevelData Read (string path)
 		{
 			return JsonConvert.DeserializeObject<LevelData>(File.ReadAllText(path));
 		}

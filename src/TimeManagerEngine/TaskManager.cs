@@ -79,7 +79,7 @@ namespace TimeManagerEngine
 			CheckCompleted();
 		}
 
-		public void CheckCompleted ()
+		void CheckCompleted ()
 		{
 			if (completed)
 			{

@@ -16,12 +16,12 @@ namespace TimeManagerEngine
 
 		public bool IsShown { get { return gameObject.activeSelf; } }
 
-		public void Show ()
+		public void Show (bool animate = true)
 		{
 			gameObject.SetActive(true);
 			OnStartShow();
 			var anim = GetComponent<Animation>();
-			if (anim != null && anim.Play(showClipName))
+			if (animate && anim != null && anim.Play(showClipName))
 			{
 				StartCoroutine(FinishShow(anim));
 			}

@@ -5,9 +5,12 @@ using UnityEngine;
 namespace TimeManagerEngine
 {
 	/// <summary>
-	/// Finds the scene's windows by name among its children. ShowWnd opens a window; ChangeWndTo closes the
-	/// top window and opens another in its place, and closing that one with HideWnd opens the replaced one
-	/// again. Changing back to a window that was replaced returns to it.
+	/// Finds the scene's windows by name among its children. ShowWnd opens a window (with its show clip when
+	/// animated; kept on the stack of open windows when asked); ChangeWndTo closes the top window, when asked,
+	/// and opens another in its place, and closing that one with HideWnd opens the replaced one again, as the
+	/// art and music panels' Back expect whatever their last argument. Changing back to a window that was
+	/// replaced returns to it. Windows have no hide clip, and every open window is modal: it takes the clicks
+	/// below it.
 	/// </summary>
 	public class wqWindowManager : MonoBehaviour
 	{
@@ -38,8 +41,11 @@ namespace TimeManagerEngine
 			{
 				return;
 			}
-			open.Add(new OpenWindow { wnd = wnd });
-			wnd.Show();
+			if (addToStack)
+			{
+				open.Add(new OpenWindow { wnd = wnd });
+			}
+			wnd.Show(animate);
 		}
 
 		public void ChangeWndTo (string name, bool animate = true, bool hideCurrent = true, bool addToStack = true)
@@ -54,10 +60,14 @@ namespace TimeManagerEngine
 			{
 				return;
 			}
-			if (top != null)
+			if (top != null && hideCurrent)
 			{
 				open.Remove(top);
 				top.wnd.Hide();
+			}
+			else
+			{
+				top = null;
 			}
 			var back = top;
 			while (back != null && back.wnd != wnd)
@@ -65,11 +75,14 @@ namespace TimeManagerEngine
 				back = back.replaced;
 			}
 			var entry = back ?? new OpenWindow { wnd = wnd, replaced = top };
-			open.Add(entry);
-			wnd.Show();
+			if (addToStack)
+			{
+				open.Add(entry);
+			}
+			wnd.Show(animate);
 		}
 
-		public void HideWnd (wqWindowCustomClip wnd, bool animate = true, bool showPrevious = true)
+		public void HideWnd (wqWindowCustomClip wnd, bool animate = true, bool unused = true)
 		{
 			var entry = open.FirstOrDefault(a => a.wnd == wnd);
 			if (entry == null)
@@ -89,9 +102,9 @@ namespace TimeManagerEngine
 			}
 		}
 
-		public void HideWnd (string name, bool animate = true, bool showPrevious = true)
+		public void HideWnd (string name, bool animate = true, bool unused = true)
 		{
-			HideWnd(Find(name), animate, showPrevious);
+			HideWnd(Find(name), animate, unused);
 		}
 
 		public void HideAll (bool animate = false)
