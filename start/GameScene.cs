@@ -87,6 +87,11 @@ namespace GameStart
                 c.Label = Text("Replica", go);
                 c.InterlocutorIcon = Make<tk2dSprite>("InterlocutorIcon", go);
                 c.Char = Make<tk2dSprite>("Char", go);
+                c.IsNeedRescale = true;
+                c.Scale34 = new Vector3(0.8f, 0.8f, 1);
+                c.Position34 = new Vector3(-60, 0, 0);
+                c.Scale1610 = new Vector3(0.9f, 0.9f, 1);
+                c.Position1610 = new Vector3(-30, 0, 0);
                 Button("CharOk", go, c, "OnBtnOkClick");
                 prefabs.Add(go);
             }).GetComponent<CharController>()).ToArray();

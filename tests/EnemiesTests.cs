@@ -31,6 +31,19 @@ namespace GameTests
         }
 
         [Fact]
+        public void AFiremanGoesToTheWellWithTheShortestQueue()
+        {
+            using (var play = Start())
+            {
+                var near = Play.Get<WaterColumn>("Obj_WaterColumn_2");
+                var far = (WaterColumn)ObjectsManager.I.CreateObject(new LevelData.LDMapObject { id = 10, type = (int)ObjectType.Obj_WaterColumn }, PathGraph.I.GetPoint(10));
+                near.queue.Add(Fireman);
+                play.Do("click Obj_GardenTree_3", "wait 0.5");
+                Assert.Equal(far, Fireman.targetWaterColumn);
+            }
+        }
+
+        [Fact]
         public void TheHonkDrivesAwayTrollsSmugglersFernsAndWaterlilies()
         {
             using (var play = Start())

@@ -95,7 +95,6 @@ namespace GameTests
                 Assert.True(Play.Find("FinishStar3").activeSelf);
                 Assert.Equal(3, Player.I.levelStars[0]);
                 Assert.Equal(2, Player.I.MaxAvailableLevel);
-                Assert.False(Play.Find("GameHints").activeSelf);
                 play.Do("click FinishContinue", "wait 2");
                 Assert.Equal("MetaMap", Engine.SceneName);
                 Assert.Equal(2, Player.I.CurrentLevel);
@@ -135,6 +134,66 @@ namespace GameTests
 
                 play.Do("load MainMenu", "wait 1", "click Extras", "click ExtrasGuide", "click GuideLeft");
                 Assert.Contains("GuideLevel: Level 2", play.Show());
+            }
+        }
+
+        [Fact]
+        public void TheGameHintsCloseWhenTheTasksAreDone()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                Assert.True(Play.Find("GameHints").activeSelf);
+                play.PlayLevel1();
+                Assert.False(Play.Find("GameHints").activeSelf);
+            }
+        }
+
+        [Fact]
+        public void ThePanelsFollowTheWorkTheResourcesAndTheTasks()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                play.Do("click Obst_Stone01_3", "wait 3.5");
+                var shown = play.Show();
+                Assert.Contains("WorkTime: 02", shown);
+                Assert.Contains("Food: 0", shown);
+                Assert.Contains("Task2: ^cFFFFRemove the stone^c00DF  (1)", shown);
+                play.Do("wait 3");
+                shown = play.Show();
+                Assert.DoesNotContain("WorkTime", shown);
+                Assert.Contains("Stone: 5", shown);
+                Assert.Contains("Task2: ^c440FRemove the stone (0)", shown);
+                play.Do("wait 0.5");
+                Assert.DoesNotContain("Task2", play.Show());
+            }
+        }
+
+        [Fact]
+        public void TheDialoguesCharactersFitTheScreensAspect()
+        {
+            using (var play = new Play())
+            {
+                play.StartLevel();
+                Assert.Equal(Vector3.one, Play.Get<HistoryDialogs.CharController>("CharElder(Clone)").Char.scale);
+            }
+            Screen.width = 1024;
+            Screen.height = 768;
+            try
+            {
+                using (var play = new Play())
+                {
+                    play.Do("call NameInput set_Text Bob", "click NewPlayerOk", "load Game_temp");
+                    var elder = Play.Get<HistoryDialogs.CharController>("CharElder(Clone)");
+                    Assert.Equal(new Vector3(0.8f, 0.8f, 1), elder.Char.scale);
+                    Assert.Equal(new Vector3(-60, 0, 0), elder.Char.transform.localPosition);
+                }
+            }
+            finally
+            {
+                Screen.width = 1920;
+                Screen.height = 1080;
             }
         }
 

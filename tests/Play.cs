@@ -15,7 +15,7 @@ namespace GameTests
         readonly StringWriter output = new StringWriter();
         readonly Commands commands;
 
-        public Play(string scene = "MainMenu", bool fresh = true)
+        public Play(string scene = "MainMenu")
         {
             Directory.CreateDirectory(DataPath);
             commands = new Commands(output);

@@ -61,9 +61,6 @@ namespace GameTests
                 Assert.Equal(ActionType.Act_Obj_Build, logic.GetAvailableAction(place));
                 var cost = logic.GetResourcesAmountForAction(ActionType.Act_Obj_Build, place);
                 Assert.Equal(new[] { 0, 10, 5, 0, 1 }, new[] { cost.food, cost.wood, cost.stone, cost.gem, cost.worker });
-                Assert.Equal(ResourceType.Res_Worker, GameLogicManager.UnitFor(cost, ActionType.Act_Obj_Build));
-                Assert.Equal(ResourceType.Res_Fireman, GameLogicManager.UnitFor(new ResourcesAmount { fireman = 1 }, ActionType.Act_Obst_Remove));
-                Assert.Equal(0, GameLogicManager.Materials(cost).worker);
 
                 var stone = Object.FindObjectsOfType<Obstacle>().First();
                 Assert.Equal(ActionType.Act_Obst_Remove, logic.GetAvailableAction(stone));
@@ -71,13 +68,15 @@ namespace GameTests
                 stone.RewardMultiplier = 2;
                 Assert.Equal(10, logic.GetReward(ActionType.Act_Obst_Remove, stone).stone);
                 Assert.True(logic.CheckIfActionCanBeDone(ActionType.Act_Obst_Remove, stone));
-                Assert.True(LevelDataManager.I.IsBuildingPresent(ObjectType.Obj_Mill01));
 
                 foreach (ObjectType type in System.Enum.GetValues(typeof(ObjectType)))
                 {
                     if (GameConsts.IsProductionBuilding(type) || GameConsts.IsFarm(type)) Assert.True(ObjectsDataManager.I.GetProductionTime(type) > 0, type + " produces");
                     if (GameConsts.IsObstacle(type) || GameConsts.IsResource(type) || GameConsts.IsItem(type))
-                        Assert.True(GameLogicManager.UnitFor(ObjectsDataManager.I.GetObstRemoveCost(type), ActionType.Act_Obst_Remove) != ResourceType.Res_Worker || ObjectsDataManager.I.GetObstRemoveCost(type).worker > 0, type + " takes a unit");
+                    {
+                        var remove = ObjectsDataManager.I.GetObstRemoveCost(type);
+                        Assert.True(remove.worker + remove.fireman + remove.wizard + remove.humorist > 0, type + " takes a unit");
+                    }
                 }
             }
         }

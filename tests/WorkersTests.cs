@@ -95,6 +95,20 @@ namespace GameTests
         }
 
         [Fact]
+        public void QueuedActionsAreDoneInTheOrderTheyWereQueued()
+        {
+            using (var play = Start())
+            {
+                AppTimer.I.gameTimeScale = 0f;
+                play.Do("click Res_Stone_7", "click Obst_Wood01_3");
+                AppTimer.I.gameTimeScale = 1f;
+                play.Do("wait 0.1");
+                Assert.Equal("Res_Stone_7", ObjectsManager.I.Houses.First().workers[0].target.name);
+                Assert.Equal("Obst_Wood01_3", ActionsQueueManager.I.Queue.Single().obj.name);
+            }
+        }
+
+        [Fact]
         public void BuildingsUpgradeAndRestorablesRestore()
         {
             using (var play = Start())
