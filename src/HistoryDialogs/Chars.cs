@@ -1,6 +1,8 @@
+/*
+ * The speakers of a dialogue: indexes DialogsManager.CharsControllers, names the icon sprites.
+ */
 namespace HistoryDialogs
 {
-	/// <summary>The speakers of a dialogue: indexes DialogsManager.CharsControllers, names the icon sprites.</summary>
 	public enum Chars
 	{
 		Hero = 0,

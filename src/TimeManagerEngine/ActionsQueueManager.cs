@@ -1,12 +1,12 @@
+/*
+ * The actions the player ordered, in order. Each frame the first action whose kind of unit has a
+ * free unit in a house that can walk there is handed to that house.
+ */
 using System.Collections.Generic;
 using System.Linq;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// The actions the player ordered, in order. Each frame the first action whose kind of unit has a free
-	/// unit in a house that can walk there is handed to that house.
-	/// </summary>
 	public class ActionsQueueManager : wqLocalSingletonBehaviour<ActionsQueueManager>
 	{
 		public class QueuedAction

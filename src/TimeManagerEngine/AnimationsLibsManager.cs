@@ -1,9 +1,11 @@
+/*
+ * The sprite animation libraries of map objects, found by the object's type name.
+ */
 using System.Collections.Generic;
 using System.Linq;
 
 namespace TimeManagerEngine
 {
-	/// <summary>The sprite animation libraries of map objects, found by the object's type name.</summary>
 	public class AnimationsLibsManager : wqLocalSingletonBehaviour<AnimationsLibsManager>
 	{
 		public List<tk2dSpriteAnimation> libraries = new List<tk2dSpriteAnimation>();

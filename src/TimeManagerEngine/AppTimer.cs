@@ -1,12 +1,12 @@
+/*
+ * Game time and interface time. gameDTime is the frame's time scaled by gameTimeScale (0 pauses
+ * the level); guiDTime is the frame's time unscaled, so menus and effects go on during a pause.
+ */
 using System;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// Game time and interface time. gameDTime is the frame's time scaled by gameTimeScale (0 pauses the
-	/// level); guiDTime is the frame's time unscaled, so menus and effects go on during a pause.
-	/// </summary>
 	public class AppTimer : wqGlobalSingletonBehaviour<AppTimer>
 	{
 		float timeScale = 1f;

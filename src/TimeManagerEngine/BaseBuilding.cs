@@ -1,9 +1,11 @@
+/*
+ * A building: its level, where its units stand to work, and its work animation.
+ */
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>A building: its level, where its units stand to work, and its work animation.</summary>
 	public class BaseBuilding : BaseMapObject
 	{
 		/// <summary>The building's level; a house holds that many units. 0 takes it from the type's number.</summary>

@@ -1,12 +1,12 @@
+/*
+ * A map object the player can click: its click goes to GameLogicManager. DeInit takes it off the
+ * map (its path point and the object list) and, with destroy, destroys it after the delay.
+ */
 using System.Collections;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// A map object the player can click: its click goes to GameLogicManager. DeInit takes it off the map
-	/// (its path point and the object list) and, with destroy, destroys it after the delay.
-	/// </summary>
 	public class BaseMapObject : BaseObject
 	{
 		/// <summary>Depth offset of units walking over the map.</summary>

@@ -1,14 +1,14 @@
+/*
+ * A map object that walks the path graph: StartRunToObject walks a path on the units' layer at its
+ * speed in game time, waiting while isRunPaused, steps through paired portals, tells
+ * OnPathPointChanged at each path point passed, and calls back when it arrives.
+ */
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// A map object that walks the path graph: StartRunToObject walks a path on the units' layer at its speed
-	/// in game time, waiting while isRunPaused, steps through paired portals, tells OnPathPointChanged at each
-	/// path point passed, and calls back when it arrives.
-	/// </summary>
 	public class BaseMoveableObject : BaseMapObject
 	{
 		public Animator animator;

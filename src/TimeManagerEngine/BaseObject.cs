@@ -1,8 +1,10 @@
+/*
+ * Anything placed on the map: its type, its id and the path point it stands on.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>Anything placed on the map: its type, its id and the path point it stands on.</summary>
 	public class BaseObject : MonoBehaviour
 	{
 		public int ObjectID { get; set; }

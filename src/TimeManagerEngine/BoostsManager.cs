@@ -1,12 +1,13 @@
+/*
+ * The level's boosts: each cools down, is then ready, and once used works for its time before it
+ * cools down again. Work speed doubles the speed of work while it works; freeze time stops the
+ * level's timer.
+ */
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// The level's boosts: each cools down, is then ready, and once used works for its time before it cools
-	/// down again. Work speed doubles the speed of work while it works; freeze time stops the level's timer.
-	/// </summary>
 	public class BoostsManager : wqLocalSingletonBehaviour<BoostsManager>
 	{
 		public enum BoostType

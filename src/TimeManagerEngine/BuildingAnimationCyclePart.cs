@@ -1,12 +1,13 @@
+/*
+ * One part of a building's work animation: it plays for its duration in game time, tells
+ * event_animEvent when the product should show (at animEventTime, if set) and event_finished at
+ * its end.
+ */
 using System;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// One part of a building's work animation: it plays for its duration in game time, tells event_animEvent
-	/// when the product should show (at animEventTime, if set) and event_finished at its end.
-	/// </summary>
 	[Serializable]
 	public class BuildingAnimationCyclePart
 	{

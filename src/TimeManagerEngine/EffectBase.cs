@@ -1,11 +1,11 @@
+/*
+ * An effect EffectManager makes: it plays until Stop, and EffectManager removes it then. The
+ * level's finish waits for playing effects unless they allow it.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// An effect EffectManager makes: it plays until Stop, and EffectManager removes it then. The level's
-	/// finish waits for playing effects unless they allow it.
-	/// </summary>
 	public class EffectBase : MonoBehaviour
 	{
 		public bool canFinishLevelWhilePlaying;

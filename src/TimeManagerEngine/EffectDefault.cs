@@ -1,12 +1,16 @@
+/*
+ * An effect that plays for its life time in interface time, then stops.
+ */
 using System.Collections;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>An effect that plays for its life time in interface time, then stops.</summary>
 	public class EffectDefault : EffectBase
 	{
 		public float lifeTime = 1.5f;
+
+		bool started;
 
 		void Update ()
 		{
@@ -16,8 +20,6 @@ namespace TimeManagerEngine
 				StartCoroutine(Live());
 			}
 		}
-
-		bool started;
 
 		IEnumerator Live ()
 		{

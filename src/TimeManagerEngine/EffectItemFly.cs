@@ -1,10 +1,12 @@
+/*
+ * Flies a product's icon from its building to where it lands, then tells OnFinishEffect.
+ */
 using System;
 using System.Collections;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>Flies a product's icon from its building to where it lands, then tells OnFinishEffect.</summary>
 	public class EffectItemFly : EffectBase
 	{
 		public GameIconView icon;

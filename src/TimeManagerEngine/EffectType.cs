@@ -1,6 +1,8 @@
+/*
+ * Indexes EffectManager's prefab list, in the order its Start fills it.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>Indexes EffectManager's prefab list, in the order its Start fills it.</summary>
 	public enum EffectType
 	{
 		kEffect_LevelFinish = 0,

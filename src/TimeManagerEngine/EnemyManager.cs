@@ -1,10 +1,12 @@
+/*
+ * Sends a gremlin along each of the level's enemy paths after its delay.
+ */
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>Sends a gremlin along each of the level's enemy paths after its delay.</summary>
 	public class EnemyManager : wqLocalSingletonBehaviour<EnemyManager>
 	{
 		[System.Serializable]

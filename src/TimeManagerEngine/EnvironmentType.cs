@@ -1,6 +1,8 @@
+/*
+ * Environment decorations; a drawn one is named "Env_" and its sprite's name.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>Environment decorations; a drawn one is named "Env_" and its sprite's name.</summary>
 	public enum EnvironmentType
 	{
 		kNone = 0,

@@ -1,6 +1,8 @@
+/*
+ * A farm produces food like a mill; a destroyed farm must be built again.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>A farm produces food like a mill; a destroyed farm must be built again.</summary>
 	public class Farm : ProductionBuilding
 	{
 		public bool productionCompleted;

@@ -1,6 +1,8 @@
+/*
+ * What the next ConfirmPanel or MessagePanel shows, and what its buttons do.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>What the next ConfirmPanel or MessagePanel shows, and what its buttons do.</summary>
 	public static class GUIPanelsParams
 	{
 		public static string confirmTitle;

@@ -1,15 +1,16 @@
+/*
+ * What a click on a map object does. The object offers an action (build, upgrade, take, remove,
+ * restore, ...) with a cost from ObjectsDataManager; when the player has it and a unit of the
+ * needed kind can walk there, the materials are paid and the action is queued for that kind of
+ * unit. When the unit has worked, CompleteAction changes the map, gives the reward and counts the
+ * task.
+ */
 using System;
 using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// What a click on a map object does. The object offers an action (build, upgrade, take, remove, restore,
-	/// ...) with a cost from ObjectsDataManager; when the player has it and a unit of the needed kind can walk
-	/// there, the materials are paid and the action is queued for that kind of unit. When the unit has worked,
-	/// CompleteAction changes the map, gives the reward and counts the task.
-	/// </summary>
 	public class GameLogicManager : wqLocalSingletonBehaviour<GameLogicManager>
 	{
 		public event Action<BaseObject> event_afterObjectCreated;

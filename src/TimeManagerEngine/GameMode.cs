@@ -1,6 +1,8 @@
+/*
+ * The timed mode, or the easy mode without a timer.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>The timed mode, or the easy mode without a timer.</summary>
 	public enum GameMode
 	{
 		classicMode = 0,

@@ -1,6 +1,8 @@
+/*
+ * A garden tree: planted on its bed, then grown into a tree with water a fireman brings.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>A garden tree: planted on its bed, then grown into a tree with water a fireman brings.</summary>
 	public class GardenTree : BaseBuilding
 	{
 		public enum State

@@ -1,9 +1,11 @@
+/*
+ * A gremlin's touch: a resource it comes near while running is picked up.
+ */
 using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>A gremlin's touch: a resource it comes near while running is picked up.</summary>
 	public class GremlinCollider : MonoBehaviour
 	{
 		public Gremlin gremlin;

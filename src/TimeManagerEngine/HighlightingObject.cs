@@ -1,8 +1,10 @@
+/*
+ * Marks a map object that ObjectsHighlighter lights up now and then while its action can be done.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>Marks a map object that ObjectsHighlighter lights up now and then while its action can be done.</summary>
 	public class HighlightingObject : MonoBehaviour
 	{
 		public tk2dSprite highlightSprite;

@@ -1,6 +1,8 @@
+/*
+ * A humorist cheers a production building while it works there: the building runs twice as fast.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>A humorist cheers a production building while it works there: the building runs twice as fast.</summary>
 	public class Humorist : Unit
 	{
 		protected override System.Collections.IEnumerator AnimateWork (float duration, System.Action callback)

@@ -1,6 +1,8 @@
+/*
+ * An environment decoration of a level; size may be left out.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>An environment decoration of a level; size may be left out.</summary>
 	public class LDEnvObject
 	{
 		public class Size

@@ -1,6 +1,8 @@
+/*
+ * A hex cell of a level: its place in the grid, its type and its tile.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>A hex cell of a level: its place in the grid, its type and its tile.</summary>
 	public class LDGridCell
 	{
 		public int index_i;

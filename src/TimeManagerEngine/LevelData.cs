@@ -1,8 +1,10 @@
+/*
+ * One level, as StreamingAssets/Levels holds it in JSON.
+ */
 using System.Collections.Generic;
 
 namespace TimeManagerEngine
 {
-	/// <summary>One level, as StreamingAssets/Levels holds it in JSON.</summary>
 	public class LevelData
 	{
 		public class LDPathPoint

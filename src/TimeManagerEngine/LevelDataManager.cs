@@ -1,3 +1,9 @@
+/*
+ * Reads the level Player holds from StreamingAssets/Levels (level_01.json, bonus_01.json for bonus
+ * levels, or LevelFile when set) and builds it: grid, environment, background, path graph, map
+ * objects with their units, tasks and star times, starting resources, enemies and boosts. The game
+ * time stays stopped until the player starts the level.
+ */
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -6,12 +12,6 @@ using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// Reads the level Player holds from StreamingAssets/Levels (level_01.json, bonus_01.json for bonus
-	/// levels, or LevelFile when set) and builds it: grid, environment, background, path graph, map objects
-	/// with their units, tasks and star times, starting resources, enemies and boosts. The game time stays
-	/// stopped until the player starts the level.
-	/// </summary>
 	public class LevelDataManager : wqLocalSingletonBehaviour<LevelDataManager>
 	{
 		/// <summary>A level file to play instead of the selected level's.</summary>

@@ -1,9 +1,11 @@
+/*
+ * The sequence helpers the scripts use; Where, ToList and Any behave as LINQ's do.
+ */
 using System;
 using System.Collections.Generic;
 
 namespace TimeManagerEngine
 {
-	/// <summary>The sequence helpers the scripts use; Where, ToList and Any behave as LINQ's do.</summary>
 	public static class LinqExtensions
 	{
 		public static bool Any<T> (this IEnumerable<T> source, Func<T, bool> predicate)

@@ -1,13 +1,13 @@
+/*
+ * Texts by key from StreamingAssets/Localization/strings.txt: one key, a tab and its text a line
+ * ("\n" in a text is a line break). A key without a text answers itself.
+ */
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// Texts by key from StreamingAssets/Localization/strings.txt: one key, a tab and its text a line ("\n" in
-	/// a text is a line break). A key without a text answers itself.
-	/// </summary>
 	public static class LocalizationManager
 	{
 		static Dictionary<string, string> strings;

@@ -1,9 +1,11 @@
+/*
+ * The map of levels: its buttons' number colours, and the event that refreshes every button.
+ */
 using System;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>The map of levels: its buttons' number colours, and the event that refreshes every button.</summary>
 	public class MetaMapManager : wqLocalSingletonBehaviour<MetaMapManager>
 	{
 		public Color DisableNumberColor = new Color(0.5f, 0.5f, 0.5f);

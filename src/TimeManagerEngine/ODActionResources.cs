@@ -1,6 +1,8 @@
+/*
+ * One row of Config/config.tsv: an action's units, resources and time.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>One row of Config/config.tsv: an action's units, resources and time.</summary>
 	public class ODActionResources
 	{
 		public string name;

@@ -1,13 +1,14 @@
+/*
+ * Makes the level's map objects from their prefabs (one a type) under itself, and the units of its
+ * houses. ReplaceObject puts a building of another type where one stood (building on a place, an
+ * upgrade).
+ */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// Makes the level's map objects from their prefabs (one a type) under itself, and the units of its houses.
-	/// ReplaceObject puts a building of another type where one stood (building on a place, an upgrade).
-	/// </summary>
 	public class ObjectsManager : wqLocalSingletonBehaviour<ObjectsManager>
 	{
 		public List<GameObject> prefabs = new List<GameObject>();

@@ -1,13 +1,13 @@
+/*
+ * The level's path points and joints. CalculatePath finds the shortest walk; points holding an
+ * obstacle block it unless they are where the walk starts or ends, and two activated portals that
+ * pair (same additional infos) join their points at no length.
+ */
 using System.Collections.Generic;
 using System.Linq;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// The level's path points and joints. CalculatePath finds the shortest walk; points holding an obstacle
-	/// block it unless they are where the walk starts or ends, and two activated portals that pair (same
-	/// additional infos) join their points at no length.
-	/// </summary>
 	public class PathGraph : wqLocalSingletonBehaviour<PathGraph>
 	{
 		public List<PathPoint> points = new List<PathPoint>();

@@ -1,9 +1,12 @@
+/*
+ * A walk over path points, in order, and its length (PathPointToFind.PNT_NO_WAY when there is
+ * none).
+ */
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>A walk over path points, in order, and its length (PathPointToFind.PNT_NO_WAY when there is none).</summary>
 	public class PathInfo
 	{
 		public List<PathPoint> points = new List<PathPoint>();

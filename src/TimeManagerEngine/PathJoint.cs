@@ -1,8 +1,10 @@
+/*
+ * A way between two path points, both ways.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>A way between two path points, both ways.</summary>
 	public class PathJoint
 	{
 		public PathPoint pointA;

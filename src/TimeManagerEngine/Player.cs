@@ -1,3 +1,9 @@
+/*
+ * The player's profiles and settings, kept across scenes and saved as JSON in
+ * Application.persistentDataPath. Level progress, stars, trophies, comics and modes belong to the
+ * selected profile; volumes, mute, fullscreen and cursor to the whole game. ResourcesHave and the
+ * level in play are not saved.
+ */
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -7,11 +13,6 @@ using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// The player's profiles and settings, kept across scenes and saved as JSON in Application.persistentDataPath.
-	/// Level progress, stars, trophies, comics and modes belong to the selected profile; volumes, mute,
-	/// fullscreen and cursor to the whole game. ResourcesHave and the level in play are not saved.
-	/// </summary>
 	public class Player : wqGlobalSingletonBehaviour<Player>
 	{
 		public const int LevelsCount = 50;
@@ -91,8 +92,6 @@ namespace TimeManagerEngine
 			Save();
 		}
 
-		// ---- profiles ----
-
 		public List<string> Ids { get { return data.Ids; } }
 
 		public string SelectedId { get { return data.SelectedId; } }
@@ -128,8 +127,6 @@ namespace TimeManagerEngine
 			SelectPlayer(data.Ids.FirstOrDefault());
 		}
 
-		// ---- progress of the selected profile ----
-
 		public int MaxAvailableLevel { get { return profile.MaxAvailableLevel; } set { profile.MaxAvailableLevel = value; } }
 		public int MaxAvailableLevelBonus { get { return profile.MaxAvailableLevelBonus; } set { profile.MaxAvailableLevelBonus = value; } }
 		public int CurrentLevel { get { return profile.CurrentLevel; } set { profile.CurrentLevel = value; profile.SelectedLevelsMode = LevelsModeEnum.classicLevels; } }
@@ -160,8 +157,6 @@ namespace TimeManagerEngine
 				}
 			}
 		}
-
-		// ---- settings of the game ----
 
 		public int SoundVolume
 		{
@@ -227,8 +222,6 @@ namespace TimeManagerEngine
 
 		public bool Fullscreen { get { return data.Fullscreen; } set { data.Fullscreen = value; Save(); } }
 		public bool SystemCursor { get { return data.SystemCursor; } set { data.SystemCursor = value; } }
-
-		// ---- resources of the level in play ----
 
 		public void AddResources (ResourcesAmount res)
 		{

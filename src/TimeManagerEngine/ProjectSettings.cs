@@ -1,8 +1,10 @@
+/*
+ * The build's flags and texts, set on the global object of the first scene.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>The build's flags and texts, set on the global object of the first scene.</summary>
 	public class ProjectSettings : wqGlobalSingletonBehaviour<ProjectSettings>
 	{
 		public bool isTrophiesEnabled = true;

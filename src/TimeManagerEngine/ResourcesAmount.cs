@@ -1,8 +1,10 @@
+/*
+ * An amount of each resource, indexed in ResourceType's order.
+ */
 using System;
 
 namespace TimeManagerEngine
 {
-	/// <summary>An amount of each resource, indexed in ResourceType's order.</summary>
 	[Serializable]
 	public class ResourcesAmount
 	{

@@ -1,13 +1,13 @@
+/*
+ * Runs an action later: after the delay in seconds, or on the next frame without one. With
+ * gameTime the delay counts game time, which stops while the level is paused.
+ */
 using System;
 using System.Collections;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// Runs an action later: after the delay in seconds, or on the next frame without one. With
-	/// gameTime the delay counts game time, which stops while the level is paused.
-	/// </summary>
 	public static class Schedule
 	{
 		class Host : MonoBehaviour { }

@@ -1,8 +1,10 @@
+/*
+ * One sketch of the art gallery.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>One sketch of the art gallery.</summary>
 	public class Sketche : MonoBehaviour
 	{
 		public GameObject picture;

@@ -1,8 +1,10 @@
+/*
+ * Lays out the shown task rows one under another.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>Lays out the shown task rows one under another.</summary>
 	public class TaskGrid : MonoBehaviour
 	{
 		public float rowHeight = 40f;

@@ -1,14 +1,14 @@
+/*
+ * The level's tasks: their codes (TaskType values), the amounts they need and have, and the three
+ * star times. Progress comes from the actions GameLogicManager completes; when every task but the
+ * extra ones is met, event_tasksCompleted fires once.
+ */
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// The level's tasks: their codes (TaskType values), the amounts they need and have, and the three star
-	/// times. Progress comes from the actions GameLogicManager completes; when every task but the extra ones
-	/// is met, event_tasksCompleted fires once.
-	/// </summary>
 	public class TaskManager : wqLocalSingletonBehaviour<TaskManager>
 	{
 		public int[] taskType = new int[0];

@@ -1,11 +1,11 @@
+/*
+ * A troll blocking a path point until a fireman's honk drives it away: it leaves the map as it
+ * dies, and is destroyed when the fireman's work is done, which gives its reward.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// A troll blocking a path point until a fireman's honk drives it away: it leaves the map as it dies, and
-	/// is destroyed when the fireman's work is done, which gives its reward.
-	/// </summary>
 	public class Troll : BaseMapObject
 	{
 		public Animator animator;

@@ -1,19 +1,22 @@
+/*
+ * A level's tutorial: its steps are shown one at a time (Launch shows the first, Next the
+ * following one, HideCurrent hides the shown one), and a click on a step's button goes on to the
+ * map object beneath it.
+ */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// A level's tutorial: its steps are shown one at a time (Launch shows the first, Next the following one,
-	/// HideCurrent hides the shown one), and a click on a step's button goes on to the map object beneath it.
-	/// </summary>
 	public class TutorialImplementation : MonoBehaviour
 	{
 		public int level;
 		public List<GameObject> steps = new List<GameObject>();
 
-		public int CurrentStep { get; private set; } = -1;
+		int currentStep = -1;
+
+		public int CurrentStep { get { return currentStep; } }
 
 		public virtual void Launch ()
 		{
@@ -21,14 +24,14 @@ namespace TimeManagerEngine
 			{
 				step.SetActive(false);
 			}
-			CurrentStep = -1;
+			currentStep = -1;
 			Next();
 		}
 
 		public void Next ()
 		{
 			HideCurrent();
-			CurrentStep++;
+			currentStep++;
 			if (CurrentStep < steps.Count)
 			{
 				steps[CurrentStep].SetActive(true);

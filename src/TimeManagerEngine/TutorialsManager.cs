@@ -1,9 +1,11 @@
+/*
+ * Launches the tutorial of the main level in play, when tutorials are on, once the game time runs.
+ */
 using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>Launches the tutorial of the main level in play, when tutorials are on, once the game time runs.</summary>
 	public class TutorialsManager : wqLocalSingletonBehaviour<TutorialsManager>
 	{
 		TutorialImplementation current;

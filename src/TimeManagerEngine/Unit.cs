@@ -1,3 +1,8 @@
+/*
+ * A unit of a house. Sent to an object, it walks there, works for the action's time (its work
+ * panel counting down), has GameLogicManager apply the action, and walks home, where its house
+ * takes it back.
+ */
 using System;
 using System.Collections;
 using System.Linq;
@@ -5,10 +10,6 @@ using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// A unit of a house. Sent to an object, it walks there, works for the action's time (its work panel
-	/// counting down), has GameLogicManager apply the action, and walks home, where its house takes it back.
-	/// </summary>
 	public class Unit : BaseMoveableObject
 	{
 		public BaseObject target;

@@ -1,10 +1,12 @@
+/*
+ * A well: firemen queue at its queue points and draw water, one at a time, at its water point.
+ */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>A well: firemen queue at its queue points and draw water, one at a time, at its water point.</summary>
 	public class WaterColumn : BaseBuilding
 	{
 		public bool isDestroyed;

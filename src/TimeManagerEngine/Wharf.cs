@@ -1,8 +1,10 @@
+/*
+ * Broken until restored; then it shows whole.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>Broken until restored; then it shows whole.</summary>
 	public class Wharf : BaseBuilding {
 		[HideInInspector]
 		public bool isRestore;

@@ -1,8 +1,10 @@
+/*
+ * A spot where one unit stands to work; free while CurrentWorker is null.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>A spot where one unit stands to work; free while CurrentWorker is null.</summary>
 	[System.Serializable]
 	public class WorkPoint
 	{

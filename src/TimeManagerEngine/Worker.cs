@@ -1,9 +1,9 @@
+/*
+ * A builder from a house. Taking a paper with notes, it shows the paper's panel and waits for the
+ * player to read it (OnArcherStand) before the work is done.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// A builder from a house. Taking a paper with notes, it shows the paper's panel and waits for the
-	/// player to read it (OnArcherStand) before the work is done.
-	/// </summary>
 	public class Worker : Unit
 	{
 		protected override System.Collections.IEnumerator AnimateWork (float duration, System.Action callback)

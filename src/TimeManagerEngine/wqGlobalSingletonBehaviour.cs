@@ -1,11 +1,11 @@
+/*
+ * One instance for the whole game, kept across scene loads. A second copy, made when the first
+ * scene is loaded again, removes itself.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// One instance for the whole game, kept across scene loads. A second copy, made when the first scene
-	/// is loaded again, removes itself.
-	/// </summary>
 	public abstract class wqGlobalSingletonBehaviour<T> : MonoBehaviour where T : wqGlobalSingletonBehaviour<T>
 	{
 		public static T I { get; private set; }

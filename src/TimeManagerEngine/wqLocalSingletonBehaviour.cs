@@ -1,11 +1,11 @@
+/*
+ * One instance a scene, destroyed with it. Awake registers the instance (I, Instance, Inited) and
+ * then calls DoAwake; OnDestroy calls DoDestroy, whose base clears the registration.
+ */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// One instance a scene, destroyed with it. Awake registers the instance (I, Instance, Inited) and then
-	/// calls DoAwake; OnDestroy calls DoDestroy, whose base clears the registration.
-	/// </summary>
 	public abstract class wqLocalSingletonBehaviour<T> : MonoBehaviour where T : wqLocalSingletonBehaviour<T>
 	{
 		public static T I { get; private set; }

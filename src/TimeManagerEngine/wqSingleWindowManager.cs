@@ -1,6 +1,8 @@
+/*
+ * The scene's one window manager, for windows that appear in several scenes.
+ */
 namespace TimeManagerEngine
 {
-	/// <summary>The scene's one window manager, for windows that appear in several scenes.</summary>
 	public class wqSingleWindowManager : wqLocalSingletonBehaviour<wqSingleWindowManager>
 	{
 		public wqWindowManager wndManager;

@@ -1,13 +1,13 @@
+/*
+ * A window that its wqWindowManager shows and hides. Showing activates it, calls OnStartShow and,
+ * after the "show" clip of its Animation (at once without one), OnFinishShow; hiding calls
+ * OnStartHide and deactivates it.
+ */
 using System.Collections;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// A window that its wqWindowManager shows and hides. Showing activates it, calls OnStartShow and,
-	/// after the "show" clip of its Animation (at once without one), OnFinishShow; hiding calls
-	/// OnStartHide and deactivates it.
-	/// </summary>
 	public class wqWindowCustomClip : MonoBehaviour
 	{
 		public string showClipName = "show";

@@ -1,17 +1,17 @@
+/*
+ * Finds the scene's windows by name among its children. ShowWnd opens a window (with its show clip
+ * when animated; kept on the stack of open windows when asked); ChangeWndTo closes the top window,
+ * when asked, and opens another in its place, and closing that one with HideWnd opens the replaced
+ * one again, as the art and music panels' Back expect whatever their last argument. Changing back
+ * to a window that was replaced returns to it. Windows have no hide clip, and every open window is
+ * modal: it takes the clicks below it.
+ */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	/// <summary>
-	/// Finds the scene's windows by name among its children. ShowWnd opens a window (with its show clip when
-	/// animated; kept on the stack of open windows when asked); ChangeWndTo closes the top window, when asked,
-	/// and opens another in its place, and closing that one with HideWnd opens the replaced one again, as the
-	/// art and music panels' Back expect whatever their last argument. Changing back to a window that was
-	/// replaced returns to it. Windows have no hide clip, and every open window is modal: it takes the clicks
-	/// below it.
-	/// </summary>
 	public class wqWindowManager : MonoBehaviour
 	{
 		class OpenWindow
