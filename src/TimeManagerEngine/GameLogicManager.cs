@@ -193,7 +193,7 @@ namespace TimeManagerEngine
 		}
 
 		/// <summary>The kind of unit an action needs: the unit its cost asks for, a builder when it asks for none.</summary>
-		public static ResourceType UnitFor (ResourcesAmount cost, ActionType action)
+		static ResourceType UnitFor (ResourcesAmount cost, ActionType action)
 		{
 			if (action == ActionType.Act_Obj_Demolish) return ResourceType.Res_Fireman;
 			if (action == ActionType.Act_Obj_SpeedUpProduction) return ResourceType.Res_Humorist;
@@ -204,7 +204,7 @@ namespace TimeManagerEngine
 		}
 
 		/// <summary>The materials of a cost, without the units, which are not spent.</summary>
-		public static ResourcesAmount Materials (ResourcesAmount cost)
+		static ResourcesAmount Materials (ResourcesAmount cost)
 		{
 			return new ResourcesAmount { food = cost.food, wood = cost.wood, stone = cost.stone, gem = cost.gem };
 		}
