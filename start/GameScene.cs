@@ -354,6 +354,12 @@ namespace GameStart
                     sleepyhead.Panel = Button("SleepyheadPanel", go, sleepyhead, "OnClick").gameObject;
                     sleepyhead.Panel.SetActive(false);
                 }
+                var smuggler = obj as GnomeSmuggler;
+                if (smuggler != null)
+                {
+                    smuggler.PirateAnimator = go.AddComponent<Animator>();
+                    smuggler.PirateAnimator.clips.Add(Clip("Run", 1f, (0f, "OnPirateStartMove")));
+                }
                 var paper = obj as PaperWithNotes;
                 if (paper != null)
                 {
