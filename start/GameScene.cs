@@ -238,14 +238,15 @@ namespace GameStart
                 go.AddComponent<BoxCollider>();
                 var gremlin = go.AddComponent<Gremlin>();
                 MapObjectParts(gremlin, ObjectType.kObject_Enemy_Gremlin);
-                gremlin.animator = go.AddComponent<Animator>();
+                var animations = Obj("GremlinAnimations", go);
+                animations.AddComponent<GremlinAnimationEvents>().m_TargetUnit = gremlin;
+                gremlin.animator = animations.AddComponent<Animator>();
                 gremlin.animator.clips.Add(Clip("PickUp", 1f, (0.5f, "PickUpResource")));
                 gremlin.modelTransfrom = Obj("Model", go).transform;
                 gremlin.fakeWorkPoint = new WorkPoint { visualPoint = Obj("FiremanPoint", go).transform };
                 gremlin.aCollider = go.AddComponent<GremlinCollider>();
                 gremlin.aCollider.gremlin = gremlin;
                 gremlin.m_ResourceIcon = Make<tk2dSprite>("CarriedResource", go);
-                Obj("GremlinAnimations", go).AddComponent<GremlinAnimationEvents>().m_TargetUnit = gremlin;
                 prefabs.Add(go);
             });
             Tutorials(tutorials);

@@ -132,7 +132,13 @@ namespace GameStart
             manager.ComicsLists = Enumerable.Range(1, 2).Select(i =>
             {
                 var list = Obj("ComicsList" + i, root, i == 1).AddComponent<ComicsList>();
-                list.DescriptionText = Enumerable.Range(1, 3).Select(j => Obj("Description" + i + "_" + j, list.gameObject).AddComponent<Animator>()).ToArray();
+                list.DescriptionText = Enumerable.Range(1, 3).Select(j =>
+                {
+                    var animator = Obj("Description" + i + "_" + j, list.gameObject).AddComponent<Animator>();
+                    animator.clips.Add(new AnimationClip("Show", 0.5f));
+                    animator.clips.Add(new AnimationClip("Hide", 0.5f));
+                    return animator;
+                }).ToArray();
                 return list;
             }).ToArray();
             Buttons(manager, ("ComicsNext", "OnBtnNextClick"), ("ComicsSkip", "OnBtnSkipClick"));

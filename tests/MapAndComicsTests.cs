@@ -65,10 +65,10 @@ namespace GameTests
             using (var play = WithProfile("ListComics"))
             {
                 play.Do("click ComicsNext");
-                Assert.Contains("Show", Play.Get<Animator>("Description1_2").Triggers);
+                Assert.Equal("Show", Play.Get<Animator>("Description1_2").CurrentState);
                 play.Do("click ComicsNext", "click ComicsNext");
                 Assert.True(Play.Find("ComicsList2").activeSelf);
-                Assert.Contains("Show", Play.Get<Animator>("Description2_1").Triggers);
+                Assert.Equal("Show", Play.Get<Animator>("Description2_1").CurrentState);
                 play.Do("click ComicsSkip", "wait 0.1");
                 Assert.Equal("MetaMap", Engine.SceneName);
             }
@@ -80,14 +80,14 @@ namespace GameTests
             using (var play = WithProfile("FinalComics"))
             {
                 play.Do("click FinalComics");
-                Assert.Equal("Start", Play.Get<Animator>("Fader").Triggers.Last());
+                Assert.Equal("Start", Play.Get<Animator>("Fader").CurrentState);
                 Assert.False(Play.Get<UnityEngine.UI.Button>("FinalComics").enabled);
                 play.Refused("FinalComics");
                 play.Do("wait 0.5");
                 Assert.True(Play.Find("ComicsScene2").activeSelf);
                 Assert.False(Play.Find("ComicsScene1").activeSelf);
                 play.Do("click FinalComics", "wait 0.5", "click FinalComics");
-                Assert.Equal("Exit", Play.Get<Animator>("Fader").Triggers.Last());
+                Assert.Equal("Exit", Play.Get<Animator>("Fader").CurrentState);
                 play.Do("wait 1.1");
                 Assert.Equal("MetaMap", Engine.SceneName);
             }

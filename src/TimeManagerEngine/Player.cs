@@ -16,7 +16,7 @@ namespace TimeManagerEngine
 	public class Player : wqGlobalSingletonBehaviour<Player>
 	{
 		public const int LevelsCount = 50;
-		public const string SaveFileName = "players.json";
+		const string SaveFileName = "players.json";
 
 		public class Profile
 		{

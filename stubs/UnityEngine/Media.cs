@@ -16,7 +16,7 @@ namespace UnityEngine
     public sealed class AnimationClip : Object
     {
         public float length { get; set; }
-        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+        internal AnimationEvent[] events = new AnimationEvent[0];
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
         public void AddEvent(AnimationEvent evt) { events = events.Append(evt).OrderBy(e => e.time).ToArray(); }
     }
@@ -50,20 +50,16 @@ namespace UnityEngine
     {
         static readonly List<Animator> playing = new List<Animator>();
         [NoClone] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        [NoClone] readonly List<string> triggers = new List<string>();
         [NoClone] float stateStart;
         [NoClone] AnimationClip clip;
         [NoClone] int nextEvent;
         /// <summary>The clips of its controller: a state, or a trigger that leads to one, plays the clip of its name.</summary>
         public List<AnimationClip> clips = new List<AnimationClip>();
         public string CurrentState { get; private set; }
-        /// <summary>The triggers set so far, in order.</summary>
-        public IReadOnlyList<string> Triggers { get { return triggers; } }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out var v) && v; }
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
             if (clips.Any(c => c.name == name)) Play(name);
         }
         public void Play(string stateName) { CurrentState = stateName; stateStart = Time.time; StartClip(); }

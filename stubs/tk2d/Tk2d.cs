@@ -232,7 +232,6 @@ public class tk2dUIItem : MonoBehaviour
     /// <summary>A press and release on the item, as the player's click would make them.</summary>
     public void SimulateClick()
     {
-        if (!isActiveAndEnabled) return;
         OnDown?.Invoke();
         OnUp?.Invoke();
         OnClick?.Invoke();
