@@ -176,7 +176,7 @@ namespace GameStart
             Text("NoWayText", actionPanels.noWayPanel, LocalizationManager.GetLocalizedString("game_hnt_no_way"));
             actionPanels.noWellPanel = Obj("NoWellPanel", actionPanels.panelsContainer, false);
             actionPanels.noWellPanel.AddComponent<PanelSize>();
-            actionPanels.noResourcesPanels = Enumerable.Range(1, 5).Select(i =>
+            actionPanels.noResourcesPanels = Enumerable.Range(1, (int)ResourceType.Res_MaxIndex).Select(i =>
             {
                 var panel = Make<NoResourcesPanel>("NoResourcesPanel" + i, actionPanels.panelsContainer, false);
                 panel.gameObject.AddComponent<PanelSize>();
@@ -186,7 +186,7 @@ namespace GameStart
             }).ToArray();
             var info = Make<InfoPanelManager>("InfoPanels", gui);
             info.panelsContainer = Obj("InfoPanelsContainer", info.gameObject).transform;
-            info.panels = Enumerable.Range(1, 4).Select(i =>
+            info.panels = Enumerable.Range(1, (int)ResourceType.Res_MaxIndex).Select(i =>
             {
                 var panel = Make<InfoPanel>("InfoPanel" + i, info.panelsContainer.gameObject, false);
                 panel.textTitle = Text("InfoTitle" + i, panel.gameObject);
