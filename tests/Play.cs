@@ -72,6 +72,22 @@ namespace GameTests
             return play;
         }
 
+        /// <summary>A new game that has started playing a level written for the test: its map objects on points 1 to 7 around point 2.</summary>
+        public static Play InLevelWith(string objects, string boosts = "")
+        {
+            var play = new Play();
+            var file = Path.Combine(play.DataPath, "level.json");
+            File.WriteAllText(file, $$"""
+                { "BackgroundID": 1, "path_points": [ { "id": 1, "x": -300, "y": 0 }, { "id": 2, "x": 0, "y": 0 }, { "id": 3, "x": 300, "y": 0 },
+                  { "id": 4, "x": 600, "y": 0 }, { "id": 5, "x": 0, "y": -200 }, { "id": 6, "x": 0, "y": 200 }, { "id": 7, "x": 300, "y": 200 } ],
+                  "path_joints": [ [1, 2], [2, 3], [3, 4], [2, 5], [2, 6], [2, 7] ], "map_objects": [ {{objects}} ],
+                  "tasks": [ { "type": 1, "amount": 100 } ], "star_times": [120, 180, 240],
+                  "resources": { "food": 50, "wood": 50, "stone": 50, "gem": 50 }, "boosts": [ {{boosts}} ] }
+                """);
+            play.StartLevel(file);
+            return play;
+        }
+
         /// <summary>Makes a profile if there is none and starts level 1 (or the given level file) up to the running game time.</summary>
         public void StartLevel(string levelFile = null)
         {

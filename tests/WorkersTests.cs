@@ -143,6 +143,34 @@ namespace GameTests
         }
 
         [Fact]
+        public void TheCastlesFiveKindCostIsShownAndPaidAndARestoredAltarMakesWhatItsRowGives()
+        {
+            using (var play = Play.InLevelWith("""
+                { "id": 1, "type": 3, "path_point": 1 }, { "id": 2, "type": 74, "path_point": 3 }, { "id": 3, "type": 62, "path_point": 6 }
+                """))
+            {
+                var worker = ObjectsManager.I.Houses.Single().workers[0];
+                play.Do("click Obj_Castle_2");
+                Assert.Contains("InfoNeed5_5: 5", play.Show());
+                Assert.Equal("Obj_Castle_2", worker.target.name);
+                Assert.Equal(new[] { 40, 30, 30, 45 }, new[] { Player.I.ResourcesHave.food, Player.I.ResourcesHave.wood, Player.I.ResourcesHave.stone, Player.I.ResourcesHave.gem });
+
+                var altar = Obj<Altar>("Obj_Altar_3");
+                play.Do("click Obj_Altar_3", "wait 20");
+                Assert.True(Obj<Castle>("Obj_Castle_2").isRestore);
+                Assert.Null(altar.product);
+                play.Do("wait 20");
+                Assert.True(altar.isRestored);
+                var product = (Obstacle)altar.product;
+                Assert.Equal(ObjectType.Obj_Altar, product.creator);
+                var kind = (int)product.ObjectType - (int)ObjectType.Res_Food;
+                var before = Player.I.ResourcesHave[kind];
+                play.Do("click " + product.name, "wait 8");
+                Assert.Equal(before + 5, Player.I.ResourcesHave[kind]);
+            }
+        }
+
+        [Fact]
         public void ProductionBuildingsProduceAndAHumoristDoublesThem()
         {
             using (var play = Start())

@@ -1,11 +1,12 @@
 /*
- * Broken until restored; then it shows whole.
+ * Broken until restored; then it shows whole and, as a production building does, makes a food,
+ * wood, stone or gem at random, whose taking gives what the altar's config row says.
  */
 using UnityEngine;
 
 namespace TimeManagerEngine
 {
-	public class Altar : BaseBuilding {
+	public class Altar : ProductionBuilding {
 		[HideInInspector]
 		public bool isRestored;
 
@@ -17,6 +18,18 @@ namespace TimeManagerEngine
 		public void Restore() {
 			spriteObject.SetSprite(objectsAtlas, "altar");
 			isRestored = true;
+		}
+
+		protected override bool ShouldProduce() {
+			return isRestored && base.ShouldProduce();
+		}
+
+		protected override ObjectType GetResType() {
+			return (ObjectType)System.Enum.Parse(typeof(ObjectType), ((ResourceType)Random.Range(0, 4)).ToString());
+		}
+
+		protected override int GetProductionTime() {
+			return ObjectsDataManager.I.GetAltarProductionTime();
 		}
 	}
 }

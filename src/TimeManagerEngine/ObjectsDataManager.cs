@@ -356,6 +356,11 @@ namespace TimeManagerEngine
             return 0;
         }
 
+        public int GetAltarProductionTime()
+        {
+            return acts_time[Act_Type_Raw.act_production_altar];
+        }
+
         public ResourcesAmount GetAltarReward(ObjectType type)
         {
             ResourcesAmount res = new ResourcesAmount(acts_gives[Act_Type_Raw.act_production_altar]);
