@@ -176,6 +176,7 @@ namespace GameStart
             Text("NoWayText", actionPanels.noWayPanel, LocalizationManager.GetLocalizedString("game_hnt_no_way"));
             actionPanels.noWellPanel = Obj("NoWellPanel", actionPanels.panelsContainer, false);
             actionPanels.noWellPanel.AddComponent<PanelSize>();
+            Text("NoWellText", actionPanels.noWellPanel, LocalizationManager.GetLocalizedString("game_hnt_no_well"));
             actionPanels.noResourcesPanels = Enumerable.Range(1, (int)ResourceType.Res_MaxIndex).Select(i =>
             {
                 var panel = Make<NoResourcesPanel>("NoResourcesPanel" + i, actionPanels.panelsContainer, false);

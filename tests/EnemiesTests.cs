@@ -9,7 +9,7 @@ namespace GameTests
     {
         static Play Start() { return Play.InLevel("bonus_01"); }
 
-        static Fireman Fireman { get { return (Fireman)ObjectsManager.I.Houses.Single().workers[0]; } }
+        static Fireman Fireman { get { return (Fireman)ObjectsManager.I.Houses.Single(h => h.workerType == ResourceType.Res_Fireman).workers[0]; } }
 
         [Fact]
         public void AFiremanBringsWaterFromTheWellToTheGardenTree()
@@ -26,6 +26,24 @@ namespace GameTests
                 play.Do("wait 8");
                 Assert.Equal(GardenTree.State.tree, Play.Get<GardenTree>("Obj_GardenTree_3").state);
                 play.Do("wait 4");
+                Assert.True(Fireman.isAtHome);
+            }
+        }
+
+        [Fact]
+        public void WithNoWorkingWellAWateringClickShowsTheNoWellPanelAndSendsNobody()
+        {
+            using (var play = Play.InLevelWith("""
+                { "id": 1, "type": 9, "path_point": 1 }, { "id": 2, "type": 50, "path_point": 3, "isDestroyed": true },
+                { "id": 3, "type": 48, "path_point": 6, "additionalInfo_1": 1 }, { "id": 4, "type": 3, "path_point": 5 }
+                """))
+            {
+                play.Do("click Obj_GardenTree_3", "wait 1");
+                Assert.True(Play.Find("NoWellPanel").activeSelf);
+                Assert.True(Fireman.isAtHome);
+                Assert.Empty(ActionsQueueManager.I.Queue);
+                play.Do("click Obj_WaterColumn_2", "wait 12", "click Obj_GardenTree_3", "wait 16");
+                Assert.Equal(GardenTree.State.tree, Play.Get<GardenTree>("Obj_GardenTree_3").state);
                 Assert.True(Fireman.isAtHome);
             }
         }

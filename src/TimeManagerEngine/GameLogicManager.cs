@@ -1,8 +1,8 @@
 /*
  * What a click on a map object does. The object offers an action (build, upgrade, take, remove,
  * restore, ...) with a cost from ObjectsDataManager; when the player has it and a unit of the
- * needed kind can walk there, the materials are paid and the action is queued for that kind of
- * unit. When the unit has worked, CompleteAction changes the map, gives the reward and counts the
+ * needed kind can walk there (and, for a fireman's watering, a well works), the materials are paid
+ * and the action is queued for that kind of unit. When the unit has worked, CompleteAction changes the map, gives the reward and counts the
  * task.
  */
 using System;
@@ -257,6 +257,11 @@ namespace TimeManagerEngine
 			if (!ObjectsManager.I.Houses.Any(h => h.workerType == unit && PathGraph.I.CalculatePath(h.ObjectPathPoint, obj.ObjectPathPoint).length != PathPointToFind.PNT_NO_WAY))
 			{
 				ActionPanelsManager.I.ShowPanel_NoWay(obj);
+				return;
+			}
+			if (unit == ResourceType.Res_Fireman && obj.IsGardenTree && ObjectsManager.I.waterColumnsList.All(w => w.isDestroyed))
+			{
+				ActionPanelsManager.I.ShowPanel_NoWell(obj);
 				return;
 			}
 			Pay(obj, cost);
