@@ -143,6 +143,17 @@ namespace GameTests
         }
 
         [Fact]
+        public void TheInfoPanelGoesWithTheObjectItWasShownFor()
+        {
+            using (var play = Play.InLevel("level_09"))
+            {
+                play.Do("click Obj_WaterColumn_3", "wait 12", "click Obst_Wood01_4", "click Obj_WaterColumn_3", "wait 12");
+                Assert.Null(Play.Find("Obst_Wood01_4"));
+                Assert.DoesNotContain("Info", play.Show());
+            }
+        }
+
+        [Fact]
         public void TheCastlesFiveKindCostIsShownAndPaidAndARestoredAltarMakesWhatItsRowGives()
         {
             using (var play = Play.InLevelWith("""

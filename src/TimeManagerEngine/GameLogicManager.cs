@@ -234,6 +234,8 @@ namespace TimeManagerEngine
 			}
 			else if (InfoPanelManager.I != null && ActionPanelsManager.I.IsCanShowInfo(obj))
 			{
+				// The panel shown is the clicked object's: an object that shows none leaves none shown.
+				InfoPanelManager.I.HideInfoPanel();
 				InfoPanelManager.I.ShowInfoPanel(obj);
 				infoObject = obj;
 			}
