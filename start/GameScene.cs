@@ -437,9 +437,10 @@ namespace GameStart
                 var go = Obj(type.Name, manager.gameObject, false);
                 var tutorial = (TutorialImplementation)go.AddComponent(type);
                 tutorial.level = level;
+                var view = Obj(type.Name + "Steps", go);
                 for (int i = 1; i <= steps.Length; i++)
                 {
-                    var step = Obj(type.Name + "Step" + i, go, false);
+                    var step = Obj(type.Name + "Step" + i, view, false);
                     Text(type.Name + "Hint" + i, step, LocalizationManager.GetLocalizedString("tutorial_" + level + "_" + i));
                     var buttons = steps[i - 1];
                     for (int b = 0; b < buttons.Length; b++)

@@ -114,12 +114,12 @@ namespace GameTests
         }
 
         [Fact]
-        public void Tutorial9ShowsItsHintWhenTheBoostIsReady()
+        public void Tutorial9ShowsItsHintWhenTheBoostIsReadyEvenIfTurnedOffAndOnMeanwhile()
         {
             using (var play = AtLevel(9))
             {
                 Assert.False(Play.Find("Tutorial9Hint1").activeSelf);
-                play.Do("wait 61");
+                play.Do("click TutorialButton", "click ConfirmYes", "wait 10", "click TutorialButton", "click ConfirmYes", "wait 51");
                 Assert.True(Play.Find("Tutorial9Hint1").activeSelf);
                 Assert.True(Play.Find("UIBlocker").activeSelf);
                 play.Do("click Tutorial9Button1");

@@ -1,5 +1,6 @@
 /*
- * Launches the tutorial of the main level in play, when tutorials are on, once the game time runs.
+ * Launches the tutorial of the main level in play, when tutorials are on, once the game time runs;
+ * turning tutorials off hides it and on again shows it where it stands.
  */
 using System.Linq;
 using UnityEngine;
@@ -36,12 +37,15 @@ namespace TimeManagerEngine
 			base.DoDestroy();
 		}
 
-		/// <summary>Turning tutorials off hides the shown one; turning them on shows it again, or launches it.</summary>
+		/// <summary>
+		/// Turning tutorials off hides the steps of the launched one (their parent), which goes on waiting meanwhile;
+		/// turning them on shows it again where it stands, or launches it.
+		/// </summary>
 		void HandleTutorialEnabledChanged ()
 		{
 			if (current != null)
 			{
-				current.gameObject.SetActive(Player.I.TutorialEnabled);
+				current.steps[0].transform.parent.gameObject.SetActive(Player.I.TutorialEnabled);
 			}
 			else
 			{
