@@ -49,6 +49,22 @@ namespace GameTests
         }
 
         [Fact]
+        public void FiremenWaitingAtTheWellThroughAPauseNeverGrow()
+        {
+            using (var play = Play.InLevelWith("""
+                { "id": 1, "type": 9, "path_point": 1 }, { "id": 2, "type": 9, "path_point": 5 }, { "id": 3, "type": 50, "path_point": 3 },
+                { "id": 4, "type": 48, "path_point": 6, "additionalInfo_1": 1 }, { "id": 5, "type": 48, "path_point": 7, "additionalInfo_1": 1 }
+                """))
+            {
+                play.Do("click Obj_GardenTree_4", "click Obj_GardenTree_5", "wait 3.5", "click Pause", "wait 20", "click PauseContinue", "wait 25");
+                Assert.Equal(2, ObjectsManager.I.firemans.Count);
+                Assert.All(ObjectsManager.I.firemans, f => Assert.Equal(1f, f.transform.localScale.x));
+                Assert.All(ObjectsManager.I.firemans, f => Assert.True(f.isAtHome));
+                Assert.Equal(GardenTree.State.tree, Play.Get<GardenTree>("Obj_GardenTree_5").state);
+            }
+        }
+
+        [Fact]
         public void AFiremanGoesToTheWellWithTheShortestQueue()
         {
             using (var play = Start())
@@ -81,6 +97,12 @@ namespace GameTests
                 Assert.False(PathGraph.I.GetPoint(8).IsObstaclePoint);
                 play.Do("wait 10");
                 Assert.True(Fireman.isAtHome);
+            }
+            using (var play = Play.InLevelWith("""{ "id": 1, "type": 9, "path_point": 1 }, { "id": 2, "type": 75, "path_point": 3, "additionalInfo_1": 1 }""", "0"))
+            {
+                play.Do("wait 61", "click BoostWorkSpeed", "click Obst_Fern01_2", "wait 6");
+                Assert.True(Play.Get<Obstacle>("Obst_Fern01_2").IsOpened);
+                Assert.False(PathGraph.I.GetPoint(3).IsObstaclePoint);
             }
         }
 

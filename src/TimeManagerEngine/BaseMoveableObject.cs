@@ -1,7 +1,8 @@
 /*
  * A map object that walks the path graph: StartRunToObject walks a path on the units' layer at its
  * speed in game time, waiting while isRunPaused, steps through paired portals, tells
- * OnPathPointChanged at each path point passed, and calls back when it arrives.
+ * OnPathPointChanged at each path point passed, and calls back when it arrives. PlayAnimation plays
+ * a state on its animator, whose "Work" parameter tells whether the state is played for an action.
  */
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +29,7 @@ namespace TimeManagerEngine
 			var name = GetAnimationNameAndEnableObjects(action, animName);
 			if (animator != null && !string.IsNullOrEmpty(name))
 			{
+				animator.SetBool("Work", action != ActionType.Act_None);
 				animator.Play(name);
 			}
 			CallSoundAccordingToAnimation(name);

@@ -40,6 +40,7 @@ namespace TimeManagerEngine
 			uiItem.enabled = false;
 			IdleDragon.SetActive(false);
 			FlyDragon.SetActive(true);
+			Panel.SetActive(false);
 			animator.Play("sleepDead");
 		}
 

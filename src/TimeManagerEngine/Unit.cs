@@ -1,7 +1,7 @@
 /*
  * A unit of a house. Sent to an object, it walks there, works for the action's time (its work
- * panel counting down), has GameLogicManager apply the action, and walks home, where its house
- * takes it back.
+ * panel counting down) or, for work whose end comes from its animation, until the animation ends
+ * it, has GameLogicManager apply the action, and walks home, where its house takes it back.
  */
 using System;
 using System.Collections;
@@ -46,6 +46,7 @@ namespace TimeManagerEngine
 			target = obj;
 			isFree = false;
 			needToStopWork = false;
+			objectToWorkHaveAnimation = false;
 			needToReturnHomeAfterWork = true;
 			var building = obj as BaseBuilding;
 			if (building != null && !sameTarget)
@@ -123,8 +124,10 @@ namespace TimeManagerEngine
 				// The animation hid the work panel: a panel of the object ends this work, not the time.
 				yield break;
 			}
+			// Work whose end comes from the animation lasts until the animation ends it (needToStopWork) or ends the work itself.
+			var working = target;
 			float left = duration;
-			while (left > 0 && !needToStopWork)
+			while (target == working && (objectToWorkHaveAnimation ? !needToStopWork : left > 0))
 			{
 				yield return null;
 				left -= AppTimer.I.gameDTime * (BoostsManager.I != null ? BoostsManager.I.WorkSpeedCoeff : 1f);
@@ -134,7 +137,7 @@ namespace TimeManagerEngine
 				}
 			}
 			needToStopWork = false;
-			if (callback != null)
+			if (target == working && callback != null)
 			{
 				callback();
 			}

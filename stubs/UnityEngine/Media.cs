@@ -53,7 +53,10 @@ namespace UnityEngine
         [NoClone] float stateStart;
         [NoClone] AnimationClip clip;
         [NoClone] int nextEvent;
-        /// <summary>The clips of its controller: a state, or a trigger that leads to one, plays the clip of its name.</summary>
+        /// <summary>
+        /// The clips of its controller: a state, or a trigger that leads to one, plays the clip of its name; while a bool
+        /// parameter B is set, a state S plays the clip "B.S" where there is one (S in the sub-state machine that B leads to).
+        /// </summary>
         public List<AnimationClip> clips = new List<AnimationClip>();
         public string CurrentState { get; private set; }
         public void SetBool(string name, bool value) { bools[name] = value; }
@@ -72,7 +75,7 @@ namespace UnityEngine
 
         void StartClip()
         {
-            clip = clips.FirstOrDefault(c => c.name == CurrentState);
+            clip = clips.FirstOrDefault(c => bools.Any(b => b.Value && c.name == b.Key + "." + CurrentState)) ?? clips.FirstOrDefault(c => c.name == CurrentState);
             float elapsed = Time.time - stateStart;
             nextEvent = clip == null ? 0 : clip.events.Count(e => e.time < elapsed);
             if (clip != null && !playing.Contains(this)) playing.Add(this);
