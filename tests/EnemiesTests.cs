@@ -125,6 +125,7 @@ namespace GameTests
                 Assert.True(Fireman.transform.localScale.x > 1.5f);
                 play.Do("wait 3");
                 Assert.Equal("sleepDead", Play.Get<Sleepyhead>("Obst_Slepyhead_8").animator.CurrentState);
+                Assert.False(Play.Get<Sleepyhead>("Obst_Slepyhead_8").Panel.activeSelf);
                 play.Do("wait 6");
                 Assert.Equal(1f, Fireman.transform.localScale.x, 2);
             }
