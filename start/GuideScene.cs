@@ -82,7 +82,10 @@ namespace GameStart
             Make<CreditsCopyright>("CreditsCopyright", credits.gameObject);
             Buttons(credits, ("CreditsOk", "OnButtonOk_Clicked"));
             extras.m_ShowCreditsEvent = new UnityEngine.Events.UnityEvent();
-            extras.m_ShowCreditsEvent.AddListener(() => windows.ChangeWndTo("CreditsPanel", true, true, true));
+            // The credits are the settings' (their OK changes to the settings): the extras open them from the settings,
+            // so that closing the settings returns to the extras.
+            var settings = windows.GetComponentsInChildren<SettingsPanel>(true)[0];
+            extras.m_ShowCreditsEvent.AddListener(() => { windows.ChangeWndTo("SettingsPanel"); settings.OnButtonCredits_Clicked(); });
             extras.StrategyGuideWindow = Guide();
             var music = Window<MusicPanel>(windows);
             music.ExtrasSongArr = Enumerable.Range(0, 3).Select(i =>

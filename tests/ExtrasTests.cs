@@ -43,7 +43,7 @@ namespace GameTests
         }
 
         [Fact]
-        public void ArtPanelStepsThroughTheSketchesAndCreditsShowTheCopyright()
+        public void ArtPanelStepsThroughTheSketchesAndCreditsShowTheCopyrightThenLeadBackToTheExtras()
         {
             using (var play = WithProfile())
             {
@@ -57,6 +57,10 @@ namespace GameTests
                 Assert.Contains("Windows: ExtrasPanel", play.Show());
                 play.Do("click ExtrasCredits");
                 Assert.Contains(ProjectSettings.I.copyright, play.Show());
+                play.Do("click CreditsOk");
+                Assert.Contains("Windows: SettingsPanel", play.Show());
+                play.Do("click SettingsOk");
+                Assert.Contains("Windows: ExtrasPanel", play.Show());
             }
         }
 
