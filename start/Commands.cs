@@ -171,6 +171,14 @@ namespace GameStart
             if (music != null && music.isPlaying) output.WriteLine("Music: " + music.clip.name + " at volume " + music.volume.ToString("0.00", CultureInfo.InvariantCulture));
             foreach (var text in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>())
                 if (!string.IsNullOrEmpty(text.text) && text.GetComponent<MeshRenderer>().enabled && text.GetComponentInParentButton() == null) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
+            foreach (var input in UnityEngine.Object.FindObjectsOfType<tk2dUITextInput>())
+                output.WriteLine("  " + input.name + ": " + (input.Text == "" ? "(" + input.emptyDisplayText + ")" : input.Text));
+            foreach (var trophy in UnityEngine.Object.FindObjectsOfType<AchievementElement>())
+            {
+                var popup = trophy.transform.parent != null ? trophy.transform.parent.GetComponent<GameAchievementPanel>() : null;
+                if (trophy.trophieSprite.CurrentSprite != null && (popup == null || popup.IsAnimate))
+                    output.WriteLine("  " + trophy.name + ": trophy " + trophy.trophieSprite.CurrentSprite.name);
+            }
             foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
                 if (text.enabled && !string.IsNullOrEmpty(text.text)) output.WriteLine("  " + text.name + ": " + text.text.Replace("\n", " / "));
             if (Engine.SceneName == "Game_temp") ShowLevel();
