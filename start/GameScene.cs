@@ -170,6 +170,7 @@ namespace GameStart
             }).ToList());
 
             var actionPanels = Make<ActionPanelsManager>("ActionPanels", gui);
+            actionPanels.NativeResolution = tk2dCamera.Instance.NativeResolution;
             actionPanels.panelsContainer = Obj("ActionPanelsContainer", actionPanels.gameObject);
             actionPanels.noWayPanel = Obj("NoWayPanel", actionPanels.panelsContainer, false);
             actionPanels.noWayPanel.AddComponent<PanelSize>();
@@ -180,16 +181,18 @@ namespace GameStart
             actionPanels.noResourcesPanels = Enumerable.Range(1, (int)ResourceType.Res_MaxIndex).Select(i =>
             {
                 var panel = Make<NoResourcesPanel>("NoResourcesPanel" + i, actionPanels.panelsContainer, false);
-                panel.gameObject.AddComponent<PanelSize>();
+                panel.gameObject.AddComponent<PanelSize>().BaseSize = new Vector2(100 + 60 * i, 100);
                 panel.icon = Enumerable.Range(1, i).Select(j => Make<GameIconView>("MissingIcon" + i + "_" + j, panel.gameObject)).ToArray();
                 panel.textValue = Enumerable.Range(1, i).Select(j => Text("Missing" + i + "_" + j, panel.gameObject)).ToArray();
                 return panel;
             }).ToArray();
             var info = Make<InfoPanelManager>("InfoPanels", gui);
             info.panelsContainer = Obj("InfoPanelsContainer", info.gameObject).transform;
+            info.nativeResolution = tk2dCamera.Instance.NativeResolution;
             info.panels = Enumerable.Range(1, (int)ResourceType.Res_MaxIndex).Select(i =>
             {
                 var panel = Make<InfoPanel>("InfoPanel" + i, info.panelsContainer.gameObject, false);
+                panel.BaseSize = new Vector2(160 + 60 * i, 160);
                 panel.textTitle = Text("InfoTitle" + i, panel.gameObject);
                 panel.textNeed = Text("InfoNeedLabel" + i, panel.gameObject);
                 panel.textGive = Text("InfoGiveLabel" + i, panel.gameObject);

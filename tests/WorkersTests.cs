@@ -18,8 +18,11 @@ namespace GameTests
             {
                 play.Do("click Obst_Wood01_3");
                 Assert.Contains("InfoGive2: 10", play.Show());
+                Assert.Equal(new Vector2(0, 300), (Vector2)Play.Find("InfoPanelsContainer").transform.position);
                 play.Do("click Obj_Statue_4");
                 Assert.True(Play.Find("NoWayPanel").activeSelf);
+                Assert.Equal(new Vector2(0, 384 - 50), (Vector2)Play.Find("ActionPanelsContainer").transform.position);
+                Assert.Equal(new Vector2(0, 384 - 80), (Vector2)Play.Find("InfoPanelsContainer").transform.position);
                 Assert.DoesNotContain(ActionsQueueManager.I.Queue, a => a.obj.name == "Obj_Statue_4");
                 play.Do("wait 5");
                 Assert.False(Play.Find("NoWayPanel").activeSelf);
