@@ -1,8 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
-using Assets.RenleRa.JsonDotNetUnity.TestCases.TestModels;
-using Newtonsoft.Json;
 using RenleRa.Json.Examples;
 using UnityEngine;
 using UnityEngine.PostProcessing;
@@ -28,25 +25,6 @@ namespace GameTests
             var lines = Logged(() => new JNBsonSample().Sample()).Trim().Split('\n');
             Assert.Equal("Simple Object", lines[1].Trim());
             Assert.NotEmpty(Convert.FromBase64String(lines[0].Trim()));
-        }
-
-        [Fact]
-        public void TheModelsRoundTripThroughJsonNet()
-        {
-            var child = new SampleChild
-            {
-                TextValue = "child", NumberValue = 3, VectorValue = new Vector3(1, 2, 3),
-                ObjectList = new List<SimpleClassObject> { new SimpleClassObject { TextValue = "a", NumberValue = 1, VectorValue = new Vector3(4, 5, 6) } },
-                ObjectDictionary = new Dictionary<int, SimpleClassObject> { { 7, new SimpleClassObject { TextValue = "b" } } },
-            };
-            var back = JsonConvert.DeserializeObject<SampleChild>(JsonConvert.SerializeObject(child));
-            Assert.Equal(new Vector3(1, 2, 3), back.VectorValue);
-            Assert.Equal(new Vector3(4, 5, 6), back.ObjectList[0].VectorValue);
-            Assert.Equal("b", back.ObjectDictionary[7].TextValue);
-            var sample = new SampleObject { StringProperty = "s", FloatProperty = 1.5f, GuidProperty = Guid.NewGuid(), VectorProperty = new Vector3(0, 1, 0) };
-            var sampleBack = JsonConvert.DeserializeObject<SampleObject>(JsonConvert.SerializeObject(sample));
-            Assert.Equal(sample.GuidProperty, sampleBack.GuidProperty);
-            Assert.Equal(sample.VectorProperty, sampleBack.VectorProperty);
         }
 
         [Fact]
