@@ -155,10 +155,10 @@ namespace GameTests
                 play.Do("click Quit", "click ConfirmNo");
                 Assert.Contains("Windows: none", play.Show());
                 Assert.False(Engine.QuitRequested);
-                File.Delete(Player.SavePath);
+                File.Delete(Path.Combine(play.DataPath, "players.json"));
                 play.Do("click Quit", "click ConfirmYes");
                 Assert.True(Engine.QuitRequested);
-                Assert.True(File.Exists(Player.SavePath));
+                Assert.True(File.Exists(Path.Combine(play.DataPath, "players.json")));
             }
         }
 

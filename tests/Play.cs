@@ -26,7 +26,7 @@ namespace GameTests
         public void Restart(string scene = "MainMenu")
         {
             Engine.Reset();
-            Application.persistentDataPath = DataPath;
+            Environment.SetEnvironmentVariable("GAME_DATA_PATH", DataPath);
             Debug.Output = TextWriter.Null;
             TimeManagerEngine.LevelDataManager.LevelFile = null;
             TimeManagerEngine.AudioManager.PrevScene = TimeManagerEngine.AudioManager.CurrentScene = default;

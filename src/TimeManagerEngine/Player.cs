@@ -59,7 +59,7 @@ namespace TimeManagerEngine
 		public int currStarsAmount { get; set; }
 		public string NextScene { get; set; }
 
-		public static string SavePath { get { return Path.Combine(Application.persistentDataPath, SaveFileName); } }
+		static string SavePath { get { return Path.Combine(Application.persistentDataPath, SaveFileName); } }
 
 		public override void DoAwake ()
 		{

@@ -16,20 +16,18 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string dataPath;
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        /// <summary>The save folder: GAME_DATA_PATH when set, else a folder in the user's local data; the tests move it.</summary>
+        /// <summary>The save folder: GAME_DATA_PATH when set, else a folder in the user's local data.</summary>
         public static string persistentDataPath
         {
             get
             {
-                var path = dataPath ?? Environment.GetEnvironmentVariable("GAME_DATA_PATH")
+                var path = Environment.GetEnvironmentVariable("GAME_DATA_PATH")
                     ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "time-manager-game");
                 Directory.CreateDirectory(path);
                 return path;
             }
-            set { dataPath = value; }
         }
         public static int loadedLevel { get { return Engine.SceneIndex; } }
         public static string loadedLevelName { get { return Engine.SceneName; } }

@@ -243,7 +243,7 @@ namespace UnityEngine
 
     public class Collider : Component { public bool enabled { get; set; } = true; }
     public class BoxCollider : Collider { public Vector3 center { get; set; } public Vector3 size { get; set; } = Vector3.one; }
-    public class MeshCollider : Collider { public Mesh sharedMesh { get; set; } }
+    public class MeshCollider : Collider { }
 
     public enum ForceMode { Acceleration = 5 }
     public class Rigidbody : Component
@@ -258,7 +258,7 @@ namespace UnityEngine
         }
     }
 
-    public struct UILineInfo { public int startCharIdx; public float height; }
+    public struct UILineInfo { public int startCharIdx; }
     public sealed class TextGenerator
     {
         readonly List<UILineInfo> lineList = new List<UILineInfo>();
