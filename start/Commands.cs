@@ -1,4 +1,6 @@
-// The typed commands of the start program, and what it prints of the game: what a player would see.
+/*
+ * The typed commands of the start program, and what it prints of the game: what a player would see.
+ */
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,6 @@
-// The level scene, Game_temp, with the prefabs of its map objects, units and effects.
+/*
+ * The level scene, Game_temp, with the prefabs of its map objects, units and effects.
+ */
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,7 @@
-// The parts of the main menu and the level that open from their windows: the strategy guide and the extras.
+/*
+ * The parts of the main menu and the level that open from their windows: the strategy guide and the
+ * extras.
+ */
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

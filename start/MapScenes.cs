@@ -1,4 +1,6 @@
-// The map of levels and the comics scenes, as their scene files would hold them.
+/*
+ * The map of levels and the comics scenes, as their scene files would hold them.
+ */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,6 @@
-// The start program: does the engine's part (scenes, frames) and reads the player's typed commands.
+/*
+ * The start program: does the engine's part (scenes, frames) and reads the player's typed commands.
+ */
 using System;
 using System.IO;
 using System.Linq;

@@ -1,4 +1,7 @@
-// The scenes of the game as the engine's scene files would hold them, built from the game's real classes.
+/*
+ * The scenes of the game as the engine's scene files would hold them, built from the game's real
+ * classes.
+ */
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,7 @@
-// Starts the game as the start program does, on a fresh engine and a temporary save folder, and runs its commands.
+/*
+ * Starts the game as the start program does, on a fresh engine and a temporary save folder, and
+ * runs its commands.
+ */
 using System;
 using System.IO;
 using GameStart;

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine (not the real engine): time, application, camera, input, logging, attributes and yield instructions.
+/*
+ * Stand-in for the Unity engine (not the real engine): time, application, camera, input, logging,
+ * attributes and yield instructions.
+ */
 using System;
 using System.Collections.Generic;
 using System.IO;

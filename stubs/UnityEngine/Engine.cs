@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine (not the real engine): the frame loop, messages, coroutines, cloning and scene loading.
+/*
+ * Stand-in for the Unity engine (not the real engine): the frame loop, messages, coroutines,
+ * cloning and scene loading.
+ */
 using System;
 using System.Collections;
 using System.Collections.Generic;

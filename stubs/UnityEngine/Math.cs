@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine (not the real engine): vectors, rotations, colours and maths helpers.
+/*
+ * Stand-in for the Unity engine (not the real engine): vectors, rotations, colours and maths
+ * helpers.
+ */
 using System;
 
 namespace UnityEngine

@@ -1,5 +1,8 @@
-// Stand-in for the Unity engine (not the real engine): animation, sound, particles, rendering and physics parts.
-// Nothing is drawn or heard: each part keeps its state and "plays" for the length of its clip in game time.
+/*
+ * Stand-in for the Unity engine (not the real engine): animation, sound, particles, rendering and
+ * physics parts. Nothing is drawn or heard: each part keeps its state and "plays" for the length of
+ * its clip in game time.
+ */
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine (not the real engine): objects, components, game objects and the transform hierarchy.
+/*
+ * Stand-in for the Unity engine (not the real engine): objects, components, game objects and the
+ * transform hierarchy.
+ */
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,7 @@
-// Stand-in for the Unity engine (not the real engine): UI, events, scene manager, pointer events and post-processing types.
+/*
+ * Stand-in for the Unity engine (not the real engine): UI, events, scene manager, pointer events
+ * and post-processing types.
+ */
 using System.Collections.Generic;
 using System.Linq;
 

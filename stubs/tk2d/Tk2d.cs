@@ -1,5 +1,8 @@
-// Stand-in for the 2D Toolkit plug-in (not the real plug-in): sprites, sprite collections, text meshes and UI items.
-// Missing art is a blank placeholder: a collection makes an empty quad for any sprite it is asked to show.
+/*
+ * Stand-in for the 2D Toolkit plug-in (not the real plug-in): sprites, sprite collections, text
+ * meshes and UI items. Missing art is a blank placeholder: a collection makes an empty quad for any
+ * sprite it is asked to show.
+ */
 using System;
 using System.Collections.Generic;
 using System.Linq;
