@@ -408,7 +408,7 @@ namespace GameStart
                 {
                     Obj("FiremanAnimations", go).AddComponent<FiremanAnimationEvents>().target = unit as Fireman;
                     unit.animator.clips.Add(Clip("honk", 2f, (0f, "HonkStart"), (1f, "HonkOnEnemyDone"), (2f, "HonkFinished")));
-                    unit.animator.clips.Add(Clip("hit", 1f, (1f, "WaterHitFinished")));
+                    unit.animator.clips.Add(Clip("hit", 3f, (3f, "WaterHitFinished")));
                     unit.animator.clips.Add(Clip("Work.idle", 6f, (6f, "Growing")));
                 }
                 Set(unit.currWorkPanel, "timerLabel", Text("WorkTime", unit.currWorkPanel.gameObject));
