@@ -2,8 +2,8 @@
  * What a click on a map object does. The object offers an action (build, upgrade, take, remove,
  * restore, ...) with a cost from ObjectsDataManager; when the player has it and a unit of the
  * needed kind can walk there (and, for a fireman's watering, a well works), the materials are paid
- * and the action is queued for that kind of unit. When the unit has worked, CompleteAction changes the map, gives the reward and counts the
- * task.
+ * and the action is queued for that kind of unit. When the unit has worked, CompleteAction changes
+ * the map, gives the reward and counts the task.
  */
 using System;
 using System.Linq;

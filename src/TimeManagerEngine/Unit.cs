@@ -121,7 +121,7 @@ namespace TimeManagerEngine
 			PlayAnimation(currentAction, null);
 			if (currWorkPanel != null && !currWorkPanel.gameObject.activeSelf)
 			{
-				// The animation hid the work panel: a panel of the object ends this work, not the time.
+				// The animation hid the work panel: a panel of the object, or the animation, ends this work, not the time.
 				yield break;
 			}
 			// Work whose end comes from the animation lasts until the animation ends it (needToStopWork) or ends the work itself.
