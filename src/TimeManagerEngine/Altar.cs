@@ -25,7 +25,8 @@ namespace TimeManagerEngine
 		}
 
 		protected override ObjectType GetResType() {
-			return (ObjectType)System.Enum.Parse(typeof(ObjectType), ((ResourceType)Random.Range(0, 4)).ToString());
+			product_type = (ResourceType)Random.Range(0, 4);
+			return base.GetResType();
 		}
 
 		protected override int GetProductionTime() {
