@@ -127,6 +127,7 @@ namespace GameTests
                 var shown = play.Show();
                 Assert.Contains("AchievementTitle: Expert", shown);
                 Assert.Contains("AchievementBody: Finish 5 levels with three stars.", shown);
+                Assert.Contains("AchievementTitle: Old mine", play.Do("click Trophy_OldMine", "show"));
                 play.Do("click AchievementsOk");
                 Assert.Contains("Windows: none", play.Show());
                 Assert.False(Play.Find("AchievementPanel").activeSelf);
