@@ -14,6 +14,7 @@ namespace GameTests
             {
                 play.Do("call NameInput set_Text Bob", "click NewPlayerOk", "load Game_temp");
                 Assert.Equal(4, HexGrid.I.GetComponentsInChildren<HexCell>().Length);
+                Assert.Equal(1, HexGrid.I.GetCellByIndex(0, 1).column);
                 Assert.Equal("bg_world_1", Background.Instance.backSprite.CurrentSprite.name);
                 var shown = play.Show();
                 Assert.Contains("Map objects: Obj_House01_1, Obj_Farm01_2, Obst_Stone01_3, Obj_BuildingPlace_4", shown);

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 namespace TimeManagerEngine {
@@ -79,6 +80,8 @@ namespace TimeManagerEngine {
 			Vector3 offset ;
 			HexCell cell;
 			LDGridCell gridCell;
+			cells = Enumerable.Range(0, rowsCount).Select(r => new List<HexCell>(new HexCell[columnsCount])).ToList();
+			cellsBG = Enumerable.Range(0, rowsCount).Select(r => new List<HexCell>(new HexCell[columnsCount])).ToList();
 
 			// BACKGROUND
 			int k = 0;
@@ -99,6 +102,7 @@ namespace TimeManagerEngine {
 					cell.CellTileIndex = gridCell.cell_index;
 					cell.GetComponent<tk2dSprite>().SortingOrder = k++;		
 					k++;	
+					cellsBG[cell.row][cell.column] = cell;
 				}
 			}
 			catch{}
@@ -120,6 +124,7 @@ namespace TimeManagerEngine {
 				cell.CellTileIndex = gridCell.cell_index;
 				cell.GetComponent<tk2dSprite>().SortingOrder = k++;		
 				k++;
+				cells[cell.row][cell.column] = cell;
 			}
 
 			float layer0X = (float)(rowsCount -1) * rowsOffset.x + ((float)columnsCount -1) * columnsOffset.x;
