@@ -220,7 +220,7 @@ namespace TimeManagerEngine
 			}
 		}
 
-		public bool Fullscreen { get { return data.Fullscreen; } set { data.Fullscreen = value; Save(); } }
+		public bool Fullscreen { get { return data.Fullscreen; } set { data.Fullscreen = value; } }
 		public bool SystemCursor { get { return data.SystemCursor; } set { data.SystemCursor = value; } }
 
 		public void AddResources (ResourcesAmount res)

@@ -104,6 +104,8 @@ namespace TimeManagerEngine
             Player.Instance.SoundVolume = soundVolumeCachedValue;
             Player.Instance.MusicVolume = musicVolumeCachedValue;
             Player.Instance.Fullscreen = fullscreenCachedValue;
+            systemCursorToggle.IsOn = systemCursorCachedValue;
+            OnToggleSystemCursor_Changed(systemCursorToggle);
 
             Player.Instance.Save();
 
@@ -119,11 +121,11 @@ namespace TimeManagerEngine
 
         public void OnButtonOk_Clicked()
         {        
-            Player.Instance.Save();
             if (_isFullScreen != fullscreenCachedValue)
             {
                 Player.Instance.Fullscreen = _isFullScreen;
             }
+            Player.Instance.Save();
 
             if (Application.loadedLevelName.Equals("MainMenu") && (_isFullScreen != fullscreenCachedValue))
             {
