@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using TimeManagerEngine;
 using UnityEngine;
@@ -152,6 +153,19 @@ namespace GameTests
                 Assert.Empty(EnemyManager.I.enemies);
                 Assert.True(gremlin == null);
                 Assert.True(Fireman.isAtHome);
+            }
+        }
+
+        [Fact]
+        public void AGremlinThatCameInByAOneShotPointRunsItsPassesThenBackToThatPointAndIsGone()
+        {
+            using (var play = new Play())
+            {
+                var file = Path.Combine(play.DataPath, "level.json");
+                File.WriteAllText(file, File.ReadAllText(Play.DataLevel("bonus_01")).Replace("{\"point\": 2}", "{\"point\": 2, \"isOneShot\": true}"));
+                play.StartLevel(file);
+                play.Do("wait 40");
+                Assert.Empty(EnemyManager.I.enemies);
             }
         }
     }

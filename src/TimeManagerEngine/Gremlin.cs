@@ -60,6 +60,9 @@ namespace TimeManagerEngine {
 			if(ActionsQueueManager.Inited) {
 				ActionsQueueManager.I.RemoveAction(ActionType.Act_Obj_Demolish, this);
 			}
+			if(AppTimer.I != null) {
+				AppTimer.I.event_GameTimeScaleChanged -= HandleGameTimeScaleChanged;
+			}
 		}
 		
 		public void HandleOnSoundsVolumeChanged() {
@@ -121,6 +124,7 @@ namespace TimeManagerEngine {
 						StopCoroutine(coroutine_RunToNextPoint);
 					}
 					RunToSpawnPoint();
+					yield break;
 				}
 			}
 			PathPoint nextPoint = pathPoints[curPathPointInd].point;
