@@ -50,6 +50,19 @@ namespace GameTests
         }
 
         [Fact]
+        public void AFiremanSentToWaterWithTheWellBehindAnObstacleGoesBackHome()
+        {
+            using (var play = Play.InLevelWith("""
+                { "id": 1, "type": 9, "path_point": 1 }, { "id": 2, "type": 50, "path_point": 4 }, { "id": 3, "type": 24, "path_point": 3 },
+                { "id": 4, "type": 48, "path_point": 6, "additionalInfo_1": 1 }
+                """))
+            {
+                play.Do("click Obj_GardenTree_4", "wait 1");
+                Assert.True(Fireman.isAtHome);
+            }
+        }
+
+        [Fact]
         public void FiremenWaitingAtTheWellThroughAPauseNeverGrow()
         {
             using (var play = Play.InLevelWith("""

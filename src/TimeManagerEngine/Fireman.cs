@@ -69,6 +69,9 @@ namespace TimeManagerEngine {
 					AddWorkPointToPath(curPath, waterColumnWorkPoint);
 					StartRunToObject(WaterColumnReached, curPath, targetWaterColumn);
 				}
+				else{
+					Schedule.Action(RunToHouse);
+				}
 			}
 			else{ 
 				curPath = GetPathToObject(target);
