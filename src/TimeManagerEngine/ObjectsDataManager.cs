@@ -333,7 +333,11 @@ namespace TimeManagerEngine
         {
             Act_Type_Raw actProd = getRawActType(type, ActionType.Act_Res_Product);
 
-            return acts_time[actProd];
+            if (acts_time.ContainsKey(actProd))
+            {
+                return acts_time[actProd];
+            }
+            return 0;
         }
 
         public int GetActionTime(ObjectType type, ActionType action)
