@@ -93,7 +93,7 @@ namespace TimeManagerEngine
 		public void FernOpened() {
 			fernAnimator.SetBool(kIsOpenedBoolName, true);
 
-			objectPathPoint.PointObjects.Remove(this);
+			objectPathPoint?.PointObjects.Remove(this);
 			GetComponent<MeshCollider>().enabled = false;
 			if(objectPathPoint != null) {
 				objectPathPoint.PointObjects.Remove(this);
