@@ -31,6 +31,7 @@ namespace TimeManagerEngine
 		protected override void OnStartShow()
 		{
 			base.OnStartShow();
+			_blockNextLevel = false;
 
 			TextTitle.text = LocalizationManager.GetLocalizedString(_header + Mathf.Max(1, Player.Instance.currStarsAmount));
 			SetTitleText();
