@@ -63,8 +63,8 @@ namespace TimeManagerEngine
 
         private int _numberOfGameMusic;
         /// <summary>
-        /// Set while PlayingGameMusic loops. PlayingMusic uses it to stop that loop by name, and a
-        /// second PlayGameMusic call uses it to return at once.
+        /// Set while PlayingGameMusic runs, its first fade included. PlayingMusic uses it to stop
+        /// that loop by name, and a second PlayGameMusic call uses it to return at once.
         /// </summary>
         private bool gameMusicPlayingNow;
 
@@ -148,6 +148,7 @@ namespace TimeManagerEngine
 
             if(!cachedAudioClipEntities.ContainsKey(soundId))
             {
+                freeSoundSources.Add(source);
                 return;
             }
 
@@ -213,6 +214,10 @@ namespace TimeManagerEngine
                     musicSource.volume = 0f;
                     musicSource.Play();
                 }
+                else if (currentPlayingMusicClip == null)
+                {
+                    yield break;
+                }
 
                 yield return StartCoroutine(MusicFadeOut());
 
@@ -236,6 +241,7 @@ namespace TimeManagerEngine
         {
             if (gameMusicPlayingNow) yield break;
 
+            gameMusicPlayingNow = true;
             if (musicCoroutine != null)
             {
                 StopCoroutine(musicCoroutine);
@@ -245,7 +251,6 @@ namespace TimeManagerEngine
                 musicCoroutine = null;
             }
 
-            gameMusicPlayingNow = true;
             while (true)
             {
                 // gameMusicIds maps the number to a clip id. The lookup uses the indexer, so an id
