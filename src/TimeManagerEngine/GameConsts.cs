@@ -787,7 +787,7 @@ namespace TimeManagerEngine
 			case TaskType.restore_elfbridge:
 				return "goal_txt_goal49";
 			case TaskType.restore_net:
-				return "goal_txt_goal51";
+				return "goal_txt_goal50";
 			case TaskType.restore_lotus:
 				return "goal_txt_goal51";
 			case TaskType.restore_altar:

@@ -33,6 +33,7 @@ namespace TimeManagerEngine
 				FileStream stream = new FileStream(filename, FileMode.Open, FileAccess.Read);
 				var data = new byte[stream.Length];
 				stream.Read(data, 0, (int)stream.Length);
+				stream.Close();
 				texture.LoadImage(data); //..this will auto-resize the texture dimensions.
 
 				logoRender.material.mainTexture = texture;

@@ -90,7 +90,7 @@ public class TasksPanel : MonoBehaviour {
                             isTaskFinished[i] = true;
                             AudioManager.I.PlaySound(AudioClipId.sound_task_completed);
                             ExtraTaskParent.SetActive(false);
-                            return;
+                            continue;
                         }
                         else
                         {
