@@ -1,6 +1,6 @@
 /*
  * Runs the rendered camera image through the assigned material with Graphics.Blit. With no
- * material assigned it returns without blitting.
+ * material assigned it copies the image unchanged.
  */
 using UnityEngine;
 
@@ -15,6 +15,7 @@ namespace TimeManagerEngine
         {
             if(m_SepiaMaterial == null)
             {
+                Graphics.Blit(source, destination);
                 return;
             }
             Graphics.Blit(source, destination, m_SepiaMaterial);

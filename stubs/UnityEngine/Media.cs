@@ -216,6 +216,8 @@ namespace UnityEngine
             if (dest == null) return;
             dest.blitMaterial = mat;
         }
+        /// <summary>A plain copy: no material drew it.</summary>
+        public static void Blit(Texture source, RenderTexture dest) { Blit(source, dest, null); }
     }
 
     public sealed class Sprite : Object
