@@ -123,32 +123,32 @@ namespace TimeManagerEngine
             {
                 if (wqLocalSingletonBehaviour<TaskManager>.I.taskAmount[i] <= wqLocalSingletonBehaviour<TaskManager>.I.taskHaveAmount[i])
                 {
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 101)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.take_archer_stand)
                         EarnAchievement(AchievementType.ArchersStand);
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 100 && Player.I.CurrentLevel == 19)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.take_magic_berry && Player.I.CurrentLevel == 19)
                         EarnAchievement(AchievementType.MagicBerry);
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 103)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.take_magic_mushroom)
                         EarnAchievement(AchievementType.MagicMushrooms);
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 69)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.restore_old_mine)
                         EarnAchievement(AchievementType.OldMine);
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 105)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.make_reserve_for_the_dragon)
                         EarnAchievement(AchievementType.DragonReserve);
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 71)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.plant_magical_tree)
                         EarnAchievement(AchievementType.MagicTree);
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 102)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.take_paper_with_notes)
                         EarnAchievement(AchievementType.PaperWithNotes);
 
-                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 70)
+                    if (wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.remove_weed)
                         EarnAchievement(AchievementType.Weed);
 
                     if (Player.I.CurrentLevel == 28 &&
-                        wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == 4)
+                        wqLocalSingletonBehaviour<TaskManager>.I.taskType[i] == (int)TaskType.gather_gem)
                         EarnAchievement(AchievementType.DwarfsSquad);
                 }
             }
