@@ -77,15 +77,15 @@ namespace TimeManagerEngine
             HideAll();
             currObj = obj;
             neededResources.Clear();
-            for (i = 0; i < 8; i++)
+            for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
             {
                 if (Player.Instance.ResourcesHave[i] < resNeed[i])
                 {
-                    if (i == 7 && !ObjectsManager.I.IsFairyBuildingOnLevel)
+                    if (i == (int)ResourceType.Res_Humorist && !ObjectsManager.I.IsFairyBuildingOnLevel)
                     {
                         break;
                     }
-                    if (i == 4 || i == 5 || i == 6 || i == 7)
+                    if (i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard || i == (int)ResourceType.Res_Humorist)
                     {
                         neededResources.Insert(0, i);
                     }

@@ -25,7 +25,7 @@ namespace TimeManagerEngine
 		}
 
 		protected override ObjectType GetResType() {
-			product_type = (ResourceType)Random.Range(0, 4);
+			product_type = (ResourceType)Random.Range(0, (int)ResourceType.Res_Worker);
 			return base.GetResType();
 		}
 

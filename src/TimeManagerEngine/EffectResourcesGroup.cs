@@ -16,7 +16,7 @@ namespace TimeManagerEngine
             EffectBase 		eff = null;
             EffectResource	effRes = null;
             Vector3 pos = Vector3.zero;
-            for (int i = 0; i < 8; ++i)
+            for (int i = 0; i < (int)ResourceType.Res_MaxIndex; ++i)
             {
                 if (res[i] > 0)
                 {

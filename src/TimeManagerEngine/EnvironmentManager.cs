@@ -36,13 +36,13 @@ namespace TimeManagerEngine
                     tempPos.z = transform.position.z + 1f;
                 }
 				
-				if(obj.type == 83)
+				if(obj.type == (int)EnvironmentType.Env_obst_dragon)
 				{
-					tempGameObj = Instantiate(Dragon, tempPos, Quaternion.identity) as GameObject;
+					tempGameObj = Instantiate(Dragon, tempPos, Quaternion.identity);
 					tempGameObj.transform.parent = transform;
 				} else
 				{
-					tempGameObj = Instantiate(baseEnvObjectPrefab, tempPos, Quaternion.identity) as GameObject;
+					tempGameObj = Instantiate(baseEnvObjectPrefab, tempPos, Quaternion.identity);
 					tempGameObj.transform.parent = transform;
 				}
                 try

@@ -10,7 +10,7 @@ namespace TimeManagerEngine
 
         public void SetIcon(ResourceType type)
         {
-            if ((int)type < 0 || (int)type >= 8)
+            if ((int)type < 0 || type >= ResourceType.Res_MaxIndex)
             {
                 iconSprite.GetComponent<Renderer>().enabled = false;
                 return;

@@ -290,7 +290,7 @@ namespace TimeManagerEngine
 
 		static void ShowResources (ResourcesAmount res, Vector3 pos, EffectType type)
 		{
-			if (EffectManager.I == null || !Enumerable.Range(0, 4).Any(i => res[i] > 0))
+			if (EffectManager.I == null || !Enumerable.Range(0, (int)ResourceType.Res_Worker).Any(i => res[i] > 0))
 			{
 				return;
 			}

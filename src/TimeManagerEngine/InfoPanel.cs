@@ -56,7 +56,7 @@ namespace TimeManagerEngine
 
 			// set up give node
 			counter = 0;
-			for (i = 0; i < 8; i++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if (give != null && give[i] > 0)
 				{
@@ -84,11 +84,11 @@ namespace TimeManagerEngine
 			}
 
 			resIndexes.Clear();
-			for (i = 0; i < 8; i++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if (need[i] > 0)
 				{
-					if (i == 4 || i == 5 || i == 6)
+					if (i == (int)ResourceType.Res_Worker || i == (int)ResourceType.Res_Fireman || i == (int)ResourceType.Res_Wizard)
 						resIndexes.Insert(0, i);
 					else resIndexes.Add(i);
 					

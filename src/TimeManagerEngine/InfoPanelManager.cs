@@ -456,7 +456,7 @@ namespace TimeManagerEngine
 				resGive.AddResources(GameLogicManager.I.GetReward(objAction, obj));
 			}
 			counter = 0;
-			for (i = 0; i < 8; i++)
+			for (i = 0; i < (int)ResourceType.Res_MaxIndex; i++)
 			{
 				if (resNeed[i] > 0)
 				{
