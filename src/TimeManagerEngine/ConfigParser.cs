@@ -40,30 +40,30 @@ namespace TimeManagerEngine{
 					continue;
 				}
 
-				ODActionResources rss = new ODActionResources();
-				rss.name = values[0];
+				ODActionResources cost = new ODActionResources();
+				cost.name = values[0];
 				// Columns 1 to 9 fill the cost entry, and columns 10 to 13 fill the gives entry
 				// below.
-				rss.humorist = getInt(values[1]);
-				rss.worker = getInt(values[2]);
-				rss.wizard = getInt(values[3]);
-				rss.fireman = getInt(values[4]);
-				rss.food = getInt(values[5]);
-				rss.wood = getInt(values[6]);
-				rss.stone = getInt(values[7]);
-				rss.gem = getInt(values[8]);
-				rss.time = getInt(values[9]);
+				cost.humorist = getInt(values[1]);
+				cost.worker = getInt(values[2]);
+				cost.wizard = getInt(values[3]);
+				cost.fireman = getInt(values[4]);
+				cost.food = getInt(values[5]);
+				cost.wood = getInt(values[6]);
+				cost.stone = getInt(values[7]);
+				cost.gem = getInt(values[8]);
+				cost.time = getInt(values[9]);
 
-				configData.costs.actions_resources.Add(rss);
+				configData.costs.actions_resources.Add(cost);
 
-				ODActionResources rss2 = new ODActionResources();
-				rss2.name = values[0];
-				rss2.food = getInt(values[10]);
-				rss2.wood = getInt(values[11]);
-				rss2.stone = getInt(values[12]);
-				rss2.gem = getInt(values[13]);	
+				ODActionResources give = new ODActionResources();
+				give.name = values[0];
+				give.food = getInt(values[10]);
+				give.wood = getInt(values[11]);
+				give.stone = getInt(values[12]);
+				give.gem = getInt(values[13]);	
 
-				configData.gives.actions_resources.Add(rss2);
+				configData.gives.actions_resources.Add(give);
 			}		
 			return configData;
 		}

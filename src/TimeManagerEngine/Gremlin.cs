@@ -38,7 +38,7 @@ namespace TimeManagerEngine {
 			Vector3 pos = pathPoints[0].point.PointPosition;
 			pos.z = BaseMoveableObject.WorkersLayer.z;
 			SetPosition(pos);
-			temp();
+			StartRunToNextPoint();
 			AppTimer.I.event_GameTimeScaleChanged += HandleGameTimeScaleChanged;
 			fakeWorkPoint.visualPoint.parent = modelTransfrom;
 			fakeWorkPoint.visualPoint.localPosition = new Vector3(0f, 0f, 80f);
@@ -77,7 +77,7 @@ namespace TimeManagerEngine {
 			base.OnPathPointChanged();
 		}
 		
-		private void temp() {
+		private void StartRunToNextPoint() {
 			if(isWaitingForFireman) {
 				return;
 			}
@@ -130,7 +130,7 @@ namespace TimeManagerEngine {
 			PathPoint nextPoint = pathPoints[curPathPointInd].point;
 			this.ObjectPathPoint = curPoint;
 			curPath = GetPathToPoint(nextPoint);
-			StartRunToObject(temp, curPath);
+			StartRunToObject(StartRunToNextPoint, curPath);
 		}
 		
 		public void PrepareForFireman() {

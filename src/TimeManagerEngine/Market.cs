@@ -38,29 +38,29 @@ namespace TimeManagerEngine
 			lights.ForEach(a => ToggleLight(a, Random.value < 0.5f));
 
 			type_from = (ResourceType)(additionalInfo_1 / 1000);
-			var tmp1 = additionalInfo_1 % 1000;
+			var amount_from = additionalInfo_1 % 1000;
 
 			type_to = (ResourceType)(additionalInfo_2 / 1000);
-			var tmp2 = additionalInfo_2 % 1000;
+			var amount_to = additionalInfo_2 % 1000;
 
 			lbl_title.text = LocalizationManager.GetLocalizedString("game_hnt_market");
 			lbl_title.Commit();
 
 			icon_from.SetIcon(type_from);
-			lbl_from.text = tmp1.ToString();
+			lbl_from.text = amount_from.ToString();
 			lbl_from.Commit();
 
 			res_from = new ResourcesAmount();
-			res_from[type_from] = tmp1;
+			res_from[type_from] = amount_from;
 
 			icon_to.SetIcon(type_to);
-			lbl_to.text = tmp2.ToString();
+			lbl_to.text = amount_to.ToString();
 			lbl_to.Commit();
 
 			top_icon.SetIcon(type_to);
 
 			res_to = new ResourcesAmount();
-			res_to[type_to] = tmp2;
+			res_to[type_to] = amount_to;
 		}
 
 		private void ToggleLight(GameObject light, bool isEnabled) {

@@ -353,7 +353,7 @@ public class tk2dFilledSprite : tk2dBaseSprite
 	}
 
 	[ContextMenu("TEMP")]
-	public void temp() {
+	public void ShowVertices() {
 
 		int count = this.mesh.vertices.Length;
 		for (int i = 0; i < count; i++)
