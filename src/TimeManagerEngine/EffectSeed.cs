@@ -52,8 +52,7 @@ namespace TimeManagerEngine
 
         private static Vector3 GetCurveValue(Vector3 _p0, Vector3 _p1, Vector3 _p2, float _t)
         {
-            Vector3 V = _p0 * (1 - _t) * (1 - _t) + _p1 * 2 * _t * (1 - _t) + _p2 * _t * _t;
-            return V;
+            return _p0 * (1 - _t) * (1 - _t) + _p1 * 2 * _t * (1 - _t) + _p2 * _t * _t;
         }
 		
     }

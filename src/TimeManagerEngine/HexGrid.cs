@@ -89,11 +89,11 @@ namespace TimeManagerEngine {
 			{	for( int q = 0; q<grid_cellsBG.Count; q++ )
 				{
 					gridCell = grid_cellsBG[q];
-					offset = (float)gridCell.index_i*rowsOffset
-						+ (float)gridCell.index_j*columnsOffset;
+					offset = gridCell.index_i*rowsOffset
+						+ gridCell.index_j*columnsOffset;
 					offset.z = 901;
 
-					cell = Instantiate(cellPrefab) as HexCell;
+					cell = Instantiate(cellPrefab);
 					cell.transform.parent = this.gameObject.transform;
 					cell.transform.position = offset;
 					cell.row = gridCell.index_i;
@@ -111,11 +111,11 @@ namespace TimeManagerEngine {
 			for( int q = 0; q<grid_cells.Count; q++ )
 			{
 				gridCell = grid_cells[q];
-				offset = (float)gridCell.index_i*rowsOffset
-					+ (float)gridCell.index_j*columnsOffset;
+				offset = gridCell.index_i*rowsOffset
+					+ gridCell.index_j*columnsOffset;
 				offset.z = 900;
 
-				cell = Instantiate(cellPrefab) as HexCell;
+				cell = Instantiate(cellPrefab);
 				cell.transform.parent = this.gameObject.transform;
 				cell.transform.position = offset;
 				cell.row = gridCell.index_i;
@@ -127,8 +127,8 @@ namespace TimeManagerEngine {
 				cells[cell.row][cell.column] = cell;
 			}
 
-			float layer0X = (float)(rowsCount -1) * rowsOffset.x + ((float)columnsCount -1) * columnsOffset.x;
-			float layer0Y = (float)(rowsCount -1) * rowsOffset.y + ((float)columnsCount -1) * columnsOffset.y;
+			float layer0X = (rowsCount -1) * rowsOffset.x + (columnsCount -1) * columnsOffset.x;
+			float layer0Y = (rowsCount -1) * rowsOffset.y + (columnsCount -1) * columnsOffset.y;
 			
 			offset = new Vector3(layer0X, layer0Y, 0) / -2f;
 			offset.z = 900;

@@ -529,7 +529,7 @@ namespace TimeManagerEngine
         {
             if (acts_costs.ContainsKey(Act_Type_Raw.act_stun_delay))
             {
-                return (float)(acts_time[Act_Type_Raw.act_stun_delay]);
+                return acts_time[Act_Type_Raw.act_stun_delay];
             }
 
             return 0;

@@ -144,7 +144,7 @@ namespace TimeManagerEngine {
 			}
 			pos.z -= 9.5f;
 
-			var objGo = Instantiate(prefab, pos, Quaternion.identity) as GameObject;
+			var objGo = Instantiate(prefab, pos, Quaternion.identity);
 			objGo.transform.parent = transform;
 
 			product = objGo.GetComponent<BaseObject>();

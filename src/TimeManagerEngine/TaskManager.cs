@@ -26,7 +26,7 @@ namespace TimeManagerEngine
 		/// <summary>Item tasks (taking berries, stands, papers, mushrooms, ...) are extra: the level ends without them.</summary>
 		public static bool IsExtraTask (int taskCode)
 		{
-			return taskCode >= (int)TimeManagerEngine.TaskType.take_magic_berry;
+			return taskCode >= (int)TaskType.take_magic_berry;
 		}
 
 		public void LoadTasks (List<LevelData.LDTask> tasks, float star3Time, float star2Time, float star1Time)
@@ -57,7 +57,7 @@ namespace TimeManagerEngine
 		}
 
 		/// <summary>Adds progress to every task with that code.</summary>
-		public void AddProgress (TimeManagerEngine.TaskType task, int amount)
+		public void AddProgress (TaskType task, int amount)
 		{
 			bool changed = false;
 			for (int i = 0; i < taskType.Length; i++)
@@ -87,7 +87,7 @@ namespace TimeManagerEngine
 			}
 			for (int i = 0; i < taskType.Length; i++)
 			{
-				if (!IsExtraTask(taskType[i]) && taskType[i] != (int)TimeManagerEngine.TaskType.NONE && !IsTaskMet(i))
+				if (!IsExtraTask(taskType[i]) && taskType[i] != (int)TaskType.NONE && !IsTaskMet(i))
 				{
 					return;
 				}
@@ -100,7 +100,7 @@ namespace TimeManagerEngine
 		}
 
 		/// <summary>The task an action on an object of that type serves, NONE for none.</summary>
-		public static TimeManagerEngine.TaskType TaskFor (ActionType action, ObjectType type)
+		public static TaskType TaskFor (ActionType action, ObjectType type)
 		{
 			string name = null;
 			if (action == ActionType.Act_Obj_Build || action == ActionType.Act_Obj_Upgrade)
@@ -156,8 +156,8 @@ namespace TimeManagerEngine
 				else if (GameConsts.IsPaperWithNotes(type)) name = "take_paper_with_notes";
 				else if (GameConsts.IsMagicMushroom(type)) name = "take_magic_mushroom";
 			}
-			TimeManagerEngine.TaskType task;
-			return name != null && Enum.TryParse(name, out task) ? task : TimeManagerEngine.TaskType.NONE;
+			TaskType task;
+			return name != null && Enum.TryParse(name, out task) ? task : TaskType.NONE;
 		}
 	}
 }
